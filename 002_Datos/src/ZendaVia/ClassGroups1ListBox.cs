@@ -1,0 +1,27 @@
+namespace Datos.ZendaVia
+{
+    using System.Runtime.InteropServices;
+
+    using Datos.ZendaVia.WTEntities;
+    using Datos.ZendaVia.Library;
+
+    [ComVisible(false)]
+    public class ClassGroups1ListBox : ClassesGroupsListBox
+    {
+        public ClassGroups1ListBox()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// Leaves the selection unchanged if no group matches. With duplicate numbers, the last
+        /// match wins.
+        /// </summary>
+        internal override void SetSelectedItemByNr(int nr)
+        {
+            foreach (ClassGroup1 cl in (DataSource as ClassGroups1List))
+                if (cl.NrAsInt == nr)
+                    this.SelectedItem = cl;
+        }
+    }
+}

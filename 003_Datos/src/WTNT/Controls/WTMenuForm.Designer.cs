@@ -1,0 +1,137 @@
+namespace Datos.WTNT.Controls
+{
+    partial class WTMenuForm
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.lblAppName = new System.Windows.Forms.Label();
+            this.gbxUserInfo = new System.Windows.Forms.GroupBox();
+            this.lblDBUser2 = new System.Windows.Forms.Label();
+            this.lblWinUser = new System.Windows.Forms.Label();
+            this.lblDBUser = new System.Windows.Forms.Label();
+            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.gbxUserInfo.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // lblAppName
+            // 
+            this.lblAppName.AutoSize = true;
+            this.lblAppName.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(138)))), ((int)(((byte)(165)))));
+            this.lblAppName.Font = new System.Drawing.Font("Verdana", 15.75F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblAppName.ForeColor = System.Drawing.Color.White;
+            this.lblAppName.Location = new System.Drawing.Point(68, 42);
+            this.lblAppName.Name = "lblAppName";
+            this.lblAppName.Size = new System.Drawing.Size(93, 25);
+            this.lblAppName.TabIndex = 0;
+            this.lblAppName.Text = "Process";
+            this.lblAppName.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // gbxUserInfo
+            // 
+            this.gbxUserInfo.Controls.Add(this.lblDBUser2);
+            this.gbxUserInfo.Controls.Add(this.lblWinUser);
+            this.gbxUserInfo.Controls.Add(this.lblDBUser);
+            this.gbxUserInfo.Location = new System.Drawing.Point(386, 229);
+            this.gbxUserInfo.Name = "gbxUserInfo";
+            this.gbxUserInfo.Size = new System.Drawing.Size(206, 58);
+            this.gbxUserInfo.TabIndex = 9;
+            this.gbxUserInfo.TabStop = false;
+            // 
+            // lblDBUser2
+            // 
+            this.lblDBUser2.AutoSize = true;
+            this.lblDBUser2.Location = new System.Drawing.Point(112, 35);
+            this.lblDBUser2.Name = "lblDBUser2";
+            this.lblDBUser2.Size = new System.Drawing.Size(0, 13);
+            this.lblDBUser2.TabIndex = 3;
+            // 
+            // lblWinUser
+            // 
+            this.lblWinUser.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.lblWinUser.Location = new System.Drawing.Point(9, 16);
+            this.lblWinUser.Name = "lblWinUser";
+            this.lblWinUser.Size = new System.Drawing.Size(191, 13);
+            this.lblWinUser.TabIndex = 2;
+            this.lblWinUser.Text = "WG";
+            this.lblWinUser.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+            // 
+            // lblDBUser
+            // 
+            this.lblDBUser.Location = new System.Drawing.Point(6, 35);
+            this.lblDBUser.Name = "lblDBUser";
+            this.lblDBUser.Size = new System.Drawing.Size(100, 16);
+            this.lblDBUser.TabIndex = 1;
+            this.lblDBUser.Tag = "/T";
+            this.lblDBUser.Text = "DB-User:";
+            this.lblDBUser.TextAlign = System.Drawing.ContentAlignment.TopRight;
+            // 
+            // pictureBox1
+            // 
+            this.pictureBox1.Dock = System.Windows.Forms.DockStyle.Top;
+            this.pictureBox1.Image = global::Datos.WTNT.Util.img.SettingsBG;
+            this.pictureBox1.Location = new System.Drawing.Point(0, 0);
+            this.pictureBox1.Name = "pictureBox1";
+            this.pictureBox1.Size = new System.Drawing.Size(606, 375);
+            this.pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.pictureBox1.TabIndex = 11;
+            this.pictureBox1.TabStop = false;
+            // 
+            // WTMenuForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(606, 348);
+            this.Controls.Add(this.gbxUserInfo);
+            this.Controls.Add(this.lblAppName);
+            this.Controls.Add(this.pictureBox1);
+            this.Name = "WTMenuForm";
+            this.Text = "WTMenuForm";
+            this.Controls.SetChildIndex(this.pictureBox1, 0);
+            this.Controls.SetChildIndex(this.lblAppName, 0);
+            this.Controls.SetChildIndex(this.gbxUserInfo, 0);
+            this.Controls.SetChildIndex(this.btnHelp, 0);
+            this.Controls.SetChildIndex(this.btnClose, 0);
+            this.gbxUserInfo.ResumeLayout(false);
+            this.gbxUserInfo.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        public System.Windows.Forms.Label lblAppName;
+        public System.Windows.Forms.Label lblDBUser2;
+        protected System.Windows.Forms.GroupBox gbxUserInfo;
+        protected System.Windows.Forms.Label lblWinUser;
+        protected System.Windows.Forms.Label lblDBUser;
+        private System.Windows.Forms.PictureBox pictureBox1;
+    }
+}
