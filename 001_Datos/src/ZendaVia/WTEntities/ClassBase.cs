@@ -5,14 +5,14 @@ namespace Datos.ZendaVia.WTEntities
     /// <summary>
     /// Empty table name; concrete subclasses are expected to supply their own table.
     /// </summary>
-    [Datos.TALLANOR.Util.DBTable("", KeyName = "Nr")]
+    [Datos.WTNT.Util.DBTable("", KeyName = "Nr")]
     public abstract class ClassBase : WTEntity
     {
         public abstract DataTable GetPossibleParents();
 
         private string _Name;
 
-        [Datos.TALLANOR.Util.DBFieldString]
+        [Datos.WTNT.Util.DBFieldString]
         public string Name { get { return _Name; } set { _Name = value; } }
         public virtual string Rem { get => ""; set { } }
 
@@ -20,7 +20,7 @@ namespace Datos.ZendaVia.WTEntities
         public virtual string FKColumnName => null;
 
         public ClassBase() : base() { }
-        public ClassBase(Datos.TALLANOR.Util.WTDataProvider _wtdp, long _activeNr) : base(_wtdp, _activeNr) { }
+        public ClassBase(Datos.WTNT.Util.WTDataProvider _wtdp, long _activeNr) : base(_wtdp, _activeNr) { }
         
         public override string ToString()
         {
@@ -34,7 +34,7 @@ namespace Datos.ZendaVia.WTEntities
         /// </summary>
         public override void FillDataFromWTDataSet(DataRow dr)
         {
-            Name = Datos.TALLANOR.Util.WTDataProvider.GetFieldValueAsString(dr, nameof(Name));
+            Name = Datos.WTNT.Util.WTDataProvider.GetFieldValueAsString(dr, nameof(Name));
         }
     }
 }

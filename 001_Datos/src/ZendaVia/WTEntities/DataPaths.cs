@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Datos.TALLANOR.Util;
+using Datos.WTNT.Util;
 
 namespace Datos.ZendaVia.WTEntities
 {

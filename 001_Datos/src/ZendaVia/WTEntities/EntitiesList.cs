@@ -1,7 +1,7 @@
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
-using Datos.TALLANOR.Util;
+using Datos.WTNT.Util;
 
 namespace Datos.ZendaVia.WTEntities
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Datos.TALLANOR.Util;
+using Datos.WTNT.Util;
 using SortedList = System.Collections.SortedList;
 
 namespace Datos.ZendaVia.WTEntities

@@ -1,5 +1,5 @@
 using System;
-using Datos.TALLANOR.Util;
+using Datos.WTNT.Util;
 
 namespace Datos.ZendaVia.WTEntities
 {

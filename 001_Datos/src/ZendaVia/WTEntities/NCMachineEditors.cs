@@ -1,7 +1,7 @@
 using System;
 using System.Data.Common;
 using System.Data.SqlClient;
-using Datos.TALLANOR.Util;
+using Datos.WTNT.Util;
 
 namespace Datos.ZendaVia.WTEntities
 {

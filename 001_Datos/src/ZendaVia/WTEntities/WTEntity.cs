@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data.Common;
-using Datos.TALLANOR.Util;
+using Datos.WTNT.Util;
 
 namespace Datos.ZendaVia.WTEntities
 {

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Pairs a data field with the control that shows it, its grid column name and a display

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Base for per-database details. Catalog and WTVersionTableName are virtual and default to

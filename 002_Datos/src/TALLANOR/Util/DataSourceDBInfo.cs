@@ -3,7 +3,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Reports the size, the limit and the migration targets for the database behind the

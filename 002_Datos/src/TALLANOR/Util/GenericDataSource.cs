@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Parses a connection string into provider, data source and database so two strings can be

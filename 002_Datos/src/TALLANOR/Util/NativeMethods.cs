@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
 	/// <summary>
 	/// Interop.*

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Names of the tables one table's keys refer to, plus the flag used while sorting. A name

@@ -1,6 +1,6 @@
 using System;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Carries a window message number and its two parameters as int values.

@@ -8,7 +8,7 @@ using System.IO;
 
 
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Static helpers over ADOX catalogs and ADO connections of an Access (Jet) database. They link

@@ -6,7 +6,7 @@ using System.Text;
 using System.Resources;
 using System.Globalization;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     [ComVisible(false)]
     public class WTAppResourceManager : ResourceManager

@@ -1,6 +1,6 @@
 using System;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /**
      * Excepción de aplicación : todos los errores que aparezcan propios de la aplicación se tratarán con esta clase

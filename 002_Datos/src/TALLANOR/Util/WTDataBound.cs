@@ -11,7 +11,7 @@ using NLog;
 
 using System.Diagnostics;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Base for one record of one table. Column mappings live in a descriptor built once per

@@ -5,9 +5,9 @@ using System.Data.OleDb;
 using DNCLib;
 using Microsoft.VisualBasic;
 using System.Runtime.InteropServices;
-using Datos.TALLANOR.Util.Collections;
+using Datos.WTNT.Util.Collections;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
 	using DataTable = System.Data.DataTable;
 	/// <summary>

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Differs from the base only in the descriptor kind built for the type.

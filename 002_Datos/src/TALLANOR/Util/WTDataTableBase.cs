@@ -3,7 +3,7 @@ using System.Linq;
 using System.Data;
 using System.Runtime.InteropServices;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
 	/// <summary>
 	/// Abstracted base type of WTDataTable{T} type.

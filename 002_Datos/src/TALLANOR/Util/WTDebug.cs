@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// A single process-wide watch, separate from the named WTStopWatch instances. Its laps are

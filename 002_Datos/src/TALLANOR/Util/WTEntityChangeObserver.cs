@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Shared hub for change notices. Forms subscribe to part, logistics, tool and revision events,

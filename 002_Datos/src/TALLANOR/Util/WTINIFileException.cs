@@ -1,6 +1,6 @@
 using System;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /**
      * Excepción para los archivos INI

@@ -1,6 +1,6 @@
 using System;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Only signature, size and object_size are read from the bytes. The other fields are always

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Meant for a using block. The constructor saves the current cursor and shows the wait cursor,

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
 	/// <summary>
 	/// Describes osd, personal(individual) Forms.

@@ -3,7 +3,7 @@ using System.Data.OleDb;
 using System.Resources;
 using System.Runtime.InteropServices;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     [ComVisible(false)]
     public class WTADODataProvider : WTDataProvider

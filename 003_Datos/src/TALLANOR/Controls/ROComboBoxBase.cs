@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Datos.TALLANOR.Controls
+namespace Datos.WTNT.Controls
 {
 	public class ROComboBoxBase : ComboBox
 	{              

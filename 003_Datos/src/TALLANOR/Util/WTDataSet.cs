@@ -5,7 +5,7 @@ using System.Data.Common;
 using System.Data.OleDb;
 using System.Reflection;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     /// <summary>
     /// Wraps one DataSet whose rows always live in the table named WTTable; Dispose releases both

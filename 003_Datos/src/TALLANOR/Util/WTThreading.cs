@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading;
 
-namespace Datos.TALLANOR.Util
+namespace Datos.WTNT.Util
 {
     public static class WTThreading
     {

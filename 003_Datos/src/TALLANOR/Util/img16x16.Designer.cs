@@ -1,4 +1,4 @@
-namespace Datos.TALLANOR.Util {
+namespace Datos.WTNT.Util {
     /// <summary>
     ///   Класс ресурса со строгой типизацией для поиска локализованных строк и т.д.
     /// </summary>
@@ -24,7 +24,7 @@ namespace Datos.TALLANOR.Util {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Datos.TALLANOR.Util.img16x16", typeof(img16x16).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Datos.WTNT.Util.img16x16", typeof(img16x16).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-namespace Datos.TALLANOR.Util.Controls
+namespace Datos.WTNT.Util.Controls
 {
     [System.Obsolete("Making a Control of generic type is not a good idea. VS stops recognizing it, so Designer becomes unusable. Please use IntEnumRadioButton instead. See relevant NCObjectType implementation for reference.")]
     [DefaultBindingProperty("CheckedValue")]

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Datos.TALLANOR.Util.Controls
+namespace Datos.WTNT.Util.Controls
 {
     /// <summary>
     /// Binds the generic enum radio button to Int32 so the designer gets a closed, non-generic
