@@ -5,7 +5,7 @@ using System.Data.Odbc;
 using System.Data.OleDb;
 using System.IO;
 
-using Datos.Extensions;
+using Datos.WTNT.Util;
 
 
 namespace Datos

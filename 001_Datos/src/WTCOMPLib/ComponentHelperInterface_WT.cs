@@ -26,7 +26,21 @@ namespace WTCOMPLib
         /// wtaLast shares the value 0x11 with wtaExternal, so it marks the highest action value; a
         /// new action needs a new value here too.
         /// </summary>
-        wtaLast = 0x11
+        wtaLast = 0x11,
+        // The newer names of the values above (the WTNT WTComp wrapper calls these).
+        WTCompActionType_DXF_IMPORT = wtaDXFImport,
+        WTCompActionType_DXF = wtaDXFExport,
+        WTCompActionType_METAFILE = wtaShapeFilter,
+        WTCompActionType_ASSEMBLE = wtaTool,
+        WTCompActionType_ACTIVEX_DISPLAY = wtaGeneralConfig,
+        WTComp_Set = wtaGeneralConfig,
+        WTCompActionType_PICTURE = wtaImageImport,
+        WTCompActionType_PNG = wtaImageExport,
+        WTCompActionType_LOAD = wtaLicense,
+        WTCompActionType_TYPE = wtaBLOBInfo,
+        WTCompActionType_JPEG = wtaImageStreamExport,
+        WTCompActionType_INTERCHANGE = wtaClipboard,
+        WTCompActionType_XML_CONFIG_LOAD = wtaConfig
     }
 
     [ComVisible(true)]
@@ -40,6 +54,8 @@ namespace WTCOMPLib
         wtcActiveXDisplay_Zoomed = 1,
         wtcActiveXDisplay_NoFrame = 4,
         wtcInteraction_NoPopUpMenu = 1,
-        wtcInteraction_ChangesNotAllowed = 2
+        wtcInteraction_ChangesNotAllowed = 2,
+        /// <summary>Interaction that leaves only the highlighting: no pop-up menu, no changes.</summary>
+        WTComp_Int_Highlight = wtcInteraction_NoPopUpMenu | wtcInteraction_ChangesNotAllowed
     }
 }

@@ -11,11 +11,13 @@ namespace Datos.ZendaVia
 	/// Exceptions
 	/// </summary>
 	#region exceptions
+#if LEFT_OUT_COPY
 	public class WTCatalogException : ZendaViaException
 	{
 		public WTCatalogException(string msg) : base(msg) {}
 		public WTCatalogException(string msg, Exception ex) : base(msg, ex) {}
 	}
+#endif
 	#endregion
 
   ///<summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using Datos.WTNT.Util;
 using Datos.ZendaVia.WTEntities;
 
@@ -69,5 +71,10 @@ namespace Datos.ZendaVia
         {
             get { return ModuleLicense.IsAvailable(ModuleLicense.licType.CNC_Archive_2012); }
         }
+
+        public static string Title => ((AssemblyTitleAttribute)Attribute.GetCustomAttribute(Assembly.GetEntryAssembly(), typeof(AssemblyTitleAttribute))).Title;
+        public static string Copyright => ((AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(Assembly.GetEntryAssembly(), typeof(AssemblyCopyrightAttribute))).Copyright;
+        public static string CompanyName => ((AssemblyCompanyAttribute)Attribute.GetCustomAttribute(Assembly.GetEntryAssembly(), typeof(AssemblyCompanyAttribute))).Company;
+        public static DateTime ReleaseDate => Convert.ToDateTime(((AssemblyDescriptionAttribute)Attribute.GetCustomAttribute(Assembly.GetEntryAssembly(), typeof(AssemblyDescriptionAttribute))).Description);
     }
 }

@@ -1,4 +1,3 @@
-using Datos.ZendaVia.WTEntities.ToolObjects;
 using Datos.ZendaVia.WTEntities;
 using Datos.WTNT.Util;
 using System;

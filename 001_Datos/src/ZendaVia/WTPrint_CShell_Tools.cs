@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using WTDNCLib;
 using Datos.WTNT.Util;
 using Datos.ZendaVia.WTEntities;
 

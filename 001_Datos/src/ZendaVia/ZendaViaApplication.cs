@@ -1,6 +1,5 @@
 using System;
 using Datos.WTNT.Util;
-using Datos.WTNT.GenericTags;
 using Datos.ZendaVia.WTEntities;
 
 
@@ -46,6 +45,10 @@ namespace Datos.ZendaVia
             }
         }
 
+		public static LocalUserSettings LocalUserSettings
+		{
+			get { return LocalUserSettings.GetInstance(); }
+		}
 		/// <summary>
 		/// Acceso a los settings del usuario, visibles en la aplicacion
 		/// </summary>

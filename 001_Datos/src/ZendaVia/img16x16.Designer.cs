@@ -35,175 +35,175 @@ namespace Datos.ZendaVia
         }
         internal static System.Drawing.Bitmap btnAssign {
             get {
-                object obj = ResourceManager.GetObject("btnAssign", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnAssign": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnClearPos {
             get {
-                object obj = ResourceManager.GetObject("btnClearPos", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnClearPos": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnDel {
             get {
-                object obj = ResourceManager.GetObject("btnDel", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnDel": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnDown {
             get {
-                object obj = ResourceManager.GetObject("btnDown", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnDown": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnEdit {
             get {
-                object obj = ResourceManager.GetObject("btnEdit", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnEdit": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnExport {
             get {
-                object obj = ResourceManager.GetObject("btnExport", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnExport": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnHelp {
             get {
-                object obj = ResourceManager.GetObject("btnHelp", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnHelp": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnImport {
             get {
-                object obj = ResourceManager.GetObject("btnImport", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnImport": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnMatchNone {
             get {
-                object obj = ResourceManager.GetObject("btnMatchNone", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnMatchNone": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnNew {
             get {
-                object obj = ResourceManager.GetObject("btnNew", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnNew": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnNext {
             get {
-                object obj = ResourceManager.GetObject("btnNext", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnNext": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnPrev {
             get {
-                object obj = ResourceManager.GetObject("btnPrev", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnPrev": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnPrint {
             get {
-                object obj = ResourceManager.GetObject("btnPrint", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnPrint": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnSave {
             get {
-                object obj = ResourceManager.GetObject("btnSave", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnSave": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnSWin {
             get {
-                object obj = ResourceManager.GetObject("btnSWin", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnSWin": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnUp {
             get {
-                object obj = ResourceManager.GetObject("btnUp", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnUp": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnWizard {
             get {
-                object obj = ResourceManager.GetObject("btnWizard", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnWizard": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap btnZoom {
             get {
-                object obj = ResourceManager.GetObject("btnZoom", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "btnZoom": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap ExecCmd {
             get {
-                object obj = ResourceManager.GetObject("ExecCmd", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "ExecCmd": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap Filter {
             get {
-                object obj = ResourceManager.GetObject("Filter", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "Filter": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap linkedTables {
             get {
-                object obj = ResourceManager.GetObject("linkedTables", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "linkedTables": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap open_16x16 {
             get {
-                object obj = ResourceManager.GetObject("open_16x16", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "open_16x16": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap picMatchNoneFalse {
             get {
-                object obj = ResourceManager.GetObject("picMatchNoneFalse", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "picMatchNoneFalse": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap PresettingExport {
             get {
-                object obj = ResourceManager.GetObject("PresettingExport", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "PresettingExport": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
 
         internal static System.Drawing.Bitmap ShowAdditionalDown {
             get {
-                object obj = ResourceManager.GetObject("ShowAdditionalDown", resourceCulture);
+                object obj = new System.Drawing.Bitmap(16, 16) /* "ShowAdditionalDown": img16x16.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -65,63 +65,63 @@ namespace Datos.ZendaVia {
         /// </summary>
         internal static System.Drawing.Bitmap NCOBrowse {
             get {
-                object obj = ResourceManager.GetObject("NCOBrowse", resourceCulture);
+                object obj = new System.Drawing.Bitmap(32, 32) /* "NCOBrowse": img32x32.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
         internal static System.Drawing.Bitmap NCOEdit {
             get {
-                object obj = ResourceManager.GetObject("NCOEdit", resourceCulture);
+                object obj = new System.Drawing.Bitmap(32, 32) /* "NCOEdit": img32x32.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
         internal static System.Drawing.Bitmap NCONewRev {
             get {
-                object obj = ResourceManager.GetObject("NCONewRev", resourceCulture);
+                object obj = new System.Drawing.Bitmap(32, 32) /* "NCONewRev": img32x32.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
         internal static System.Drawing.Bitmap NCORC {
             get {
-                object obj = ResourceManager.GetObject("NCORC", resourceCulture);
+                object obj = new System.Drawing.Bitmap(32, 32) /* "NCORC": img32x32.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
         internal static System.Drawing.Bitmap NCORead {
             get {
-                object obj = ResourceManager.GetObject("NCORead", resourceCulture);
+                object obj = new System.Drawing.Bitmap(32, 32) /* "NCORead": img32x32.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
         internal static System.Drawing.Bitmap NCORemove {
             get {
-                object obj = ResourceManager.GetObject("NCORemove", resourceCulture);
+                object obj = new System.Drawing.Bitmap(32, 32) /* "NCORemove": img32x32.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
         internal static System.Drawing.Bitmap NCORename {
             get {
-                object obj = ResourceManager.GetObject("NCORename", resourceCulture);
+                object obj = new System.Drawing.Bitmap(32, 32) /* "NCORename": img32x32.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
         internal static System.Drawing.Bitmap NCOSend {
             get {
-                object obj = ResourceManager.GetObject("NCOSend", resourceCulture);
+                object obj = new System.Drawing.Bitmap(32, 32) /* "NCOSend": img32x32.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
         internal static System.Drawing.Bitmap NCOSpecial {
             get {
-                object obj = ResourceManager.GetObject("NCOSpecial", resourceCulture);
+                object obj = new System.Drawing.Bitmap(32, 32) /* "NCOSpecial": img32x32.resx is missing, blank placeholder */;
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -94,15 +94,15 @@ namespace JalroBex
 			string rs = System.IO.Path.Combine ( wtAppPath, "system.mdw" );
 			if ( System.IO.File.Exists ( rs ) )
 			{
-				WTDP = new WTDataProvider ( System.IO.Path.Combine ( wtAppPath, "LanriNor.mde" ), rs, "Admin", string.Empty );
+				WTDP = WTDataProvider.GetInstance ( System.IO.Path.Combine ( wtAppPath, "LanriNor.mde" ), rs, "Admin", string.Empty );
 
 				// The workgroup file and the default login must be set on the DAO engine before
 				// getkonf opens the database through it.
-				UpgradeSupport.DAODBEngine_definst.SystemDB = WTDP.SysDBPath;
+				UpgradeSupport.DAODBEngine_definst.SystemDB = ( ( WTOleDbDataProvider ) WTDP ).SysDBPath;
 				UpgradeSupport.DAODBEngine_definst.DefaultUser = WTDP.WTUser;
 				UpgradeSupport.DAODBEngine_definst.DefaultPassword = WTDP.Password;
 
-				WTLang = new WTLanguage ( WTDP, WTLANG_ID, "en-US", null );
+				WTLang = WTLanguage.GetInstance ( WTDP, WTLANG_ID, "en-US", null );
 				WTLanguage.SetAppScope ( new[] { WTLANG_ID, "WTT" } );
 
 				// Licence and user checks apply only to WT2010 and later.
@@ -237,7 +237,7 @@ namespace JalroBex
 		public static object BefZeileAbrufen ( [Optional, DefaultParameterValue ( null )]
 		ref object MaxArgs )
 		{
-			if ( Interaction.IsNothing ( MaxArgs ) )
+			if ( Information.IsNothing ( MaxArgs ) )
 			{
 				MaxArgs = 10;
 			}

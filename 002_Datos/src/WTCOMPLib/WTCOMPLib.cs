@@ -24,6 +24,7 @@ namespace WTCOMPLib
     [ComVisible(false)]
     public delegate void _IWTCompEvents_progressInfoEventHandler([InAttribute()] int id, [InAttribute()] int pos, [InAttribute()] int total);
     
+#if LEFT_OUT_COPY
     public enum tagWTCompActionType
     {
         
@@ -85,4 +86,5 @@ namespace WTCOMPLib
         
         wtcInteraction_ChangesNotAllowed = 2,
     }
+#endif
 }

@@ -2,7 +2,6 @@ using System;
 using System.Xml.XPath;
 
 using Datos.WTNT.Util;
-using Datos.ZendaVia.Main;
 using Datos.ZendaVia.WTEntities;
 
 namespace Datos.ZendaVia

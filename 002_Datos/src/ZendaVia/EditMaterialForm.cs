@@ -3,8 +3,6 @@ using Microsoft.VisualBasic;
 using System.Windows.Forms;
 using Datos.WTNT.Util;
 using Datos.WTNT.Controls;
-using Datos.WTWin.WTDataBound;
-using Datos.WTWin.UI;
 using Datos.ZendaVia.Controls;
 using Datos.ZendaVia.WTEntities;
 

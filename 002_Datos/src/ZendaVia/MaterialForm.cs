@@ -86,7 +86,7 @@ namespace Datos.ZendaVia
 		public static MaterialForm GetInstance(WTDataProvider wtdp, WTLanguage wtlang)
 		{
 			if (instance == null || instance.IsDisposed) {
-				instance = new MaterialForm(null, wtdp, new WTLanguage(wtdp, "WTT"));
+				instance = new MaterialForm(null, wtdp, WTLanguage.GetInstance(wtdp, "WTT"));
 			}
 
 			return instance;
@@ -95,7 +95,7 @@ namespace Datos.ZendaVia
 		public static MaterialForm GetInstance(WTDataProvider _wtDP, SelectMaterialFormMode reqMode)
 		{
 			if (instance == null || instance.IsDisposed) {
-				instance = new MaterialForm(new DummyCaller(), _wtDP, new WTLanguage(_wtDP, "WTT"), reqMode, MaterialFormPreviewMode.SelectAndPreview);
+				instance = new MaterialForm(new DummyCaller(), _wtDP, WTLanguage.GetInstance(_wtDP, "WTT"), reqMode, MaterialFormPreviewMode.SelectAndPreview);
 			}
 
 			return instance;
@@ -104,7 +104,7 @@ namespace Datos.ZendaVia
 		public static MaterialForm GetInstance(Caller _caller, WTDataProvider _wtDP, SelectMaterialFormMode reqMode, MaterialFormPreviewMode previewMode)
 		{
 			if (instance == null || instance.IsDisposed) {
-				instance = new MaterialForm(_caller, _wtDP, new WTLanguage(_wtDP, "WTT"), reqMode, previewMode);
+				instance = new MaterialForm(_caller, _wtDP, WTLanguage.GetInstance(_wtDP, "WTT"), reqMode, previewMode);
 			}
 
 			return instance;

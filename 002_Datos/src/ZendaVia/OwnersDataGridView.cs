@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 using Datos.WTNT.Util;
-using Datos.WTNT.Errors;
 using Datos.WTNT.Controls;
 
-using Datos.ZendaVia.EntityAttributes;
 using Datos.ZendaVia.WTEntities;
 
 namespace Datos.ZendaVia

@@ -5,7 +5,6 @@ namespace Datos.ZendaVia
     using System.Windows.Forms;
     using Datos.WTNT.Controls;
 
-    [System.Runtime.InteropServices.ComVisible(false)]
     public partial class SelectOwnerForm : Datos.WTNT.Controls.WTSearchForm
     {
 

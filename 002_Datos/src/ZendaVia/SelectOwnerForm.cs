@@ -3,10 +3,8 @@ using System.Windows.Forms;
 
 
 using Datos.WTNT.Util;
-using Datos.WTNT.Errors;
 using Datos.WTNT.Controls;
 
-using Datos.ZendaVia.EntityAttributes;
 using Datos.ZendaVia.WTEntities;
 using System.Data.SqlClient;
 
@@ -31,7 +29,7 @@ namespace Datos.ZendaVia
         /// caller's wtl.
         /// </summary>
         public SelectOwnerForm(ICaller _caller, WTDataProvider wtdp, WTLanguage wtl)
-            : base(_caller, wtdp, new WTLanguage(wtl.WTDP, "WTT"))
+            : base(_caller, wtdp, WTLanguage.GetInstance(wtl, "WTT"))
         {
             // Required for Windows Form Designer support
             InitializeComponent();

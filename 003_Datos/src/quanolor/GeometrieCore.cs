@@ -119,7 +119,7 @@ namespace quanolor
 
             public override string ToString()
             {
-                return Microsoft.VisualBasic.Compatibility.VB6.Support.TabLayout("isCut: " + isCut, "EntType: " + EntType, "pa: " + pa.ToString(), "pe: " + pe.ToString(), "r: " + r);
+                return string.Join("\t", "isCut: " + isCut, "EntType: " + EntType, "pa: " + pa.ToString(), "pe: " + pe.ToString(), "r: " + r);
             }
         }
     }

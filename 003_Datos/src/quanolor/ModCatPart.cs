@@ -254,13 +254,13 @@ namespace quanolor
         /// inch part on a metric tool multiplies by 25.4. The name holds only for inch tools; for
         /// metric tools the result is in millimetres.
         /// </summary>
-        internal static double toInch(float Val, bool partInch, bool toolInch)
+        internal static float toInch(float Val, bool partInch, bool toolInch)
         {
             if (toolInch)
             {
                 if (!partInch)
                 {
-                    return Val / 25.4;
+                    return Val / 25.4f;
                 }
                 else
                 {
@@ -275,7 +275,7 @@ namespace quanolor
                 }
                 else
                 {
-                    return Val * 25.4;
+                    return Val * 25.4f;
                 }
             }
         }

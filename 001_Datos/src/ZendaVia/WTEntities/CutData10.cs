@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.Common;
 using Datos.WTNT.Util;
-using Datos.ZendaVia.WTBasicEntities;
 
 namespace Datos.ZendaVia.WTEntities
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Xml.XPath;
 using Datos.WTNT.Util;
-using Datos.ZendaVia.WTBasicEntities;
 
 namespace Datos.ZendaVia.WTEntities
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Datos.WTNT.Util;
 
 namespace Datos.ZendaVia.WTEntities
@@ -286,7 +287,7 @@ namespace Datos.ZendaVia.WTEntities
         /// folder plus "JPG\".
         /// </summary>
         public static string RealPath(string path) =>
-            path.Replace(FileServerPH, DBFileServerPath, StringComparison.InvariantCultureIgnoreCase);
+            Regex.Replace(path, Regex.Escape(FileServerPH), _ => DBFileServerPath, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
 
     }
 }

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.Windows.Forms;
 using Datos.WTNT.Util;
-using Datos.ZendaVia.WTBasicEntities;
 using Datos.ZendaVia.WTEntities;
 
 namespace Datos.ZendaVia.WTEntities

@@ -235,6 +235,14 @@ namespace Datos.ZendaVia.WTEntities
             set { _Pos = value; }
         }
 
+        string _URL;
+        [DBFieldString]
+        public string URL
+        {
+            get { return _URL; }
+            set { _URL = value; }
+        }
+
         [DBFieldBool]
         public bool Active
         {

@@ -124,6 +124,9 @@ namespace Datos.ZendaVia.WTEntities
         [DBFieldBool(DefaultValue = false)]
         public bool ShowFS { get { return _ShowFS; } set { _ShowFS = value; } }
 
+        [DBFieldBool]
+        public bool Invers;
+
         private bool _RotTool;
         [DBFieldBool(DefaultValue = true)]
         public bool RotTool { get { return _RotTool; } set { _RotTool = value; } }
@@ -131,6 +134,11 @@ namespace Datos.ZendaVia.WTEntities
         private bool _OriginL;
         [DBFieldBool(DefaultValue = true)]
         public bool OriginL { get { return _OriginL; } set { _OriginL = value; } }
+
+        [DBFieldBool]
+        public bool OverHead;
+        [DBFieldFloat]
+        public float StartAngle;
 
         private Nullable<int> _MatchC;
         [DBFieldInt(DefaultValue = null)]
@@ -154,6 +162,11 @@ namespace Datos.ZendaVia.WTEntities
 
         [DBFieldInt(DefaultValue = null)]
         public Nullable<int> Clutch { get; set; }
+
+        [DBFieldInt]
+        public int ToolNrScopeStart;
+        [DBFieldInt]
+        public int ToolNrScopeEnd;
 
         private string _PresetFileDef;
         /// <summary>

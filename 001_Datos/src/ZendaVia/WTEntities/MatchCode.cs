@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Datos.WTNT.Util;
-using Datos.ZendaVia.WTBasicEntities;
 
 namespace Datos.ZendaVia.WTEntities
 {

@@ -6,7 +6,6 @@ using System.IO;
 using Datos.WTNT.Util;
 using System.Collections.Generic;
 using Datos.ZendaVia.WTEntities;
-using Datos.ZendaVia.WTEntities.WZL;
 using System.ComponentModel;
 
 namespace Datos.ZendaVia.WTEntities

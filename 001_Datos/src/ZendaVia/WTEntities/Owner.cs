@@ -73,7 +73,13 @@ namespace Datos.ZendaVia.WTEntities
         public bool Expert { get; set; }
 
         [DBFieldString]
+        public string URLPath { get; set; }
+        [DBFieldString]
+        public string URLLocalPath { get; set; }
+        [DBFieldString]
         public string URL { get; set; }
+        [DBFieldInt(DefaultValue = null)]
+        public int? AddressNr { get; set; }
 
         [DBFieldString]
         public string OEmail { get; set; }

@@ -243,6 +243,23 @@ namespace Datos.ZendaVia.WTEntities
         }
         #endregion
 
+        #region property Height
+        private float? _Height;
+        [DBFieldFloat(DefaultValue = null)]
+        public float? Height
+        {
+            get { return _Height; }
+            set
+            {
+                if (value != _Height)
+                {
+                    _Height = value;
+                    OnPropertyChanged("Height");
+                }
+            }
+        }
+        #endregion
+
         #region property NeckDia
         private float? _NeckDia;
         [DBFieldFloat(DefaultValue = null)]

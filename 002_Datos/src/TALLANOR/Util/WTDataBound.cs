@@ -32,7 +32,7 @@ namespace Datos.WTNT.Util
         /// default value.
         /// </summary>
         public static int propSetArgExceptionCounter = 0;
-        static readonly NLog.Logger log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        static readonly Logger log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
 
         #region Fields

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace Datos.WTNT.Util
 {
+#if LEFT_OUT_COPY
     [ComVisible(false)]
     public class WTADODataProvider : WTDataProvider
     {
@@ -104,6 +105,7 @@ namespace Datos.WTNT.Util
 
         #endregion
     }
+#endif
 
     /// <summary>
     /// A member takes at most one mapping of each kind, and derived classes inherit it.

@@ -8,6 +8,7 @@ using Datos.WTNT.Util;
 
 namespace Datos.WTNT.Controls
 {
+#if LEFT_OUT_COPY
     [System.Runtime.InteropServices.ComVisible(false)]
     public class TypedTextBox<T> : WTTextBox, IBoundControl
     {
@@ -406,6 +407,7 @@ namespace Datos.WTNT.Controls
             throw new TypedTextBoxException("The method must be overriden!");
         }
     }
+#endif
     [System.Runtime.InteropServices.ComVisible(false)]
     public class TypedTextBoxException : Exception
     {

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Datos.WTNT.Util;
 
 namespace Datos.WTNT.Controls {
+#if LEFT_OUT_COPY
     [System.Runtime.InteropServices.ComVisible( false )]
     public partial class WTMenuForm : WTMenuBaseForm {
 
@@ -39,6 +40,7 @@ namespace Datos.WTNT.Controls {
           lblWinUser.Text = WindowsIdentity.GetCurrent().Name;
         }
     }
+#endif
 
     [System.Runtime.InteropServices.ComVisible( false )]
     public class EnterTextBox : System.Windows.Forms.TextBox {

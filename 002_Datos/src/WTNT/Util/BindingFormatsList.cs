@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using WTDNCLib;
 using System.Drawing;
 using System.Windows.Forms;
 using Datos.WTNT.Util.Controls;

@@ -1,5 +1,6 @@
 namespace Datos.WTNT.Util
 {
+#if LEFT_OUT_COPY
 	/// WTException.
 	/// Base exception class.
 
@@ -20,6 +21,7 @@ namespace Datos.WTNT.Util
 		/// </summary>
 		public WTException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) {}
 	}
+#endif
 
 	/// WTItemNotFoundException
 	/// Raised when an item (e.g. a WTPart or a reference designator) cannot be found.

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 
 namespace Datos.WTNT.Util
 {
+#if LEFT_OUT_COPY
 	[System.Runtime.InteropServices.ComVisible(false)]
 	public static class WTThreading
 	{
@@ -31,6 +32,7 @@ namespace Datos.WTNT.Util
 			return newThread;
 		}
 	}
+#endif
 
 	[System.Runtime.InteropServices.ComVisible(false)]
 	public class WTAppExceptionHandler
@@ -261,6 +263,7 @@ namespace Datos.WTNT.Util
 		}
 	}
 
+#if LEFT_OUT_COPY
 	/// <summary>
 	/// All data lives in one table named "WTTable"; every member below reads or writes only that
 	/// table.
@@ -475,4 +478,5 @@ namespace Datos.WTNT.Util
 			this.Update();
 		}
 	}
+#endif
 }

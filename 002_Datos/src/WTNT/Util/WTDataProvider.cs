@@ -4,10 +4,7 @@ using System.Data;
 using System.Data.OleDb;
 using System.IO;
 using System.Windows.Forms;
-using Datos.WT;
-using Datos.WT.Util;
 using Microsoft.Win32;
-using WTCompFromManaged;
 using System.Data.Common;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -15,6 +12,7 @@ using System.Security.Permissions;
 using System.Diagnostics;
 
 namespace Datos.WTNT.Util {
+#if LEFT_OUT_COPY
     [ComVisible(false)]
     public class WTDataProvider : ConnectionData, IDisposable {
         private static readonly Logger log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -883,6 +881,7 @@ namespace Datos.WTNT.Util {
 		}
         #endregion
     }
+#endif
 
     /// <summary>
     /// Caller-class for the login hook. It only checks if password and username are the same as provided.
@@ -899,6 +898,7 @@ namespace Datos.WTNT.Util {
 			callerData.Password = callerData.Password;
         }
     }
+#if LEFT_OUT_COPY
     /// <summary>
     /// Provides access to wtdatabase field properties. FieldProperties instance is created from table and fieldname provided.
     /// </summary>
@@ -946,4 +946,5 @@ namespace Datos.WTNT.Util {
         public WTDataException(string msg) : base(msg){}
         public WTDataException(string msg, Exception innerException) : base(msg,innerException){}
     }
+#endif
 }

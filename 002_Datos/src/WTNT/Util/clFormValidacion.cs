@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Datos.WTNT.Util
 {
+#if LEFT_OUT_COPY
     [ComVisible(false)]
     public static class InvocationExtensionMethods
     {
@@ -43,6 +44,7 @@ namespace Datos.WTNT.Util
             }
         }
     }
+#endif
 
     [ComVisible(false)]
     public class FormsGroup : List<System.Windows.Forms.Form>

@@ -6,12 +6,7 @@ using System.Drawing.Printing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Datos.WTNT.Util;
-using Datos.WTNT.Errors;
 using Datos.WTNT.Controls;
-using globalVD = Datos.WTNT.Util.GlobalVariableDeclarations;
-using globalM = Datos.ZendaVia.EntityAttributes.GlobalMethods;
-using globalMT = Datos.ZendaVia.GlobalMethodsTech;
-using globalMNT = Datos.WTNT.Util.GlobalMethodsNT;
 
 
 #endregion Using

@@ -1,18 +1,10 @@
 using System.Windows.Forms;
 using System.Data.Common;
 
-using Datos.WTNT.Components;
-using Datos.WTNT.Main;
 using Datos.WTNT.Util;
-using Datos.WTNT.WTForms;
-using Datos.WTNT.WTEntities;
-using Datos.WTNT.Admin;
 using Datos.WTNT.Controls;
 
-using Datos.ZendaVia.WTForms;
-using Datos.ZendaVia.WTDBManager;
 
-using WindowsUI;
 
 namespace Datos.ZendaVia.Controls
 {

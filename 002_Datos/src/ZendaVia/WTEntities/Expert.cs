@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using System.Data.OleDb;
+using System.Data.Common;
 using Datos.WTNT.Util;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -17,9 +17,9 @@ namespace Datos.ZendaVia.WTEntities
 
         public string ToolOrPartEntityName;       // Name identifier of parent source entity
 
-        private OleDbCommand _SelectCommand;
+        private DbCommand _SelectCommand;
 
-        public override OleDbCommand SelectCommand
+        public override DbCommand SelectCommand
         {
             get
             {

@@ -1,12 +1,7 @@
 using System.Data.Common;
 using System.Windows.Forms;
 
-using Datos.WTNT.Main;
 using Datos.WTNT.Util;
-using Datos.WTNT.WTForms;
-using Datos.WTNT.WTEntities;
-using Datos.ZendaVia.WTDBManager;
-using Datos.WTNT.Admin;
 using System.Xml.XPath;
 
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 
 using Datos.WTNT.Util;
-using Datos.WTNT.WTDefineEnums;
 
 
 

@@ -1,11 +1,8 @@
 namespace Datos.ZendaVia.WTEntities
 {
     using System.Runtime.InteropServices;
-    using Common;
-    using Library;
 
     using Datos.WTNT.Util;
-    using Datos.WTNT.Base;
     using System;
 
     /// <summary>

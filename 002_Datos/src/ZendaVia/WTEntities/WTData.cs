@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 using Datos.WTNT.Util;
 
 namespace Datos.ZendaVia.WTEntities
@@ -28,19 +28,19 @@ namespace Datos.ZendaVia.WTEntities
             set;
         }
 
-        public override OleDbCommand SelectCommand {
+        public override DbCommand SelectCommand {
             get {
-                return new OleDbCommand(String.Format("SELECT MainVersion, Version FROM {0};", TableName), WTDP.WTConnection);
+                return WTDP.GetCommand(String.Format("SELECT MainVersion, Version FROM {0};", TableName));
             }
         }
 
-        protected override OleDbCommand UpdateCommand
+        protected override DbCommand UpdateCommand
         {
             get
             {
                 // No WHERE clause: every row is updated, which relies on the table holding only
                 // one row.
-                return new OleDbCommand(String.Format("UPDATE {0} SET MainVersion=?, Version=?;", TableName), WTDP.WTConnection);
+                return WTDP.GetCommand(String.Format("UPDATE {0} SET MainVersion=?, Version=?;", TableName));
             }
         }
 

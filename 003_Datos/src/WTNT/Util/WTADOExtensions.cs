@@ -426,7 +426,7 @@ namespace Datos.WTNT.Util
         /// Linear scan with case-sensitive names. Indexing a missing ADOX property throws, so this
         /// is checked first.
         /// </summary>
-        private static bool ADOXPropertiesContains(Properties properties, string propName)
+        private static bool ADOXPropertiesContains(ADOX.Properties properties, string propName)
         {
             foreach (Property property in properties)
             {

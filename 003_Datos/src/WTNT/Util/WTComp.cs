@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
+using Marshal = WTCOMPLib.ComObjects;
 using System.Data;
 using System.Drawing;
 using WTCOMPLib;

@@ -11,9 +11,6 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.Win32;
 using Datos.WTNT.Util;
-using Datos.ADOX;
-using Datos.ADODB;
-using Datos.ADOEXT;
 
 
 namespace Datos.WTNT.Util {

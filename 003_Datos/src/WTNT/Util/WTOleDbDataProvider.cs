@@ -7,7 +7,6 @@ using System.Linq;
 using System.IO;
 
 using Microsoft.Win32;
-using Microsoft.VisualBasic.Compatibility.VB6;
 
 namespace Datos.WTNT.Util
 {

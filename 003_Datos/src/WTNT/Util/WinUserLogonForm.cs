@@ -8,7 +8,6 @@ using System.Security.Permissions;
 using System.Security.Principal;
 
 using System.Reflection;
-using Datos.LoggingFramework;
 
 namespace Datos.WTNT.Util
 {

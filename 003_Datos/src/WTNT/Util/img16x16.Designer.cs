@@ -6,10 +6,13 @@ namespace Datos.WTNT.Util {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
+#if LEFT_OUT_COPY
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class img16x16 {
+#endif
+    internal partial class img16x16 {
+#if LEFT_OUT_COPY
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -46,6 +49,7 @@ namespace Datos.WTNT.Util {
                 resourceCulture = value;
             }
         }
+#endif
         
         internal static System.Drawing.Bitmap BC_User {
             get {
@@ -124,11 +128,13 @@ namespace Datos.WTNT.Util {
             }
         }
         
+#if LEFT_OUT_COPY
         internal static System.Drawing.Bitmap btnHelp {
             get {
                 object obj = ResourceManager.GetObject("btnHelp", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+#endif
     }
 }

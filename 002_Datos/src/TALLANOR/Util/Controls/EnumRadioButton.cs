@@ -46,6 +46,7 @@ namespace Datos.WTNT.Util.Controls
 		}
 	}
 
+#if LEFT_OUT_COPY
     [DefaultBindingProperty("CheckedValue")]
     [ComVisible(false)]
     public class IntEnumRadioButton : RadioButton
@@ -90,4 +91,5 @@ namespace Datos.WTNT.Util.Controls
             }
         }
     }
+#endif
 }

@@ -1,4 +1,4 @@
-using WTDNCLib;
+using Marshal = WTCOMPLib.ComObjects;
 using WTCOMPLib;
 using System.Windows.Forms;
 using System.Runtime.InteropServices; 

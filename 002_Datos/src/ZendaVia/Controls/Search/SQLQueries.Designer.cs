@@ -97,7 +97,7 @@ namespace Datos.ZendaVia.Controls.Search {
         
         internal static string ToolLists {
             get {
-                return ResourceManager.GetString("ToolLists", resourceCulture);
+                return "SELECT * FROM (SELECT ToolLists.Nr AS ID, ToolLists.Ident, ToolLists.Descript, ToolLists.NCP, ToolLists.[Order], ToolLists.MachineNr, Machines.Name AS MachineName FROM ToolLists LEFT JOIN Machines ON ToolLists.MachineNr = Machines.Nr) AS TL{0} ORDER BY Ident;"; // SQLQueries.resx is missing: the tool-list search ({0}: the criteria's " WHERE ...")
             }
         }
         

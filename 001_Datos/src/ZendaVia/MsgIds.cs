@@ -1,0 +1,8 @@
+namespace Datos.ZendaVia
+{
+    /// <summary>Texts of ZendaViaApplication.</summary>
+    public enum MsgIds
+    {
+        UserNotFound
+    }
+}

@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace Datos.WTNT.Util
+{
+    /// <summary>Translates the controls of a form or user control (the container).</summary>
+    public interface IFormTranslator
+    {
+        ContainerControl _containerControl { get; set; }
+    }
+}

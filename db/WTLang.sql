@@ -1,0 +1,5 @@
+-- Texts database WTLang.mdb, a SQLite file (the Jet stand-in opens .mde/.mdb/.cat/.pri files as SQLite): sqlite3 FILE < this file.
+-- Tables and columns as the built code reads and writes them ([DBTable]/[DBField*] attributes, SQL text).
+-- Translations: WTLanguage.cs, WTLanguageEntryEntity.cs
+CREATE TABLE Translations ([Application] TEXT, [Object] TEXT, [Name] TEXT, Caption TEXT, ToolTip TEXT,
+    HelpContextID INTEGER, [Key] TEXT PRIMARY KEY);
