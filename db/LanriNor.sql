@@ -1,5 +1,6 @@
 -- Main database LanriNor.mde, a SQLite file (the Jet stand-in opens .mde/.mdb/.cat/.pri files as SQLite): sqlite3 FILE < this file.
--- Tables and columns as the built code reads and writes them ([DBTable]/[DBField*] attributes, SQL text).
+-- Tables and columns as the built code reads and writes them ([DBTable]/[DBField*] attributes, SQL text);
+-- SMALLINT (Jet Integer, read back as Int16) where the code reads a column as short.
 -- Accounts: Account.xpgen.cs, AccountsComboBox.cs, WTGenericQueryProvider.cs
 CREATE TABLE Accounts (Nr INTEGER PRIMARY KEY AUTOINCREMENT, AccountTypeNr INTEGER, Caption TEXT);
 -- ActionTypes: ActionType.xpgen.cs
@@ -14,6 +15,8 @@ CREATE TABLE Addresses (Nr INTEGER PRIMARY KEY, Address TEXT, Caption TEXT, EMai
     [Text] TEXT);
 -- AppRoleRightLinks: UserRolesList.cs
 CREATE TABLE AppRoleRightLinks (AppRightId INTEGER, UserRoleId INTEGER, PRIMARY KEY (UserRoleId, AppRightId));
+-- AppSettings: AppSettings.cs, WTSettings.cs
+CREATE TABLE AppSettings (Setting TEXT PRIMARY KEY, ValB INTEGER, ValC TEXT, ValL INTEGER);
 -- AppUserRights: AppUserRight.cs, UserRoleModel.cs, UserRolesList.cs
 CREATE TABLE AppUserRights (AppRightId INTEGER PRIMARY KEY AUTOINCREMENT, Description TEXT, [Name] TEXT);
 -- AppUserRoleLinks: AppUserRoles.cs, NCFolderStatus.cs, NCObjectVerb.cs, UserRolesList.cs, WTGenericQueryProvider.cs
@@ -21,6 +24,12 @@ CREATE TABLE AppUserRoleLinks (AppUserId INTEGER, UserRoleId INTEGER, PRIMARY KE
 -- AppUserRoles: AppUserRole.cs, AppUserRoles.cs, UserRoleModel.cs, UserRolesList.cs
 CREATE TABLE AppUserRoles (UserRoleId INTEGER PRIMARY KEY AUTOINCREMENT, Description TEXT, DisplayName TEXT,
     UserRole TEXT);
+-- AppUserSelections: AppUserSelections.cs, WTSettings.cs
+CREATE TABLE AppUserSelections (AppUserId INTEGER, Setting TEXT, ValB INTEGER, ValC TEXT, ValL INTEGER,
+    PRIMARY KEY (AppUserId, Setting));
+-- AppUserSettings: AppUserSettings.cs, WTSettings.cs
+CREATE TABLE AppUserSettings (AppUserId INTEGER, Setting TEXT, ValB INTEGER, ValC TEXT, ValL INTEGER,
+    PRIMARY KEY (AppUserId, Setting));
 -- AppUsers: AppUserBase.cs, AppUserRoles.cs, UserRoleModel.cs, UserRolesList.cs
 CREATE TABLE AppUsers (AppUserId INTEGER PRIMARY KEY AUTOINCREMENT, [Comment] TEXT, [Name] TEXT, PHash TEXT);
 -- CAMTools: CAMTools.cs
@@ -47,7 +56,7 @@ CREATE TABLE DataPaths (Nr INTEGER PRIMARY KEY, DataPath TEXT, DisplayName TEXT,
     Pos INTEGER, UpNr INTEGER, WorkstationId INTEGER);
 -- Groups: AllGroups.cs, AllOwners.cs, Catalog.cs, Group.cs, OwnersForCatalogs.cs, ...
 CREATE TABLE Groups (ID INTEGER PRIMARY KEY, Active INTEGER, GroupID INTEGER, Name1 TEXT, Name2 TEXT, Nr INTEGER,
-    OwnerNr INTEGER, Pic BLOB, Pos INTEGER, Rem1 TEXT, Rem2 TEXT, UpperGroup INTEGER, URL TEXT);
+    OwnerNr INTEGER, Pic BLOB, Pos SMALLINT, Rem1 TEXT, Rem2 TEXT, UpperGroup INTEGER, URL TEXT);
 -- IDList: IDListEntry.cs, IDListOfItems.cs, WTID.cs
 CREATE TABLE IDList (ID INTEGER PRIMARY KEY, Param1 TEXT, Pos INTEGER, ToolListNr INTEGER, ToolNr INTEGER);
 -- JobDuplos: WTGenericQueryProvider.cs
@@ -71,6 +80,9 @@ CREATE TABLE Jobs (ID INTEGER PRIMARY KEY, Effort INTEGER, EndDate DATETIME, GDa
 CREATE TABLE LanriNor (MainVersion INTEGER PRIMARY KEY, [Version] INTEGER);
 -- Licenses: Licenses.cs, ModuleLicense.cs
 CREATE TABLE Licenses (Nr INTEGER PRIMARY KEY, DisplayName TEXT, ECLic BLOB, HLID TEXT, Lic TEXT, V INTEGER);
+-- LocalUserSettings: LocalUserSettings.cs, WTSettings.cs
+CREATE TABLE LocalUserSettings (AppUserId INTEGER, Setting TEXT, ValB INTEGER, ValC TEXT, ValL INTEGER,
+    PRIMARY KEY (AppUserId, Setting));
 -- LocationPlaces: LocationPlace.cs, WTGenericQueryProvider.cs
 CREATE TABLE LocationPlaces (ID INTEGER PRIMARY KEY AUTOINCREMENT, DefDuploNr INTEGER, DefTool INTEGER, Dim1 INTEGER,
     Dim2 INTEGER, Dim3 INTEGER, LocationId INTEGER, [Name] TEXT);
@@ -138,7 +150,7 @@ CREATE TABLE NCObjectTypeVerbs (Nr INTEGER PRIMARY KEY AUTOINCREMENT, NCObjectTy
 -- NCObjectTypes: NCOFMultiUse.cs, NCObjectType.cs, NCObjectTypeBase.cs, NCObjectTypesComboBox.cs, WTGenericQueryProvider.cs
 CREATE TABLE NCObjectTypes (Nr INTEGER PRIMARY KEY AUTOINCREMENT, Caption TEXT, Descript TEXT, EnableRCTool INTEGER,
     FileExtension TEXT, FileFormat INTEGER, FileIcon BLOB, FileNameLengthFixed INTEGER, FileNameLengthMax INTEGER,
-    FileNameType INTEGER, FileNameTypeFixed INTEGER, InternalServerType INTEGER, ServerAppName TEXT,
+    FileNameType INTEGER, FileNameTypeFixed INTEGER, InternalServerType SMALLINT, ServerAppName TEXT,
     ServerAppType INTEGER);
 -- NCObjectVerbs: NCObjectVerb.cs
 CREATE TABLE NCObjectVerbs (Nr INTEGER PRIMARY KEY AUTOINCREMENT, Descript TEXT, [Name] TEXT);
@@ -173,7 +185,7 @@ CREATE TABLE NoteToolLists (Nr INTEGER PRIMARY KEY AUTOINCREMENT, NoteText TEXT)
 -- NoteTools: Notes.cs
 CREATE TABLE NoteTools (Nr INTEGER PRIMARY KEY AUTOINCREMENT, NoteText TEXT);
 -- Owner: AllGroups.cs, AllOwners.cs, AllPartPics.cs, Catalog.cs, CatalogsComboBox.cs, ...
-CREATE TABLE Owner (Nr INTEGER PRIMARY KEY, AddressNr INTEGER, Currency TEXT, DAddr1 TEXT, DAddr2 TEXT, DAddr3 TEXT,
+CREATE TABLE Owner (Nr SMALLINT PRIMARY KEY, AddressNr INTEGER, Currency TEXT, DAddr1 TEXT, DAddr2 TEXT, DAddr3 TEXT,
     DAddr4 TEXT, DCond TEXT, Description TEXT, DFax TEXT, DName TEXT, DTel TEXT, Expert INTEGER, OAddr1 TEXT,
     OAddr2 TEXT, OAddr3 TEXT, OAddr4 TEXT, ODate DATETIME, OEmail TEXT, OFax TEXT, OName TEXT, OTel TEXT,
     PriceDate DATETIME, URL TEXT, URLLocalPath TEXT, URLPath TEXT);
@@ -189,12 +201,12 @@ CREATE TABLE Parts (ID INTEGER PRIMARY KEY, Adapt TEXT, Adapter INTEGER, AddOn I
     CLength REAL, Clutch INTEGER, CMainArc REAL, CRadius REAL, Cutter INTEGER, CWidth REAL, Descript TEXT,
     Design TEXT, DMC REAL, DMChange INTEGER, DMConflict REAL, DMMin REAL, DMNose REAL, GroupID INTEGER, Height REAL,
     InfoLink TEXT, InfoLink1 TEXT, InfoLink2 TEXT, ISONORM TEXT, IsUnique INTEGER, KeyWord TEXT, [Length] REAL,
-    MaskNr INTEGER, MasksSubNr INTEGER, MatchC1 INTEGER, MatchC2 INTEGER, MatchC3 INTEGER, MatchCMax1 REAL,
+    MaskNr SMALLINT, MasksSubNr SMALLINT, MatchC1 INTEGER, MatchC2 INTEGER, MatchC3 INTEGER, MatchCMax1 REAL,
     MatchCMax2 REAL, MatchCMax3 REAL, MatchCMin1 REAL, MatchCMin2 REAL, MatchCMin3 REAL, MatchCMode1 INTEGER,
     MatchCMode2 INTEGER, MatchCMode3 INTEGER, MatchM1 INTEGER, MatchMMode1 INTEGER, MatchSize1 REAL,
     MeasurePoint INTEGER, MID TEXT, NameGiving INTEGER, Nbr INTEGER, NeckDia REAL, NonMetric INTEGER, Nr INTEGER,
     OPrice REAL, OStock TEXT, OwnerNr INTEGER, PackageSize INTEGER, PartPicID INTEGER, Rem1 TEXT, Rem2 TEXT,
-    Sense INTEGER, Sort TEXT, SpinArc REAL, SpinDir INTEGER, [Standard] INTEGER, Teeth INTEGER, U1 TEXT, U2 TEXT,
+    Sense INTEGER, Sort TEXT, SpinArc REAL, SpinDir SMALLINT, [Standard] INTEGER, Teeth SMALLINT, U1 TEXT, U2 TEXT,
     U3 TEXT, U4 TEXT, UClass INTEGER, UDisp INTEGER, UID TEXT, UMDate DATETIME, UMin INTEGER, UNorm INTEGER,
     UNr INTEGER, UPlace TEXT, UPrice REAL, UQuant INTEGER, UseLength REAL, USign TEXT, UStock INTEGER,
     WearPart INTEGER, [Weight] REAL, XInfluence REAL, YInfluence REAL, ZConflict REAL, ZInfluence REAL, ZMax REAL,

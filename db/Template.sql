@@ -1,11 +1,12 @@
 -- Catalogue template Template.MDB, a SQLite file (the Jet stand-in opens .mde/.mdb/.cat/.pri files as SQLite): sqlite3 FILE < this file.
--- Tables and columns as the built code reads and writes them ([DBTable]/[DBField*] attributes, SQL text).
+-- Tables and columns as the built code reads and writes them ([DBTable]/[DBField*] attributes, SQL text);
+-- SMALLINT (Jet Integer, read back as Int16) where the code reads a column as short.
 -- Catalog.cs: ExportCat copies it to the new .CAT, ImportCat reads a .CAT of these tables; same columns as in
 -- LanriNor.sql, since the transfer copies the columns both tables have.
 -- WTData: Catalog.cs
 CREATE TABLE WTData (MainVersion INTEGER PRIMARY KEY, [Language] TEXT, [Release] DATETIME, [Version] INTEGER);
 -- Owner: Catalog.cs
-CREATE TABLE Owner (Nr INTEGER PRIMARY KEY, AddressNr INTEGER, Currency TEXT, DAddr1 TEXT, DAddr2 TEXT, DAddr3 TEXT,
+CREATE TABLE Owner (Nr SMALLINT PRIMARY KEY, AddressNr INTEGER, Currency TEXT, DAddr1 TEXT, DAddr2 TEXT, DAddr3 TEXT,
     DAddr4 TEXT, DCond TEXT, Description TEXT, DFax TEXT, DName TEXT, DTel TEXT, Expert INTEGER, OAddr1 TEXT,
     OAddr2 TEXT, OAddr3 TEXT, OAddr4 TEXT, ODate DATETIME, OEmail TEXT, OFax TEXT, OName TEXT, OTel TEXT,
     PriceDate DATETIME, URL TEXT, URLLocalPath TEXT, URLPath TEXT);
@@ -13,7 +14,7 @@ CREATE TABLE Owner (Nr INTEGER PRIMARY KEY, AddressNr INTEGER, Currency TEXT, DA
 CREATE TABLE MatchCodes (ID INTEGER PRIMARY KEY, [Code] TEXT, Nr INTEGER, OwnerNr INTEGER, [Text] TEXT);
 -- Groups: Catalog.cs
 CREATE TABLE Groups (ID INTEGER PRIMARY KEY, Active INTEGER, GroupID INTEGER, Name1 TEXT, Name2 TEXT, Nr INTEGER,
-    OwnerNr INTEGER, Pic BLOB, Pos INTEGER, Rem1 TEXT, Rem2 TEXT, UpperGroup INTEGER, URL TEXT);
+    OwnerNr INTEGER, Pic BLOB, Pos SMALLINT, Rem1 TEXT, Rem2 TEXT, UpperGroup INTEGER, URL TEXT);
 -- PartPics: Catalog.cs
 CREATE TABLE PartPics (ID INTEGER PRIMARY KEY, DXFFullFileName TEXT, MDate DATETIME, Name1 TEXT, Name2 TEXT,
     Nr INTEGER, OwnerNr INTEGER, PicDetail BLOB, PicDraft1 BLOB, PicDraft2 BLOB, Ref1X REAL, Ref1Z REAL, Ref2X REAL,
@@ -39,12 +40,12 @@ CREATE TABLE Parts (ID INTEGER PRIMARY KEY, Adapt TEXT, Adapter INTEGER, AddOn I
     CLength REAL, Clutch INTEGER, CMainArc REAL, CRadius REAL, Cutter INTEGER, CWidth REAL, Descript TEXT,
     Design TEXT, DMC REAL, DMChange INTEGER, DMConflict REAL, DMMin REAL, DMNose REAL, GroupID INTEGER, Height REAL,
     InfoLink TEXT, InfoLink1 TEXT, InfoLink2 TEXT, ISONORM TEXT, IsUnique INTEGER, KeyWord TEXT, [Length] REAL,
-    MaskNr INTEGER, MasksSubNr INTEGER, MatchC1 INTEGER, MatchC2 INTEGER, MatchC3 INTEGER, MatchCMax1 REAL,
+    MaskNr SMALLINT, MasksSubNr SMALLINT, MatchC1 INTEGER, MatchC2 INTEGER, MatchC3 INTEGER, MatchCMax1 REAL,
     MatchCMax2 REAL, MatchCMax3 REAL, MatchCMin1 REAL, MatchCMin2 REAL, MatchCMin3 REAL, MatchCMode1 INTEGER,
     MatchCMode2 INTEGER, MatchCMode3 INTEGER, MatchM1 INTEGER, MatchMMode1 INTEGER, MatchSize1 REAL,
     MeasurePoint INTEGER, MID TEXT, NameGiving INTEGER, Nbr INTEGER, NeckDia REAL, NonMetric INTEGER, Nr INTEGER,
     OPrice REAL, OStock TEXT, OwnerNr INTEGER, PackageSize INTEGER, PartPicID INTEGER, Rem1 TEXT, Rem2 TEXT,
-    Sense INTEGER, Sort TEXT, SpinArc REAL, SpinDir INTEGER, [Standard] INTEGER, Teeth INTEGER, U1 TEXT, U2 TEXT,
+    Sense INTEGER, Sort TEXT, SpinArc REAL, SpinDir SMALLINT, [Standard] INTEGER, Teeth SMALLINT, U1 TEXT, U2 TEXT,
     U3 TEXT, U4 TEXT, UClass INTEGER, UDisp INTEGER, UID TEXT, UMDate DATETIME, UMin INTEGER, UNorm INTEGER,
     UNr INTEGER, UPlace TEXT, UPrice REAL, UQuant INTEGER, UseLength REAL, USign TEXT, UStock INTEGER,
     WearPart INTEGER, [Weight] REAL, XInfluence REAL, YInfluence REAL, ZConflict REAL, ZInfluence REAL, ZMax REAL,

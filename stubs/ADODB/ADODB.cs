@@ -2,7 +2,6 @@
 // Connection/ConnectionClass, Recordset, Fields, Field, Error, the enums and the RecordsetEvents interface and delegates
 // that 003_Datos/src/ADODB/RecordsetEvents_SinkHelper.cs implements. Only the members the code calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -22,7 +21,7 @@ namespace ADODB
 	{
 		internal JetDatabase Db;
 
-		public string ConnectionString { get; set; } = "";
+		public string ConnectionString { get; private set; } = "";
 		public int State => (int)(Db == null ? ObjectStateEnum.adStateClosed : ObjectStateEnum.adStateOpen);
 
 		/// <summary>Jet's errors (missing file, wrong account, ...) come as COMException with Jet's HRESULT, as from ADO.</summary>
@@ -89,12 +88,10 @@ namespace ADODB
 		}
 	}
 
-	public class Fields : IEnumerable
+	public class Fields
 	{
 		readonly Recordset rs;
 		internal Fields(Recordset rs) { this.rs = rs; }
-
-		public int Count => rs.Names.Length;
 
 		public Field this[object Index]
 		{
@@ -105,8 +102,6 @@ namespace ADODB
 				return new Field(rs, i);
 			}
 		}
-
-		public IEnumerator GetEnumerator() => Enumerable.Range(0, Count).Select(i => new Field(rs, i)).GetEnumerator();
 	}
 
 	public class Field
@@ -114,8 +109,6 @@ namespace ADODB
 		readonly Recordset rs;
 		readonly int index;
 		internal Field(Recordset rs, int index) { this.rs = rs; this.index = index; }
-
-		public string Name => rs.Names[index];
 
 		public object Value => rs.Rows.Count > 0 ? rs.Rows[0][index]
 			: throw new COMException("Either BOF or EOF is True, or the current record has been deleted. Requested operation requires a current record.", -2146825267);

@@ -111,11 +111,11 @@ namespace ADODB
 		public SqliteCommand Command(string jetSql, IList<object> values, SqliteTransaction transaction = null)
 		{
 			RefreshLinks();
-			string sql = JetSql.Translate(jetSql ?? "", LinkTarget, out int markers);
-			if (markers > values.Count)
+			string sql = JetSql.Translate(jetSql ?? "", LinkTarget, out List<int> markers);
+			if (markers.Any(k => k >= values.Count))
 				throw new JetException("No value given for one or more required parameters.", JetException.DB_E_PARAMNOTOPTIONAL);
 			var cmd = new SqliteCommand(sql, Sqlite, transaction);
-			for (int i = 0; i < markers; i++) cmd.Parameters.Add(new SqliteParameter { Value = values[i] ?? DBNull.Value });
+			foreach (int k in markers) cmd.Parameters.Add(new SqliteParameter { Value = values[k] ?? DBNull.Value });
 			return cmd;
 		}
 
@@ -162,8 +162,11 @@ namespace ADODB
 
 		public static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
 
-		/// <summary>Each linked file is ATTACHed once; a link name then stands for alias."ForeignName" in the SQL.</summary>
-		void RefreshLinks()
+		/// <summary>
+		/// Each linked file is ATTACHed once; a link name then stands for alias."ForeignName" in the SQL. SQLite attaches
+		/// no file inside a transaction, so this runs before each command and before BEGIN.
+		/// </summary>
+		public void RefreshLinks()
 		{
 			var map = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
 			foreach (var l in Links()) {

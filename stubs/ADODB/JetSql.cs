@@ -15,17 +15,24 @@ namespace ADODB
 		/// <summary>
 		/// Jet -> SQLite: TOP n -> LIMIT n, DELETE * / DELETE t.* -> DELETE, DISTINCTROW -> DISTINCT, &amp; -> ||, [a]![b] -> [a].[b],
 		/// #date# -> 'yyyy-MM-dd HH:mm:ss', "text" -> 'text', [SELECT ...]. AS x -> (SELECT ...) AS x, IsNull( and Left( (SQLite
-		/// keywords) -> Jet_IsNull( / Jet_Left(, a + b of names -> Jet_Plus(a, b). Every parameter marker (? or @name) binds by position, as Jet binds them:
-		/// each becomes ? and is counted in markers. table maps a link name to the table it stands for (null: not a link).
+		/// keywords) -> Jet_IsNull( / Jet_Left(, a + b of names -> Jet_Plus(a, b), UPDATE of a join -> UPDATE with subqueries.
+		/// Every parameter marker (? or @name) binds by position, as Jet binds them: each becomes ?, and markers says which
+		/// parameter each ? takes. table maps a link name to the table it stands for (null: not a link).
 		/// </summary>
-		public static string Translate(string sql, Func<string, string> table, out int markers)
+		public static string Translate(string sql, Func<string, string> table, out List<int> markers)
 		{
-			sql = PlusOfNames.Replace(sql ?? "", m => m.Value.Contains("'") ? m.Value : "Jet_Plus(" + Regex.Replace(m.Value, @"\s*\+\s*", ", ") + ")");
+			markers = new List<int>();
+			int next = 0;
+			return Translate(UpdateOfJoin(sql ?? ""), table, markers, ref next);
+		}
+
+		static string Translate(string sql, Func<string, string> table, List<int> markers, ref int next)
+		{
+			sql = PlusOfNames.Replace(sql, m => m.Value.Contains("'") ? m.Value : "Jet_Plus(" + Regex.Replace(m.Value, @"\s*\+\s*", ", ") + ")");
 			var o = new StringBuilder();
 			var limits = new Stack<KeyValuePair<int, string>>();   // LIMIT n owed by the SELECT at that paren depth
 			int depth = 0, i = 0, n = sql.Length;
 			string prev = "";
-			markers = 0;
 			while (i < n) {
 				char c = sql[i];
 				int j;
@@ -39,8 +46,8 @@ namespace ADODB
 					j = sql.IndexOf(']', i); if (j < 0) j = n - 1;
 					string name = sql.Substring(i + 1, j - i - 1);
 					if (name.StartsWith("SELECT ", StringComparison.OrdinalIgnoreCase) && j + 1 < n && sql[j + 1] == '.') {
-						o.Append('(').Append(Translate(name, table, out int inner)).Append(')');
-						markers += inner; i = j + 2; continue;
+						o.Append('(').Append(Translate(name, table, markers, ref next)).Append(')');
+						i = j + 2; continue;
 					}
 					o.Append((!EndsWith(o, '.') ? table(name) : null) ?? sql.Substring(i, j - i + 1));
 					i = j + 1; prev = name; continue;
@@ -50,9 +57,13 @@ namespace ADODB
 					o.Append('\'').Append(d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)).Append('\'');
 					i = j + 1; continue;
 				}
+				if (c == '?' && i + 1 < n && sql[i + 1] == '#' && (j = sql.IndexOf('#', i + 2)) > 0) {   // ?#k#: parameter k (UpdateOfJoin)
+					markers.Add(int.Parse(sql.Substring(i + 2, j - i - 2)));
+					o.Append('?'); i = j + 1; continue;
+				}
 				if (c == '?' || (c == '@' && i + 1 < n && IsWord(sql[i + 1]))) {
 					for (i++; c == '@' && i < n && IsWord(sql[i]); i++) { }
-					markers++; o.Append('?'); continue;
+					markers.Add(next++); o.Append('?'); continue;
 				}
 				if (c == '&') { o.Append("||"); i++; continue; }
 				if (c == '!' && (i + 1 == n || sql[i + 1] != '=')) { o.Append('.'); i++; continue; }
@@ -84,6 +95,47 @@ namespace ADODB
 			}
 			while (limits.Count > 0) o.Append(" LIMIT ").Append(limits.Pop().Value);
 			return o.ToString();
+		}
+
+		const string UpdatePattern = @"^\s*UPDATE\s+(?<from>.*\bJOIN\b.*?)\s+SET\s+(?<set>.*?)(?:\s+WHERE\s+(?<where>.*?))?\s*;?\s*$";
+		static readonly Regex Marker = new Regex(@"'(?:[^']|'')*'|""(?:[^""]|"""")*""|\[[^\]]*\]|\?|@\w+");
+
+		/// <summary>
+		/// Jet's UPDATE of a join, UPDATE a AS t INNER JOIN b ON ... SET t.x = b.y, ... [WHERE w], in SQLite's terms:
+		/// UPDATE a AS jet_target SET x = (SELECT b.y FROM (the join) WHERE t.rowid = jet_target.rowid [AND (w)]), ...
+		/// WHERE jet_target.rowid IN (SELECT t.rowid FROM (the join) [WHERE w]). The updated table is the one the first SET
+		/// column is qualified with. The markers are numbered first (?#k#), as w comes more than once.
+		/// </summary>
+		static string UpdateOfJoin(string sql)
+		{
+			var m = Regex.Match(sql, UpdatePattern, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+			var q = m.Success ? Regex.Match(m.Groups["set"].Value, @"^(\[[^\]]+\]|\w+)\.") : Match.Empty;
+			if (!q.Success) return sql;
+			int k = 0;
+			m = Regex.Match(Marker.Replace(sql, x => x.Value[0] == '?' || x.Value[0] == '@' ? $"?#{k++}#" : x.Value), UpdatePattern,
+				RegexOptions.IgnoreCase | RegexOptions.Singleline);
+			string t = q.Groups[1].Value, from = m.Groups["from"].Value, where = m.Groups["where"].Success ? m.Groups["where"].Value : null;
+			var alias = Regex.Match(from, @"(\[[^\]]+\]|\w+)\s+(?:AS\s+)?" + Regex.Escape(t) + @"(?![\w\]])", RegexOptions.IgnoreCase);
+			string target = alias.Success && !Regex.IsMatch(alias.Groups[1].Value, "^(JOIN|ON|AND|OR)$", RegexOptions.IgnoreCase) ? alias.Groups[1].Value : t;
+			var sets = new List<string>();
+			foreach (string a in SplitTop(m.Groups["set"].Value, ',')) {
+				int eq = a.IndexOf('=');
+				string col = Regex.Replace(a.Substring(0, eq).Trim(), "^" + Regex.Escape(t) + @"\.", "");
+				sets.Add($"{col} = (SELECT {a.Substring(eq + 1).Trim()} FROM {from} WHERE {t}.rowid = jet_target.rowid{(where == null ? "" : $" AND ({where})")})");
+			}
+			return $"UPDATE {target} AS jet_target SET {string.Join(", ", sets)} WHERE jet_target.rowid IN (SELECT {t}.rowid FROM {from}{(where == null ? "" : $" WHERE {where}")})";
+		}
+
+		static IEnumerable<string> SplitTop(string s, char sep)
+		{
+			int depth = 0, start = 0;
+			for (int i = 0; i < s.Length; i++) {
+				if (s[i] == '\'' || s[i] == '"') { i = EndOfQuoted(s, i) - 1; continue; }
+				if (s[i] == '(') depth++;
+				else if (s[i] == ')') depth--;
+				else if (s[i] == sep && depth == 0) { yield return s.Substring(start, i - start); start = i + 1; }
+			}
+			yield return s.Substring(start);
 		}
 
 		/// <summary>a + b (+ ...) of plain names: Jet's + joins texts and adds numbers, SQLite's only adds; a quoted text is skipped whole.</summary>

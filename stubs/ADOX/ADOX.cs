@@ -53,8 +53,6 @@ namespace ADOX
 				links.TryGetValue((string)r["TABLE_NAME"], out string[] l) ? l : null)).ToList();
 		}
 
-		public int Count => items.Count;
-
 		public Table this[object Item] => Find(Item) ?? throw NotFound();
 
 		Table Find(object item) => item is string s ? items.FirstOrDefault(t => string.Equals(t.Name, s, StringComparison.OrdinalIgnoreCase)) : items[Convert.ToInt32(item)];

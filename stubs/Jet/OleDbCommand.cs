@@ -16,7 +16,6 @@ namespace System.Data.OleDb
 		readonly OleDbParameterCollection parameters = new OleDbParameterCollection();
 
 		public OleDbCommand() { }
-		public OleDbCommand(string cmdText) { commandText = cmdText; }
 		public OleDbCommand(string cmdText, OleDbConnection connection) { commandText = cmdText; Connection = connection; }
 		public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction) : this(cmdText, connection) { Transaction = transaction; }
 
@@ -55,8 +54,6 @@ namespace System.Data.OleDb
 		public override int ExecuteNonQuery() => Run(c => { using (c) return c.ExecuteNonQuery(); });
 		public override object ExecuteScalar() => Run(c => { using (c) return JetDatabase.JetValue(c.ExecuteScalar()); });
 		protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => Run(c => new OleDbDataReader(c.ExecuteReader(behavior), c));
-		public new OleDbDataReader ExecuteReader() => (OleDbDataReader)ExecuteDbDataReader(CommandBehavior.Default);
-		public new OleDbDataReader ExecuteReader(CommandBehavior behavior) => (OleDbDataReader)ExecuteDbDataReader(behavior);
 
 		public OleDbCommand Clone()
 		{

@@ -7,7 +7,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-	public sealed class OleDbConnection : DbConnection, ICloneable
+	public sealed class OleDbConnection : DbConnection
 	{
 		string connectionString = "";
 		internal JetDatabase Db;
@@ -49,7 +49,11 @@ namespace System.Data.OleDb
 		internal JetDatabase OpenDb => Db ?? throw new InvalidOperationException("The connection's current state is closed.");
 
 		public new OleDbTransaction BeginTransaction() => (OleDbTransaction)BeginDbTransaction(IsolationLevel.ReadCommitted);
-		protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => new OleDbTransaction(this, OpenDb.Sqlite.BeginTransaction());
+		protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
+		{
+			OpenDb.RefreshLinks();
+			return new OleDbTransaction(this, Db.Sqlite.BeginTransaction());
+		}
 
 		public new OleDbCommand CreateCommand() => new OleDbCommand(null, this);
 		protected override DbCommand CreateDbCommand() => CreateCommand();
@@ -74,8 +78,6 @@ namespace System.Data.OleDb
 				return GetOleDbSchemaTable(OleDbSchemaGuid.Columns, restrictionValues);
 			return restrictionValues == null ? OpenDb.Sqlite.GetSchema(collectionName) : OpenDb.Sqlite.GetSchema(collectionName, restrictionValues);
 		}
-
-		object ICloneable.Clone() => new OleDbConnection(connectionString);
 	}
 
 	public sealed class OleDbTransaction : DbTransaction

@@ -8,7 +8,6 @@ namespace System.Data.OleDb
 	{
 		public OleDbDataAdapter() { }
 		public OleDbDataAdapter(OleDbCommand selectCommand) { SelectCommand = selectCommand; }
-		public OleDbDataAdapter(string selectCommandText, OleDbConnection selectConnection) : this(new OleDbCommand(selectCommandText, selectConnection)) { }
 
 		/// <summary>Raised before each row is written; OleDbCommandBuilder supplies the missing INSERT/UPDATE/DELETE here.</summary>
 		public event EventHandler<RowUpdatingEventArgs> RowUpdating;

@@ -52,7 +52,7 @@ namespace Datos.WTToolExport
             // 
             // btnTool
             // 
-            this.btnTool.Image = ((System.Drawing.Image)(resources.GetObject("btnTool.Image")));
+            this.btnTool.Image = new System.Drawing.Bitmap(16, 16) /* "btnTool.Image": MainMenuForm.resx is missing, blank placeholder */;
             this.btnTool.Location = new System.Drawing.Point(6, 39);
             this.btnTool.Name = "btnTool";
             this.btnTool.Size = new System.Drawing.Size(108, 105);
@@ -83,7 +83,7 @@ namespace Datos.WTToolExport
             // 
             // btnToolList
             // 
-            this.btnToolList.Image = ((System.Drawing.Image)(resources.GetObject("btnToolList.Image")));
+            this.btnToolList.Image = new System.Drawing.Bitmap(16, 16) /* "btnToolList.Image": MainMenuForm.resx is missing, blank placeholder */;
             this.btnToolList.Location = new System.Drawing.Point(6, 39);
             this.btnToolList.Name = "btnToolList";
             this.btnToolList.Size = new System.Drawing.Size(108, 105);
@@ -114,7 +114,7 @@ namespace Datos.WTToolExport
             // 
             // btnMachine
             // 
-            this.btnMachine.Image = ((System.Drawing.Image)(resources.GetObject("btnMachine.Image")));
+            this.btnMachine.Image = new System.Drawing.Bitmap(16, 16) /* "btnMachine.Image": MainMenuForm.resx is missing, blank placeholder */;
             this.btnMachine.Location = new System.Drawing.Point(6, 39);
             this.btnMachine.Name = "btnMachine";
             this.btnMachine.Size = new System.Drawing.Size(108, 105);
@@ -131,7 +131,7 @@ namespace Datos.WTToolExport
             this.Controls.Add(this.gbxToolList);
             this.Controls.Add(this.gbxTool);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = System.Drawing.Icon.FromHandle(new System.Drawing.Bitmap(16, 16).GetHicon()) /* "$this.Icon": MainMenuForm.resx is missing, blank placeholder */;
             this.MaximizeBox = false;
             this.MaximumSize = new System.Drawing.Size(388, 184);
             this.MinimizeBox = false;

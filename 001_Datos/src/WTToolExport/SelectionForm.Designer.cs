@@ -63,7 +63,7 @@ namespace Datos.WTToolExport
             this.chkAutoFilter.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.chkAutoFilter.Appearance = System.Windows.Forms.Appearance.Button;
             this.chkAutoFilter.AutoSize = true;
-            this.chkAutoFilter.Image = ((System.Drawing.Image)(resources.GetObject("chkAutoFilter.Image")));
+            this.chkAutoFilter.Image = new System.Drawing.Bitmap(16, 16) /* "chkAutoFilter.Image": SelectionForm.resx is missing, blank placeholder */;
             this.chkAutoFilter.Location = new System.Drawing.Point(685, 101);
             this.chkAutoFilter.Name = "chkAutoFilter";
             this.chkAutoFilter.Size = new System.Drawing.Size(22, 22);

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using Datos.WTNT.Controls;
 using Datos.WTNT.Util;
 using Datos.WTToolExport.Properties;
-using Datos.WTNT.Printing;
-using Datos.WTNT.Reporting;
 using System.Reflection;
 
 namespace Datos.WTToolExport

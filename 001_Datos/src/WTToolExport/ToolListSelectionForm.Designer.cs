@@ -367,7 +367,7 @@ namespace Datos.WTToolExport {
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.ClientSize = new System.Drawing.Size(708, 325);
             this.Controls.Add(this.pnlTableMain);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = System.Drawing.Icon.FromHandle(new System.Drawing.Bitmap(16, 16).GetHicon()) /* "$this.Icon": ToolListSelectionForm.resx is missing, blank placeholder */;
             this.MaximumSize = new System.Drawing.Size(714, 10000);
             this.MinimumSize = new System.Drawing.Size(714, 300);
             this.Name = "ToolListSelectionForm";

@@ -361,7 +361,7 @@ namespace Datos.ZendaVia
                 {
                     using (var srcDS = srcQuery.Length > 0 ? 
                                        ((WTDataProvider)WTDPCat).OpenDataset(string.Format(srcQuery, ListAsString(StringExtensions.PrefixNames(tableName + ".", insertFieldsList.ToArray())))) :
-                                       WTDPCat.OpenDataset(maxChunkCommandBuilder.GetSelectCommand(where,limit: Math.Min(chunk_size, allRecordsCountInCatalog - startingRecord), offset: startingRecord)))
+                                       WTDPCat.OpenDataset(maxChunkCommandBuilder.GetSelectCommand(where,chunk_size: Math.Min(chunk_size, allRecordsCountInCatalog - startingRecord), offset: startingRecord)))
                     {
 
                         var firstRecordIdInSrc = 0;

@@ -164,7 +164,7 @@ namespace Datos.ZendaVia
 				new BindingFormat("User", this.txt_User),
 				new BindingFormat("Description", this.txt_Description),
 				new BindingFormat("UNI", this.txt_UNI),
-				new BindingFormat("MatClassNrAsInt", this.cboClassNr, BoundContentCheckMode.IntegerNullableZero),
+				new BindingFormat("MatClassNrAsInt", this.cboClassNr),
 				new BindingFormat("Nr", this.txt_Nr)
 			};
 

@@ -35,7 +35,7 @@ namespace Datos.ZendaVia
             if (SelectedRole == null) return;
             filling = true;
             for (int i = 0; i < allRights.Count; i++)
-                clbRights.SetItemChecked(i, SelectedRole.AppUserRights.GetItemById(allRights[i].Nr) != null);
+                clbRights.SetItemChecked(i, SelectedRole.AppUserRights.GetItemById(allRights[i].AppRightId) != null);
             filling = false;
         }
 
@@ -44,7 +44,7 @@ namespace Datos.ZendaVia
             if (filling || SelectedRole == null) return;
             AppUserRights rights = SelectedRole.AppUserRights;
             if (e.NewValue == CheckState.Checked) rights.DBAdd(allRights[e.Index]);
-            else rights.DBRemove(rights.GetItemById(allRights[e.Index].Nr));
+            else rights.DBRemove(rights.GetItemById(allRights[e.Index].AppRightId));
         }
 
         private void btnClose_Click(object sender, EventArgs e) { this.Close(); }

@@ -36,8 +36,8 @@ namespace Datos.ZendaVia
             lstRoleUsers.DataSource = null;
             lstOtherUsers.DataSource = null;
             if (SelectedRole == null) return;
-            roleUsers.Load(SelectedRole.Nr);
-            AppUserRoleNILUsers otherUsers = new AppUserRoleNILUsers(WTDP, SelectedRole.Nr);
+            roleUsers.Load(SelectedRole.UserRoleId);
+            AppUserRoleNILUsers otherUsers = new AppUserRoleNILUsers(WTDP, SelectedRole.UserRoleId);
             otherUsers.Load();
             lstRoleUsers.DataSource = roleUsers.ToArray();
             lstOtherUsers.DataSource = otherUsers;

@@ -45,7 +45,7 @@ namespace Datos.ZendaVia.WTEntities
                 // provider, locationType is left unchanged.
                 if (WTDP != null)
                 {
-                    locationType = new LocationTypeEntity(WTDP, (Int64)_LocationTypeId);
+                    locationType = new LocationTypeEntity(WTDP, _LocationTypeId);
                     locationType.FillData(true);
                 }
             }

@@ -569,7 +569,7 @@ namespace Datos.ZendaVia.WTEntities
             // With no row the fallback 1 makes the first duplicate number 2.
             int maxNr = 1;
             // toolNr is an int, so formatting it into the SQL text cannot inject SQL.
-            using (WTDataSet wtds = wtdp.OpenDataset(String.Format("SELECT Max(ToolDuplos.DuploNr) AS MaxOfDuploNr FROM ToolDuplos WHERE ToolNr = {0};", toolNr), null))
+            using (WTDataSet wtds = wtdp.OpenDataset(String.Format("SELECT Max(ToolDuplos.DuploNr) AS MaxOfDuploNr FROM ToolDuplos WHERE ToolNr = {0};", toolNr)))
             {
                 if (!wtds.IsEmpty())
                 {

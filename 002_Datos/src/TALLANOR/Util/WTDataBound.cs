@@ -2,12 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 using System.Reflection;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using NLog;
 
 using System.Diagnostics;
 
@@ -89,19 +88,19 @@ namespace Datos.WTNT.Util
         /// Commands belong to the shared descriptor. Parameter values are overwritten before each
         /// execution, so every assign step must stay right before its execute.
         /// </summary>
-        public virtual OleDbCommand SelectCommand
+        public virtual DbCommand SelectCommand
         {
             get { return DBMeta.SelectCommand; }
         }
-        protected virtual OleDbCommand UpdateCommand
+        protected virtual DbCommand UpdateCommand
         {
             get { return DBMeta.UpdateCommand; }
         }
-        protected virtual OleDbCommand DeleteCommand
+        protected virtual DbCommand DeleteCommand
         {
             get { return DBMeta.DeleteCommand; }
         }
-        protected virtual OleDbCommand InsertCommand
+        protected virtual DbCommand InsertCommand
         {
             get { return DBMeta.InsertCommand; }
         }
@@ -311,14 +310,14 @@ namespace Datos.WTNT.Util
         /// The command runs on the provider's connection. Parameter definitions come from the
         /// provider's metadata configuration for tableName.
         /// </summary>
-        protected OleDbCommand InitializeCommand(String query, String tableName, String[] paramNames)
+        protected DbCommand InitializeCommand(String query, String tableName, String[] paramNames)
         {
-            OleDbCommand cmd = new OleDbCommand(query, WTDP.WTConnection);
-            WTDP.DBMetaCfg.AddCommandParameters(cmd, tableName, paramNames);
+            DbCommand cmd = WTDP.GetCommand(query);
+            WTDP.AddCommandParameters(cmd, tableName, paramNames);
             return cmd;
         }
 
-        protected virtual OleDbCommand InitializeSelectCommand()
+        protected virtual DbCommand InitializeSelectCommand()
         {
             return InitializeCommand( GetSelectQuery(), GetTableName(), GetSelectParamNames() );
         }
@@ -497,14 +496,14 @@ namespace Datos.WTNT.Util
         /// <summary>
         /// Names are unwrapped before lookup. A parameter the command lacks is skipped silently.
         /// </summary>
-        protected void AssignValueToCommandParameter(OleDbCommand cmd, String paramName, Object value)
+        protected void AssignValueToCommandParameter(DbCommand cmd, String paramName, Object value)
         {
             paramName = DBMetaConfigReader.UnwrapFName(paramName);
             if (cmd.Parameters.Contains(paramName))
                 cmd.Parameters[paramName].Value = value;
         }
 
-        protected void AssignValueToCommandParameter(OleDbCommand cmd, String paramName)
+        protected void AssignValueToCommandParameter(DbCommand cmd, String paramName)
         {
             AssignValueToCommandParameter(cmd, paramName, this.GetFieldOrPropertyValueByName (paramName));
         }
@@ -668,7 +667,7 @@ namespace Datos.WTNT.Util
 
         public virtual void DBDeleteAll()
         {
-            OleDbCommand cmd = new OleDbCommand("DELETE * FROM " + GetTableName() + ";", WTDP.WTConnection);
+            DbCommand cmd = WTDP.GetCommand("DELETE * FROM " + GetTableName() + ";");
             cmd.ExecuteNonQuery();
         }
 
@@ -744,7 +743,7 @@ namespace Datos.WTNT.Util
         /// zero-length byte arrays are sent as DBNull. Parameters with no matching property keep
         /// the value they already held.
         /// </summary>
-        protected virtual void AssignValuesToCommandParameters(OleDbCommand cmd)
+        protected virtual void AssignValuesToCommandParameters(DbCommand cmd)
         {
 
             String fieldName = "";
@@ -835,9 +834,9 @@ namespace Datos.WTNT.Util
         /// Max over the key column returns NULL on an empty table, which GetLastKey treats as not
         /// found.
         /// </summary>
-        protected OleDbCommand GetLastKeyCommand()
+        protected virtual DbCommand GetLastKeyCommand()
         {
-            return new OleDbCommand("SELECT Max(" + GetKeyName() + ") AS LastKey FROM " + GetTableName() + ";", WTDP.WTConnection);
+            return WTDP.GetCommand("SELECT Max(" + GetKeyName() + ") AS LastKey FROM " + GetTableName() + ";");
         }
 
         public virtual int GetLastKey()
@@ -850,7 +849,7 @@ namespace Datos.WTNT.Util
             return GetLastKey(GetLastKeyCommand(), raiseExceptionIfNotFound);
         }
 
-        public virtual int GetLastKey(OleDbCommand cmd)
+        public virtual int GetLastKey(DbCommand cmd)
         {
             return GetLastKey(cmd, true);
         }
@@ -859,7 +858,7 @@ namespace Datos.WTNT.Util
         /// An empty table throws WTRecordNotFoundException or returns 0, depending on the flag. A
         /// maximum outside the Int32 range makes Convert.ToInt32 throw OverflowException.
         /// </summary>
-        public virtual int GetLastKey(OleDbCommand cmd, bool raiseExceptionIfNotFound)
+        public virtual int GetLastKey(DbCommand cmd, bool raiseExceptionIfNotFound)
         {
             using (var ds = WTDP.OpenDataset(cmd))
             {
@@ -870,6 +869,23 @@ namespace Datos.WTNT.Util
                 }
                 return Convert.ToInt32(ds.GetDefaultTable().Rows[0][0]);
             }
+        }
+
+        /// <summary>
+        /// The form the newer entities call: the largest key (selectQuery, when given, replaces the
+        /// Max query), read on the given connection and transaction, which is committed afterwards
+        /// when commitTransaction is set. An empty table gives 0. The key is always read from the
+        /// database, so forceRefresh changes nothing here.
+        /// </summary>
+        public virtual int GetLastKey(string selectQuery = null, bool forceRefresh = false, DbConnection useProvidedConnection = null, DbTransaction useProvidedTransaction = null, bool commitTransaction = false)
+        {
+            int lastKey;
+            using (var ds = WTDP.OpenDataset(selectQuery == null ? GetLastKeyCommand() : WTDP.GetCommand(selectQuery), useProvidedConnection, useProvidedTransaction))
+            {
+                lastKey = (ds.IsEmpty() || ds.GetDefaultTable().Rows[0][0] == DBNull.Value) ? 0 : Convert.ToInt32(ds.GetDefaultTable().Rows[0][0]);
+            }
+            if (commitTransaction) useProvidedTransaction.Commit();
+            return lastKey;
         }
 
         #endregion

@@ -87,6 +87,22 @@ namespace Datos.WTNT.Util
 
         }
 
+
+        /// <summary>
+        /// The running watch of this id (see GetWTStopWatchRunning).
+        /// </summary>
+        public static WTStopWatch GetRunning(string WTStopWatchId)
+        {
+            return GetWTStopWatchRunning(WTStopWatchId);
+        }
+
+        /// <summary>
+        /// The watch of this id (see GetWTStopWatch).
+        /// </summary>
+        public static WTStopWatch Get(string WTStopWatchId)
+        {
+            return GetWTStopWatch(null, WTStopWatchId);
+        }
         
         /// <summary>
         /// Clears the lap counters but not the elapsed time. If the watch was stopped without

@@ -1,5 +1,4 @@
 using Datos.WTNT.Util;
-using WTUtil;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

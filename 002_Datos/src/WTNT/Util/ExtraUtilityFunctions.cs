@@ -53,7 +53,7 @@ namespace Datos.WTNT.Util
 			{
 				// Every instance is built from the same WTDataProvider.GetInstance() result; only
 				// the application name differs between entries.
-				this[appName] = new WTLanguage(WTDataProvider.GetInstance(), appName);
+				this[appName] = WTLanguage.GetInstance(WTDataProvider.GetDefaultInstance(), appName);
 			}
 
 			return this[appName];

@@ -71,5 +71,58 @@ namespace Datos.WTNT.Util
           return query.Substring(start, 30);
            return query.Substring(start);
         }
+        /// <summary>
+        /// "'a b'" or "\"a b\"" gives "a b"; text without matching quotes at both ends stays as is.
+        /// </summary>
+        public static string UnwrapQuotes(this string str)
+        {
+            if (str.Length >= 2 && (str[0] == '\'' || str[0] == '"') && str[str.Length - 1] == str[0])
+                return str.Substring(1, str.Length - 2);
+            return str;
+        }
+
+        /// <summary>
+        /// A field name in square brackets: "Nr" gives "[Nr]"; "[Nr]" stays as is.
+        /// </summary>
+        public static string WrapSquareBrackets(this string str)
+        {
+            return (str.StartsWith("[") && str.EndsWith("]")) ? str : "[" + str + "]";
+        }
+
+        /// <summary>
+        /// "[Nr]" gives "Nr"; a name without brackets stays as is.
+        /// </summary>
+        public static string UnwrapSquareBrackets(this string str)
+        {
+            return (str.StartsWith("[") && str.EndsWith("]")) ? str.Substring(1, str.Length - 2) : str;
+        }
+
+        /// <summary>
+        /// The word after the first keyword (case-insensitive) up to a blank, "(" or ";":
+        /// "INSERT INTO Tools (Nr) ..." with "INSERT INTO" gives "Tools"; "" when the keyword is missing.
+        /// </summary>
+        public static string GetTokenAfter(this string str, string keyword)
+        {
+            int start = str.IndexOf(keyword, StringComparison.OrdinalIgnoreCase);
+            if (start < 0)
+                return "";
+            string rest = str.Substring(start + keyword.Length).TrimStart();
+            int end = rest.IndexOfAny(new char[] { ' ', '\t', '\r', '\n', '(', ';' });
+            return end < 0 ? rest : rest.Substring(0, end);
+        }
+
+        /// <summary>
+        /// The trimmed text between the first startText and the next endText (case-insensitive):
+        /// "SELECT a, b FROM T" with "SELECT", "FROM" gives "a, b"; "" when either is missing.
+        /// </summary>
+        public static string GetTextBetween(this string str, string startText, string endText)
+        {
+            int start = str.IndexOf(startText, StringComparison.OrdinalIgnoreCase);
+            if (start < 0)
+                return "";
+            start += startText.Length;
+            int end = str.IndexOf(endText, start, StringComparison.OrdinalIgnoreCase);
+            return end < 0 ? "" : str.Substring(start, end - start).Trim();
+        }
     }
 }

@@ -124,6 +124,23 @@ namespace Datos.WTNT.Util
 			get { return GetIntSetting("ActiveNCFolderNr"); }
 			set { SetSetting("ActiveNCFolderNr", value); }
 		}
+		/// <summary>
+		/// The session's id; a new GUID is stored on first read.
+		/// </summary>
+		public string WTGUID {
+			get {
+				if (GetStringSetting("WTGUID") == null) SetSetting("WTGUID", System.Guid.NewGuid().ToString());
+				return GetStringSetting("WTGUID");
+			}
+			set { SetSetting("WTGUID", value); }
+		}
+		/// <summary>
+		/// Serial number of the dongle found by the last licence check.
+		/// </summary>
+		public string SentinelSerial {
+			get { return GetStringSetting("SentinelSerial"); }
+			set { SetSetting("SentinelSerial", value); }
+		}
 		public string UserName {
 			get { return GetStringSetting("UserName"); }
 			set { SetSetting("UserName", value); }

@@ -254,7 +254,7 @@ namespace Datos.WTNT.Util
 	{
 		public string Name;
 		public string ColumnName;
-		public System.Data.OleDb.OleDbType Type;
+		public System.Data.DbType Type;
 		public object Value;
 		public int Length;
 		public bool Required;
@@ -272,12 +272,12 @@ namespace Datos.WTNT.Util
 		/// <summary>
 		/// Value stays null until a constructor that takes a value, or the caller, sets it.
 		/// </summary>
-		public QueryParametersDefinition(string name, System.Data.OleDb.OleDbType type, int length) : this(name, null)
+		public QueryParametersDefinition(string name, System.Data.DbType type, int length) : this(name, null)
 		{
 			Type = type;
 			Length = length;
 		}
-		public QueryParametersDefinition(string name, System.Data.OleDb.OleDbType type, int length, object value) : this(name, type, length)
+		public QueryParametersDefinition(string name, System.Data.DbType type, int length, object value) : this(name, type, length)
 		{
 			Value = value;
 		}
@@ -285,7 +285,7 @@ namespace Datos.WTNT.Util
 		/// Use this form when the parameter name differs from the column it maps to; the other
 		/// constructors assume they are the same.
 		/// </summary>
-		public QueryParametersDefinition(string name, System.Data.OleDb.OleDbType type, int length, string columnName, object value) : this(name, type, length, value)
+		public QueryParametersDefinition(string name, System.Data.DbType type, int length, string columnName, object value) : this(name, type, length, value)
 		{
 			ColumnName = columnName;
 		}

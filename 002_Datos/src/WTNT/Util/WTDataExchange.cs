@@ -39,14 +39,14 @@ namespace Datos.WTNT.Util
 
             if (updateQuery != "")
             {
-                if (!wtDP.IsConnectionActive()) wtDP.WTConnection.Open();
+                if (!wtDP.IsConnectionActive) wtDP.WTConnection.Open();
                 OleDbCommand oleDbCmd;
                 // The trailing comma is removed: "A=?,B=?," becomes "UPDATE UserSettings SET
                 // A=?,B=? WHERE UserID = ?;".
                 String query = "UPDATE UserSettings SET "
                     + updateQuery.Remove(updateQuery.Length - 1)
                     + " WHERE UserID = ?;";
-                oleDbCmd = new OleDbCommand(query, wtDP.WTConnection);
+                oleDbCmd = new OleDbCommand(query, (OleDbConnection)wtDP.WTConnection);
                 foreach (object value in values)
                 {
                     // OLE DB parameters bind by position, so they must be added in the same order

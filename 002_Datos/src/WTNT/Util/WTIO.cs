@@ -76,5 +76,10 @@ namespace Datos.WTNT.Util
         /// Folder of this assembly's file, not the process working directory.
         /// </summary>
         public static string CurrentDir { get { return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location); } }
+
+        /// <summary>
+        /// The LanriNor installation folder, registry value WTAppPath under the LanriNor root ("" when not set).
+        /// </summary>
+        public static string CurrentLanriNorRootDirectory { get { return Convert.ToString(Microsoft.Win32.Registry.GetValue(WTConst.LanriNor_RegistryRoot, WTConst.LanriNorApp_RegistryKey, "")); } }
     }
 }

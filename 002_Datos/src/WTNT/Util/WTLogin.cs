@@ -44,7 +44,7 @@ namespace Datos.WTNT.Util
             ResMngr = new ResourceManager("Datos.WTReporting.Util.WTLogin", Assembly.GetExecutingAssembly());
         }
 
-        protected WTLogin(string username)
+        public WTLogin(string username)
             : this()
         {
             UserName = username;
@@ -58,12 +58,19 @@ namespace Datos.WTNT.Util
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Raised on OK with the entered user name and password.
+        /// </summary>
+        public event EventHandler<ValueEventArgs<UserLoginData>> DataCommitted;
+
         private void btnOk_Click(object sender, EventArgs e)
         {
             DialogResult = DialogResult.OK;
-            // Caller is set only by the ICaller constructor, so OK requires that constructor to
-            // have been used.
-            this.Caller.Update(new UserLoginData(this.tbUser.Text, this.tbPassword.Text));
+            UserLoginData data = new UserLoginData(this.tbUser.Text, this.tbPassword.Text);
+            if (DataCommitted != null) DataCommitted(this, new ValueEventArgs<UserLoginData>(data));
+            // Caller is set only by the ICaller constructor; the user-name constructor reports
+            // through DataCommitted instead.
+            if (this.Caller != null) this.Caller.Update(data);
             Close();
         }
 

@@ -88,8 +88,8 @@ namespace Datos.WTNT.Util
             RemoveGarbage();
             foreach (System.Windows.Forms.Form f in this)
                 if (f != null && !f.IsDisposed)
-                    if (f is WTLib.WTForm)
-                        ((WTLib.WTForm)f).CancelForm();
+                    if (f is WTForm)
+                        ((WTForm)f).CancelForm();
         }
 
 

@@ -35,7 +35,7 @@ namespace Datos.ZendaVia.Controls
 
         public virtual void LoadData(string query)
         {
-            LoadData(WTNT.Util.WTDataProvider.GetInstance().OpenDataTable(query));
+            LoadData(WTNT.Util.WTDataProvider.GetDefaultInstance().OpenDataTable(query));
         }
 
         public override void LoadData(WTNT.Util.WTDataProvider wtdp)

@@ -11,6 +11,9 @@ namespace Datos.ZendaVia.WTEntities
     [DBTable("Masks", KeyName = "Nr")]
     public class Mask : MaskBase, IUpdatableFromCat
     {
+        /// <summary>Numbers of the masks whose cutting data take one tooth (CutData.Teeth).</summary>
+        public const int ManualInput = 5, MachineRunning = 6, ToolData = 7;
+
         #region Properties
         /// <summary>
         /// Every property in this region needs a matching assignment in ReplaceDataFromCatalog.

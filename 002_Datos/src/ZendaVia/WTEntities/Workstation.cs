@@ -29,7 +29,7 @@ namespace Datos.ZendaVia.WTEntities
         public short FontSize { get { return _FontSize; } set { if (value != _FontSize) { _FontSize = value; OnPropertyChanged("FontSize"); } } }
         private short _FontSize;
 
-        public override WTDataProvider WTDP { get { return WTDataProvider.GetInstance(); } set { base.WTDP = value; } }
+        public override WTDataProvider WTDP { get { return WTDataProvider.GetDefaultInstance(); } set { base.WTDP = value; } }
         public const String NewGenericNamePrefix = "PC-";
         private static string _CurrentWorkstationName;
 

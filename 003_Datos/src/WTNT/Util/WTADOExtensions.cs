@@ -201,7 +201,7 @@ namespace Datos.WTNT.Util
         /// The name must match exactly, case included. Returns the linked file path, or the
         /// provider string when the path is empty, or null when no table has that name.
         /// </summary>
-        public static string GetTableLink(string targetAccessDB, string tableName)
+        public static string GetTableLink(this string targetAccessDB, string tableName)
         {
             var catDB = new CatalogClass();
 

@@ -72,12 +72,12 @@ namespace Datos.WTNT.Util
 		public override long DBInsert(out int affected)
 		{
 			int newKey = 0;
-			DbConnection cnn = WTDP.GetConnection(singleInstance: true);
+			DbConnection cnn = WTDP.GetConnection(true);
 			DbTransaction trn = cnn.BeginTransaction(); 
 			newKey = GetLastKey(selectQuery: null, forceRefresh: false, useProvidedConnection: cnn, useProvidedTransaction: trn) + 1; // Use provided cnn in order to keep a unique lock
 			SetKeyValue(newKey);
 			AssignValuesToInsertParameters();
-			affected = WTDP.ExecuteNonQuery(InsertCommand, useProvidedConnection: cnn, useProvidedTransaction: trn);
+			affected = WTDP.ExecuteNonQuery(InsertCommand, cnn, trn, true);
 			WTDP.ReleaseConnection(cnn);
 			return newKey;
 		}

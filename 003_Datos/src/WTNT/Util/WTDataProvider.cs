@@ -414,6 +414,11 @@ namespace Datos.WTNT.Util {
             }
             throw new WTDataProviderException("User exceeded the maximum number of logon attempts");
         }       
+        /// <summary>
+        /// The connection uses no password (e.g. Jet's default Admin account).
+        /// </summary>
+        protected bool IsPasswordless { get { return string.IsNullOrEmpty(Password); } }
+
         void LoginForm_DataCommitted(object sender, ValueEventArgs<UserLoginData> e) {
             UserId = e.Value.UserId;
             Password = e.Value.Password;
@@ -618,6 +623,17 @@ namespace Datos.WTNT.Util {
 				// The outer message stays short; the query text sits in the inner exception.
 				throw new WTDataProviderException("An error has occured while filling DataSet", new WTDataProviderException("An error has occured while filling DataSet, query used:\n" + selectCommand.CommandText, ex));
 			}
+			return wtDataSet;
+		}
+		/// <summary>
+		/// Open a query on the WTDatabase and load the rows into the given table dt (e.g. a WTDataTable).
+		/// </summary>
+		public WTDataSet OpenDataset(string queryString, DataTable dt) {
+			WTDataSet wtDataSet = new WTDataSet(GetDbDataAdapter(GetCommand(queryString)));
+			DbConnection conn = GetConnection();
+			wtDataSet.DataAdapter.SelectCommand.Connection = conn;
+			wtDataSet.DataAdapter.Fill(dt);
+			ReleaseConnection(conn);
 			return wtDataSet;
 		}
 		/// <summary>
