@@ -33,9 +33,9 @@ CREATE TABLE AppUserSettings (AppUserId INTEGER, Setting TEXT, ValB INTEGER, Val
 -- AppUsers: AppUserBase.cs, AppUserRoles.cs, UserRoleModel.cs, UserRolesList.cs
 CREATE TABLE AppUsers (AppUserId INTEGER PRIMARY KEY AUTOINCREMENT, [Comment] TEXT, [Name] TEXT, PHash TEXT);
 -- CAMTools: CAMTools.cs
-CREATE TABLE CAMTools (ID INTEGER PRIMARY KEY, CamID INTEGER, ToolNr INTEGER, Transferred INTEGER, UserModel INTEGER);
+CREATE TABLE CAMTools (ID INTEGER PRIMARY KEY, CamID INTEGER, ToolNr INTEGER, Transferred BIT, UserModel BIT);
 -- CAMs: CAM.cs
-CREATE TABLE CAMs (ID INTEGER PRIMARY KEY, [Name] TEXT, Tag TEXT, Visible INTEGER);
+CREATE TABLE CAMs (ID INTEGER PRIMARY KEY, [Name] TEXT, Tag TEXT, Visible BIT);
 -- ClassGroups1: Class.cs, ClassGroups.cs, ClassSearchBaseForm.cs
 CREATE TABLE ClassGroups1 (Nr INTEGER PRIMARY KEY AUTOINCREMENT, [Name] TEXT);
 -- ClassGroups2: Class.cs, ClassGroups.cs, ClassSearchBaseForm.cs
@@ -49,26 +49,26 @@ CREATE TABLE Commissions (Nr INTEGER PRIMARY KEY AUTOINCREMENT, AddressNr INTEGE
 CREATE TABLE CoolentTypes (Nr INTEGER PRIMARY KEY AUTOINCREMENT, CoolentType TEXT);
 -- CutData: CutData.cs, CutData10.cs, CutDataList.cs, CutDatas.cs, PartCutDataList.cs, ...
 CREATE TABLE CutData (Nr INTEGER PRIMARY KEY AUTOINCREMENT, ae REAL, ap REAL, CoolentType INTEGER, DM REAL, F REAL,
-    fz REAL, L REAL, MatClassNr INTEGER, MaterialNr INTEGER, Metric INTEGER, P REAL, PartId INTEGER, Rem TEXT,
+    fz REAL, L REAL, MatClassNr INTEGER, MaterialNr INTEGER, Metric BIT, P REAL, PartId INTEGER, Rem TEXT,
     [S] INTEGER, tc REAL, Teeth INTEGER, [Time] REAL, ToolNr INTEGER, TypeOfCut INTEGER, Vc REAL);
 -- DataPaths: DataPaths.cs, WTGenericQueryProvider.cs
-CREATE TABLE DataPaths (Nr INTEGER PRIMARY KEY, DataPath TEXT, DisplayName TEXT, DPName TEXT, IsDataPath INTEGER,
+CREATE TABLE DataPaths (Nr INTEGER PRIMARY KEY, DataPath TEXT, DisplayName TEXT, DPName TEXT, IsDataPath BIT,
     Pos INTEGER, UpNr INTEGER, WorkstationId INTEGER);
 -- Groups: AllGroups.cs, AllOwners.cs, Catalog.cs, Group.cs, OwnersForCatalogs.cs, ...
-CREATE TABLE Groups (ID INTEGER PRIMARY KEY, Active INTEGER, GroupID INTEGER, Name1 TEXT, Name2 TEXT, Nr INTEGER,
-    OwnerNr INTEGER, Pic BLOB, Pos SMALLINT, Rem1 TEXT, Rem2 TEXT, UpperGroup INTEGER, URL TEXT);
+CREATE TABLE Groups (ID INTEGER PRIMARY KEY, Active BIT, GroupID INTEGER, Name1 TEXT, Name2 TEXT, Nr INTEGER,
+    OwnerNr INTEGER, Pic BLOB, Pos SMALLINT, Rem1 TEXT, Rem2 TEXT, UpperGroup BIT, URL TEXT);
 -- IDList: IDListEntry.cs, IDListOfItems.cs, WTID.cs
 CREATE TABLE IDList (ID INTEGER PRIMARY KEY, Param1 TEXT, Pos INTEGER, ToolListNr INTEGER, ToolNr INTEGER);
 -- JobDuplos: WTGenericQueryProvider.cs
 CREATE TABLE JobDuplos (DuploId INTEGER, JobId INTEGER, ToolListTool INTEGER);
 -- JobMaster: JobMaster.cs, WTGenericQueryProvider.cs
-CREATE TABLE JobMaster (ID INTEGER PRIMARY KEY AUTOINCREMENT, AutoUnload INTEGER, DelPresetFile INTEGER,
-    JobType INTEGER, [Name] TEXT, Preset INTEGER, ToolListPrinter TEXT, ToolListReport TEXT, UnloadReport TEXT,
-    UseDefaultPrinter INTEGER);
+CREATE TABLE JobMaster (ID INTEGER PRIMARY KEY AUTOINCREMENT, AutoUnload BIT, DelPresetFile BIT,
+    JobType INTEGER, [Name] TEXT, Preset BIT, ToolListPrinter TEXT, ToolListReport TEXT, UnloadReport TEXT,
+    UseDefaultPrinter BIT);
 -- JobSteps: JobStepType.cs, NCObjectVerb.cs, SimplestJobStepType.cs, SimplestJobSteps.cs
-CREATE TABLE JobSteps (ID INTEGER PRIMARY KEY AUTOINCREMENT, AutoNext INTEGER, JobMasterId INTEGER, JobStep INTEGER,
-    PostCmd TEXT, PostErr INTEGER, PostHidden INTEGER, PostParam TEXT, PreCmd TEXT, PreHalt INTEGER,
-    PreHidden INTEGER, PreParam TEXT);
+CREATE TABLE JobSteps (ID INTEGER PRIMARY KEY AUTOINCREMENT, AutoNext BIT, JobMasterId INTEGER, JobStep INTEGER,
+    PostCmd TEXT, PostErr BIT, PostHidden BIT, PostParam TEXT, PreCmd TEXT, PreHalt BIT,
+    PreHidden BIT, PreParam TEXT);
 -- Jobs: Job.cs, WTGenericQueryProvider.cs
 CREATE TABLE Jobs (ID INTEGER PRIMARY KEY, Effort INTEGER, EndDate DATETIME, GDate DATETIME, GUser TEXT,
     MDate DATETIME, MLocationId INTEGER, MUser TEXT, NCFolderNr INTEGER, OrderNo TEXT, PrepDate DATETIME,
@@ -90,17 +90,17 @@ CREATE TABLE LocationPlaces (ID INTEGER PRIMARY KEY AUTOINCREMENT, DefDuploNr IN
 CREATE TABLE LocationTypes (LocationTypeId INTEGER PRIMARY KEY, [Name] TEXT);
 -- Locations: Location.cs, LocationBase.cs, Locations.cs, NCMachine.cs, SimplestLocation.cs, ...
 CREATE TABLE Locations (LocationId INTEGER PRIMARY KEY AUTOINCREMENT, AccountNr INTEGER, Address TEXT,
-    Dimensions INTEGER, IsRevolverNr INTEGER, JobMasterId INTEGER, JustParts INTEGER, LocationPic BLOB,
-    LocationTypeId INTEGER, MachineType INTEGER, MeasuredTools INTEGER, [Name] TEXT, NCMachineNr INTEGER,
+    Dimensions INTEGER, IsRevolverNr INTEGER, JobMasterId INTEGER, JustParts BIT, LocationPic BLOB,
+    LocationTypeId INTEGER, MachineType INTEGER, MeasuredTools BIT, [Name] TEXT, NCMachineNr INTEGER,
     Overload INTEGER, RealPlaces INTEGER, StorageLocationId INTEGER, ToolCribId INTEGER, UpLocationId INTEGER);
 -- Machines: Machine.cs, MachineBase.cs, MachinesComboBox.cs, WTMachinesDataGridView.cs
 CREATE TABLE Machines (Nr INTEGER PRIMARY KEY AUTOINCREMENT, C10Cmt TEXT, C11Cmt TEXT, C12Cmt TEXT, C13Cmt TEXT,
     C14Cmt TEXT, C15Cmt TEXT, C1Cmt TEXT, C2Cmt TEXT, C3Cmt TEXT, C4Cmt TEXT, C5Cmt TEXT, C6Cmt TEXT, C7Cmt TEXT,
-    C8Cmt TEXT, C9Cmt TEXT, Chip INTEGER, Clutch INTEGER, DisableToolLists INTEGER, DisableTools INTEGER, FMax REAL,
-    FSSynchro INTEGER, Invers INTEGER, MatchC INTEGER, [Name] TEXT, OriginL INTEGER, OverHead INTEGER, Places INTEGER,
-    PMax REAL, PresetAdapter TEXT, PresetFileDef TEXT, PresetPP TEXT, Rem TEXT, RotTool INTEGER, ShowFS INTEGER,
+    C8Cmt TEXT, C9Cmt TEXT, Chip BIT, Clutch INTEGER, DisableToolLists BIT, DisableTools BIT, FMax REAL,
+    FSSynchro BIT, Invers BIT, MatchC INTEGER, [Name] TEXT, OriginL BIT, OverHead BIT, Places INTEGER,
+    PMax REAL, PresetAdapter TEXT, PresetFileDef TEXT, PresetPP TEXT, Rem TEXT, RotTool BIT, ShowFS BIT,
     SMax REAL, Stability REAL, StartAngle REAL, TDigits INTEGER, ToolNrScopeEnd INTEGER, ToolNrScopeStart INTEGER,
-    ToolsNrPrefix INTEGER, TRelation INTEGER);
+    ToolsNrPrefix INTEGER, TRelation BIT);
 -- Masks: Mask.cs, MaskBase.cs
 CREATE TABLE Masks (Nr INTEGER PRIMARY KEY, AdaptCmt TEXT, AdapterCmt TEXT, AddOnCmt TEXT, AdjArcCmt TEXT,
     AdjDMCmt TEXT, AdjZCmt TEXT, ArcInfluenceCmt TEXT, AutoZCmt TEXT, CArcCmt TEXT, CFreeArcCmt TEXT, ChipCmt TEXT,
@@ -148,9 +148,9 @@ CREATE TABLE NCMachines (Nr INTEGER PRIMARY KEY AUTOINCREMENT, CommandExe TEXT, 
 -- NCObjectTypeVerbs: NCObjectVerb.cs, WTGenericQueryProvider.cs
 CREATE TABLE NCObjectTypeVerbs (Nr INTEGER PRIMARY KEY AUTOINCREMENT, NCObjectTypeNr INTEGER, NCObjectVerbNr INTEGER);
 -- NCObjectTypes: NCOFMultiUse.cs, NCObjectType.cs, NCObjectTypeBase.cs, NCObjectTypesComboBox.cs, WTGenericQueryProvider.cs
-CREATE TABLE NCObjectTypes (Nr INTEGER PRIMARY KEY AUTOINCREMENT, Caption TEXT, Descript TEXT, EnableRCTool INTEGER,
-    FileExtension TEXT, FileFormat INTEGER, FileIcon BLOB, FileNameLengthFixed INTEGER, FileNameLengthMax INTEGER,
-    FileNameType INTEGER, FileNameTypeFixed INTEGER, InternalServerType SMALLINT, ServerAppName TEXT,
+CREATE TABLE NCObjectTypes (Nr INTEGER PRIMARY KEY AUTOINCREMENT, Caption TEXT, Descript TEXT, EnableRCTool BIT,
+    FileExtension TEXT, FileFormat INTEGER, FileIcon BLOB, FileNameLengthFixed BIT, FileNameLengthMax INTEGER,
+    FileNameType INTEGER, FileNameTypeFixed BIT, InternalServerType SMALLINT, ServerAppName TEXT,
     ServerAppType INTEGER);
 -- NCObjectVerbs: NCObjectVerb.cs
 CREATE TABLE NCObjectVerbs (Nr INTEGER PRIMARY KEY AUTOINCREMENT, Descript TEXT, [Name] TEXT);
@@ -163,7 +163,7 @@ CREATE TABLE NCObjectsFiles (Nr INTEGER PRIMARY KEY AUTOINCREMENT, [Comment] TEX
 -- NCPorts: NCPort.cs
 CREATE TABLE NCPorts (Nr INTEGER PRIMARY KEY AUTOINCREMENT, Caption TEXT, CommandExeIn TEXT, CommandExeOut TEXT,
     CommandParamsIn TEXT, CommandParamsOut TEXT, CommHandling INTEGER, CommSettings BLOB, Descript TEXT,
-    NCMachineNr INTEGER, NCObjectTypeNr INTEGER, UseCmdLineIn INTEGER, UseCmdLineOut INTEGER, WorkstationId INTEGER);
+    NCMachineNr INTEGER, NCObjectTypeNr INTEGER, UseCmdLineIn BIT, UseCmdLineOut BIT, WorkstationId INTEGER);
 -- NCRoleFolderStati: NCFolderStatus.cs
 CREATE TABLE NCRoleFolderStati (NCFolderStatusNr INTEGER, UserRoleId INTEGER, PRIMARY KEY (UserRoleId,
     NCFolderStatusNr));
@@ -186,7 +186,7 @@ CREATE TABLE NoteToolLists (Nr INTEGER PRIMARY KEY AUTOINCREMENT, NoteText TEXT)
 CREATE TABLE NoteTools (Nr INTEGER PRIMARY KEY AUTOINCREMENT, NoteText TEXT);
 -- Owner: AllGroups.cs, AllOwners.cs, AllPartPics.cs, Catalog.cs, CatalogsComboBox.cs, ...
 CREATE TABLE Owner (Nr SMALLINT PRIMARY KEY, AddressNr INTEGER, Currency TEXT, DAddr1 TEXT, DAddr2 TEXT, DAddr3 TEXT,
-    DAddr4 TEXT, DCond TEXT, Description TEXT, DFax TEXT, DName TEXT, DTel TEXT, Expert INTEGER, OAddr1 TEXT,
+    DAddr4 TEXT, DCond TEXT, Description TEXT, DFax TEXT, DName TEXT, DTel TEXT, Expert BIT, OAddr1 TEXT,
     OAddr2 TEXT, OAddr3 TEXT, OAddr4 TEXT, ODate DATETIME, OEmail TEXT, OFax TEXT, OName TEXT, OTel TEXT,
     PriceDate DATETIME, URL TEXT, URLLocalPath TEXT, URLPath TEXT);
 -- OwnerPrices: OwnersPricesDefinition.cs
@@ -198,18 +198,18 @@ CREATE TABLE PartPics (ID INTEGER PRIMARY KEY, DXFFullFileName TEXT, MDate DATET
 -- Parts: ActionPart.cs, ActionToolPart.2.cs, Catalog.cs, Class.cs, ClassGroups.cs, ...
 CREATE TABLE Parts (ID INTEGER PRIMARY KEY, Adapt TEXT, Adapter INTEGER, AddOn INTEGER, AdjDM INTEGER,
     ArcInfluence REAL, ArcInfluenceX INTEGER, ArcInfluenceZ INTEGER, CArc REAL, CenterCut INTEGER, CFreeArc REAL,
-    CLength REAL, Clutch INTEGER, CMainArc REAL, CRadius REAL, Cutter INTEGER, CWidth REAL, Descript TEXT,
+    CLength REAL, Clutch INTEGER, CMainArc REAL, CRadius REAL, Cutter BIT, CWidth REAL, Descript TEXT,
     Design TEXT, DMC REAL, DMChange INTEGER, DMConflict REAL, DMMin REAL, DMNose REAL, GroupID INTEGER, Height REAL,
-    InfoLink TEXT, InfoLink1 TEXT, InfoLink2 TEXT, ISONORM TEXT, IsUnique INTEGER, KeyWord TEXT, [Length] REAL,
+    InfoLink TEXT, InfoLink1 TEXT, InfoLink2 TEXT, ISONORM TEXT, IsUnique BIT, KeyWord TEXT, [Length] REAL,
     MaskNr SMALLINT, MasksSubNr SMALLINT, MatchC1 INTEGER, MatchC2 INTEGER, MatchC3 INTEGER, MatchCMax1 REAL,
     MatchCMax2 REAL, MatchCMax3 REAL, MatchCMin1 REAL, MatchCMin2 REAL, MatchCMin3 REAL, MatchCMode1 INTEGER,
     MatchCMode2 INTEGER, MatchCMode3 INTEGER, MatchM1 INTEGER, MatchMMode1 INTEGER, MatchSize1 REAL,
-    MeasurePoint INTEGER, MID TEXT, NameGiving INTEGER, Nbr INTEGER, NeckDia REAL, NonMetric INTEGER, Nr INTEGER,
+    MeasurePoint BIT, MID TEXT, NameGiving INTEGER, Nbr INTEGER, NeckDia REAL, NonMetric BIT, Nr INTEGER,
     OPrice REAL, OStock TEXT, OwnerNr INTEGER, PackageSize INTEGER, PartPicID INTEGER, Rem1 TEXT, Rem2 TEXT,
     Sense INTEGER, Sort TEXT, SpinArc REAL, SpinDir SMALLINT, [Standard] INTEGER, Teeth SMALLINT, U1 TEXT, U2 TEXT,
     U3 TEXT, U4 TEXT, UClass INTEGER, UDisp INTEGER, UID TEXT, UMDate DATETIME, UMin INTEGER, UNorm INTEGER,
     UNr INTEGER, UPlace TEXT, UPrice REAL, UQuant INTEGER, UseLength REAL, USign TEXT, UStock INTEGER,
-    WearPart INTEGER, [Weight] REAL, XInfluence REAL, YInfluence REAL, ZConflict REAL, ZInfluence REAL, ZMax REAL,
+    WearPart BIT, [Weight] REAL, XInfluence REAL, YInfluence REAL, ZConflict REAL, ZInfluence REAL, ZMax REAL,
     ZMin REAL, ZNose REAL);
 -- RCNCFolders: NCFolderRevision.cs
 CREATE TABLE RCNCFolders (ID INTEGER PRIMARY KEY AUTOINCREMENT, ChangeDate DATETIME, ChangeFromState INTEGER,
@@ -242,7 +242,7 @@ CREATE TABLE TempSettings (Setting TEXT PRIMARY KEY, ValB INTEGER, ValC TEXT, Va
 CREATE TABLE ToolDuplos (ID INTEGER PRIMARY KEY AUTOINCREMENT, CurLoc INTEGER, CurPlace INTEGER, D1 INTEGER,
     D1val REAL, D2 INTEGER, D2val REAL, D3 INTEGER, D3val REAL, DefPlace INTEGER, DuploNr INTEGER, GDate DATETIME,
     GUser TEXT, H1 INTEGER, H1val REAL, H2 INTEGER, H2val REAL, H3 INTEGER, H3val REAL, LastUsed DATETIME,
-    Locked INTEGER, MDate DATETIME, Measured DATETIME, MUser TEXT, PrevLoc INTEGER, PrevPlace INTEGER,
+    Locked BIT, MDate DATETIME, Measured DATETIME, MUser TEXT, PrevLoc INTEGER, PrevPlace INTEGER,
     Station INTEGER, [T] INTEGER, ToolLife INTEGER, ToolNr INTEGER);
 -- ToolList: ToolListBase.cs, ToolListToolExt.cs, modmain.cs
 CREATE TABLE ToolList (Nr INTEGER PRIMARY KEY AUTOINCREMENT, [D] INTEGER, D2 INTEGER, D3 INTEGER, Feed REAL,
@@ -251,7 +251,7 @@ CREATE TABLE ToolList (Nr INTEGER PRIMARY KEY AUTOINCREMENT, [D] INTEGER, D2 INT
     ToolListNr INTEGER, ToolNr INTEGER, ToolQuantity REAL);
 -- ToolLists: ToolList.cs, ToolListBase.cs, ToolListSelectionForm.Designer.cs, WTGenericQueryProvider.cs, modmain.cs
 CREATE TABLE ToolLists (Nr INTEGER PRIMARY KEY AUTOINCREMENT, Descript TEXT, FileName TEXT, GDate DATETIME,
-    GSign TEXT, Ident TEXT, InfoLink TEXT, IsJobToolList INTEGER, MachineNr INTEGER, MatClassNr INTEGER,
+    GSign TEXT, Ident TEXT, InfoLink TEXT, IsJobToolList BIT, MachineNr INTEGER, MatClassNr INTEGER,
     MaterialNr INTEGER, MDate DATETIME, MSign TEXT, NCP TEXT, [Order] TEXT, Rem TEXT, RevisionTag TEXT, TDate TEXT,
     Who TEXT);
 -- ToolParts: ActionToolPart.2.cs, ModCatPart.cs, Tool.cs, ToolCutter.cs, WTComp.cs, ...
@@ -260,7 +260,7 @@ CREATE TABLE ToolParts (AdjArcVal REAL, AdjDMVal REAL, AdjXVal REAL, AdjZVal REA
 -- Tools: Class.cs, ModCatPart.cs, Tool.cs, ToolCutter.cs, ToolListBase.cs, ...
 CREATE TABLE Tools (Nr INTEGER PRIMARY KEY, ClassNr INTEGER, CLength REAL, CMainArc REAL, CoolentType INTEGER,
     CRadius REAL, CWidth REAL, Descript TEXT, Design TEXT, DMC REAL, DModified INTEGER, Drawing BLOB, KeyWord TEXT,
-    LColl REAL, MachineNr INTEGER, MaskNr INTEGER, MDate DATETIME, MSign TEXT, NonMetric INTEGER, OldName TEXT,
+    LColl REAL, MachineNr INTEGER, MaskNr INTEGER, MDate DATETIME, MSign TEXT, NonMetric BIT, OldName TEXT,
     Preferred INTEGER, [Size] REAL, Sort TEXT, [T-Number] INTEGER, Teeth INTEGER, ToolLife REAL, X1 REAL, X1Max REAL,
     X1Min REAL, Z1 REAL, Z1Max REAL, Z1Min REAL, ZMin REAL);
 -- Translations: WTLanguage.cs, WTLanguageEntryEntity.cs

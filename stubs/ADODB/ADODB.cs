@@ -20,6 +20,7 @@ namespace ADODB
 	public class Connection
 	{
 		internal JetDatabase Db;
+		string userId, password;
 
 		public string ConnectionString { get; private set; } = "";
 		public int State => (int)(Db == null ? ObjectStateEnum.adStateClosed : ObjectStateEnum.adStateOpen);
@@ -30,7 +31,13 @@ namespace ADODB
 			if (!string.IsNullOrEmpty(ConnectionString)) this.ConnectionString = ConnectionString;
 			try { Db = JetDatabase.Open(this.ConnectionString, UserID, Password); }
 			catch (JetException e) { throw new COMException(e.Message, e.ErrorCode); }
+			userId = UserID;
+			password = Password;
 		}
+
+		/// <summary>Another session on the open database, as ADOX takes one from the connection.</summary>
+		internal JetDatabase Session() => Db == null ? throw new COMException("Operation is not allowed when the object is closed.", -2146824584)
+			: JetDatabase.Open(ConnectionString, userId, password);
 
 		public void Close()
 		{

@@ -36,7 +36,7 @@ namespace ADODB
 
 		/// <summary>Backslash paths (as written on Windows) name the same file here.</summary>
 		public static string FilePath(string dataSource) =>
-			Path.DirectorySeparatorChar == '/' ? (dataSource ?? "").Trim().Trim('"', '\'').Replace('\\', '/') : dataSource;
+			Path.DirectorySeparatorChar == '/' ? (dataSource ?? "").Trim().Trim('"', '\'').Replace('\\', '/') : dataSource ?? "";
 
 		static string Get(DbConnectionStringBuilder cs, string key) => cs.TryGetValue(key, out object v) ? Convert.ToString(v) : "";
 

@@ -49,7 +49,7 @@ namespace ADODB
 						o.Append('(').Append(Translate(name, table, markers, ref next)).Append(')');
 						i = j + 2; continue;
 					}
-					o.Append((!EndsWith(o, '.') ? table(name) : null) ?? sql.Substring(i, j - i + 1));
+					o.Append(Link(sql, j + 1, name, EndsWith(o, '.') ? null : table(name)) ?? sql.Substring(i, j - i + 1));
 					i = j + 1; prev = name; continue;
 				}
 				if (c == '#' && (j = sql.IndexOf('#', i + 1)) > 0
@@ -76,7 +76,7 @@ namespace ADODB
 					for (j = i; j < n && IsWord(sql[j]); j++) { }
 					string w = sql.Substring(i, j - i);
 					int k = j; while (k < n && char.IsWhiteSpace(sql[k])) k++;
-					bool call = k < n && sql[k] == '(';
+					bool call = k < n && sql[k] == '(' && !Is(prev, "INTO");   // a function, not INSERT INTO t (...)
 					if (Is(w, "TOP") && (Is(prev, "SELECT") || Is(prev, "DISTINCT") || Is(prev, "DISTINCTROW"))) {
 						int e = k; while (e < n && char.IsDigit(sql[e])) e++;
 						limits.Push(new KeyValuePair<int, string>(depth, sql.Substring(k, e - k)));
@@ -84,7 +84,7 @@ namespace ADODB
 					}
 					if (Is(w, "DISTINCTROW")) o.Append("DISTINCT");
 					else if (call && (Is(w, "IsNull") || Is(w, "Left"))) o.Append("Jet_").Append(w);
-					else o.Append((!call && !EndsWith(o, '.') ? table(w) : null) ?? w);
+					else o.Append(Link(sql, j, w, call || EndsWith(o, '.') ? null : table(w)) ?? w);
 					if (Is(w, "DELETE")) {   // DELETE * FROM / DELETE t.* FROM -> DELETE FROM
 						var star = Regex.Match(sql.Substring(k), @"^(\[[^\]]*\]\.|\w+\.)?\*");
 						if (star.Success) j = k + star.Length;
@@ -95,6 +95,19 @@ namespace ADODB
 			}
 			while (limits.Count > 0) o.Append(" LIMIT ").Append(limits.Pop().Value);
 			return o.ToString();
+		}
+
+		/// <summary>
+		/// A link's name where a table goes: the linked table, named as the link (AS "name") unless an alias follows, so that
+		/// name.column and name.* still resolve; a name.qualifier stays as it is.
+		/// </summary>
+		static string Link(string sql, int at, string name, string target)
+		{
+			int k = at; while (k < sql.Length && char.IsWhiteSpace(sql[k])) k++;
+			if (target == null || (k < sql.Length && sql[k] == '.')) return null;
+			var next = Regex.Match(sql.Substring(k), @"^\w+").Value;
+			bool alias = next.Length > 0 && !Regex.IsMatch(next, @"^(WHERE|INNER|LEFT|RIGHT|FULL|CROSS|OUTER|NATURAL|JOIN|ON|GROUP|ORDER|UNION|SET|VALUES|SELECT|HAVING|LIMIT)$", RegexOptions.IgnoreCase);
+			return alias ? target : target + " AS \"" + name.Replace("\"", "\"\"") + "\"";
 		}
 
 		const string UpdatePattern = @"^\s*UPDATE\s+(?<from>.*\bJOIN\b.*?)\s+SET\s+(?<set>.*?)(?:\s+WHERE\s+(?<where>.*?))?\s*;?\s*$";

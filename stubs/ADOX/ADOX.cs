@@ -14,15 +14,17 @@ namespace ADOX
 {
 	public class Catalog
 	{
-		internal ADODB.Connection Connection;
-		internal JetDatabase Db => Connection?.Db ?? throw new COMException("Operation is not allowed when the object is closed.", -2146824584);
+		JetDatabase db;
+		internal JetDatabase Db => db ?? throw new COMException("Operation is not allowed when the object is closed.", -2146824584);
 
-		/// <summary>An open ADODB connection, or a connection string that is opened here.</summary>
+		/// <summary>
+		/// An open ADODB connection, or a connection string. The catalog keeps a session of its own on that database, which
+		/// stays usable when the ADODB connection is closed afterwards.
+		/// </summary>
 		public void let_ActiveConnection(object pVal)
 		{
-			if (pVal is ADODB.Connection c) { Connection = c; return; }
-			Connection = new ConnectionClass();
-			Connection.Open((string)pVal);
+			try { db = pVal is ADODB.Connection c ? c.Session() : JetDatabase.Open((string)pVal); }
+			catch (JetException e) { throw new COMException(e.Message, e.ErrorCode); }
 		}
 
 		/// <summary>Makes a new empty database file and connects to it.</summary>
@@ -31,8 +33,10 @@ namespace ADOX
 			var cs = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = ConnectString };
 			try { JetDatabase.Create(Convert.ToString(cs["Data Source"])); }
 			catch (JetException e) { throw new COMException(e.Message, e.ErrorCode); }
-			let_ActiveConnection(ConnectString);
-			return Connection;
+			var connection = new ConnectionClass();
+			connection.Open(ConnectString);
+			let_ActiveConnection(connection);
+			return connection;
 		}
 
 		public Tables Tables => new Tables(this);

@@ -24,7 +24,7 @@ namespace WTCOMPLib
         private int actionType;
         private readonly Dictionary<string, object> settings = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, object> results = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-        /// <summary>The view of the XML configuration run into this action.</summary>
+        /// <summary>The view of the XML configuration (WTComp.xml: &lt;WTComp&gt;&lt;View Name="..."/&gt;...) run into this action.</summary>
         private string view;
 
         public void type(Enum actionType) { this.actionType = Convert.ToInt32(actionType); }
@@ -40,8 +40,10 @@ namespace WTCOMPLib
             {
                 // A configuration action run into this one: its XML file is loaded and its view is taken over.
                 if (other.actionType != Config) throw new NotSupportedException("Only a configuration action can be run into an action.");
-                XDocument.Load(other.Setting("Filename"));
+                var config = XDocument.Load(other.Setting("Filename"));
                 view = other.Setting("view");
+                if (view != null && !config.Root.Elements("View").Any(v => (string)v.Attribute("Name") == view))
+                    throw new ArgumentException("View not found in the WTComp configuration: " + view);
                 return;
             }
             var comp = target as WTCompClass;

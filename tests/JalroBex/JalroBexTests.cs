@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Datos.WTNT.Util;
+using Datos.ZendaVia.WTEntities;
 using JalroBex;
 using Microsoft.Win32;
 using Mono.Data.Sqlite;
@@ -15,33 +16,23 @@ using Xunit;
 namespace Datos.Tests.JalroBexImport
 {
 	/// <summary>
-	/// JalroBex behind its licence check, the way Main goes on after it: a LanriNor.mde of its own (tools 1-3, material
-	/// 7 of class 4 with DMC P1), WTAppPath pointing at it, then GetCfgSettings, getkonf and import of a file written
-	/// here. The dialogs are answered by a timer: message boxes are noted and closed, the MainForm gets OK, the
-	/// QuestionBox the button the test names.
+	/// JalroBex behind its licence check, the way Main goes on after it (provider, texts, user Admin): a LanriNor.mde of
+	/// its own, WTAppPath pointing at it, then GetCfgSettings, getkonf and import of a file written here. The dialogs
+	/// are answered by a timer: message boxes are noted and closed, the MainForm gets OK, the QuestionBox the button
+	/// the test names.
 	/// </summary>
+	[Collection ( "WTAppPath" )]
 	public class JalroBexTests : IDisposable
 	{
-		private const string Db = @"
-CREATE TABLE WTData(MainVersion INTEGER, Version INTEGER, Release DATETIME, [Language] TEXT);
-CREATE TABLE LanriNor(MainVersion INTEGER, Version INTEGER);
-CREATE TABLE UserSettings(MaterialField1 TEXT);
-CREATE TABLE Tools(Nr INTEGER PRIMARY KEY);
-CREATE TABLE machines(Nr INTEGER PRIMARY KEY, TRelation INTEGER, DisableToolLists BIT);
-CREATE TABLE MatClasses(Nr INTEGER PRIMARY KEY, DMC TEXT);
-CREATE TABLE Materials(Nr INTEGER PRIMARY KEY, MatClassNr INTEGER, Description TEXT, Quality TEXT, StNr TEXT);
-CREATE TABLE ToolLists(Nr INTEGER PRIMARY KEY AUTOINCREMENT, Ident TEXT, Descript TEXT, MachineNr INTEGER, MatClassNr INTEGER,
- MaterialNr INTEGER, Who TEXT, NCP TEXT, [Order] TEXT, FileName TEXT, GDate DATETIME, GSign TEXT, MDate DATETIME, MSign TEXT);
-CREATE TABLE ToolList(Nr INTEGER PRIMARY KEY AUTOINCREMENT, ToolListNr INTEGER, ToolNr INTEGER, T INTEGER, D INTEGER, H INTEGER,
- Revolver INTEGER, OperatingTime REAL, Station INTEGER, Orientation INTEGER, Rem TEXT, Pos INTEGER);
-CREATE TABLE Translations(Application TEXT, Object TEXT, Name TEXT, Caption TEXT, ToolTip TEXT, HelpContextID INTEGER);
-INSERT INTO WTData VALUES ({0}, 8, '2010-01-01', 'en'); INSERT INTO LanriNor VALUES ({0}, 8); INSERT INTO UserSettings VALUES ('StNr');
-INSERT INTO Tools VALUES (1), (2), (3); INSERT INTO MatClasses VALUES (4, 'P1'); INSERT INTO Materials VALUES (7, 4, 'Steel', 'C45', '1.0503');";
+		// Beside db/LanriNor.sql (a 6.2 database, user Admin with Lists_W and Lists_ND): tools 1-3, material 7 of class 4.
+		private const string Extra = "INSERT INTO Tools (Nr) VALUES (1), (2), (3); INSERT INTO MatClasses (Nr, DMC) VALUES (4, 'P1');" +
+			"INSERT INTO Materials (Nr, MatClassNr, Description, Quality, StNr) VALUES (7, 4, 'Steel', 'C45', '1.0503');";
 
 		// The [NAME] and SUB templates of the header, as a WT-MakeList.cfg holds them.
 		private const string Templates = "ToolListsIdent=[PROGNAME]\nToolListsDescript=SUB([PART],1,'_') & \" \" & [MAT]\nToolListsNCP=SUB([PROGNAME],2,3)\n";
 
 		private static readonly string ExeDir = Path.GetDirectoryName ( typeof ( modmain ).Assembly.Location );
+		private static readonly string DbDir = Path.Combine ( Root ( ExeDir ) ?? Root ( Directory.GetCurrentDirectory () ), "db" );
 		private readonly string dir = Path.Combine ( Path.GetTempPath (), "jalrobex-" + Guid.NewGuid ().ToString ( "N" ) );
 		private readonly List<string> shown = new List<string> ();
 
@@ -49,13 +40,15 @@ INSERT INTO Tools VALUES (1), (2), (3); INSERT INTO MatClasses VALUES (4, 'P1');
 		{
 			// modmain reads DirectoryPath + @"\WT-MakeList.cfg": without IOMAP the cfg is not found and the process ends.
 			Assert.Equal ( "all", Environment.GetEnvironmentVariable ( "MONO_IOMAP" ) );
-			NewDatabase ( dir, 5 );
+			NewDatabase ( dir );
 			modmain.SuppTLSVersion = new Version ( 2, 2, 1 );
 			modmain.ResFilePath = Path.Combine ( ExeDir, "WT-MakeList.res" );
 			modmain.Messages = new List<string> ();
 			modmain.GetLanguage ();
 			modmain.WTDP = WTDataProvider.GetInstance ( Path.Combine ( dir, "LanriNor.mde" ), Path.Combine ( dir, "system.mdw" ), "Admin", string.Empty );
-			modmain.WTLang = new WTLanguage ();
+			modmain.WTLang = WTLanguage.GetInstance ( modmain.WTDP, modmain.WTLANG_ID, "en-US", null );
+			modmain.CurrentWTUser = AppUserBase.GetUserByName ( modmain.WTDP, "Admin" );
+			AppUserSettings.GetInstance ().MaterialField1 = "StNr";
 			typeof ( modmain ).GetField ( "MainForm", BindingFlags.NonPublic | BindingFlags.Static ).SetValue ( null, new MainForm ( ref modmain.WTLang ) );
 			modmain.INTERACT = true;
 			foreach ( var f in typeof ( modmain ).GetFields ( BindingFlags.NonPublic | BindingFlags.Static ).Where ( f => f.Name.StartsWith ( "CFG_" ) && f.FieldType == typeof ( string ) ) )
@@ -64,17 +57,24 @@ INSERT INTO Tools VALUES (1), (2), (3); INSERT INTO MatClasses VALUES (4, 'P1');
 
 		public void Dispose () => Directory.Delete ( dir, true );
 
-		private static void NewDatabase ( string folder, int mainVersion )
+		private static string Root ( string folder ) =>
+			folder == null || File.Exists ( Path.Combine ( folder, "db", "LanriNor.sql" ) ) ? folder : Root ( Path.GetDirectoryName ( folder ) );
+
+		private static void NewDatabase ( string folder )
 		{
 			Directory.CreateDirectory ( folder );
 			File.WriteAllText ( Path.Combine ( folder, "system.mdw" ), "" );
-			foreach ( var name in new[] { "LanriNor.mde", "WTLang.mdb" } )
-				using ( var c = new SqliteConnection ( "Data Source=" + Path.Combine ( folder, name ) ) )
+			foreach ( var db in new[] { "LanriNor.mde|LanriNor.sql", "WTLang.mdb|WTLang.sql" }.Select ( x => x.Split ( '|' ) ) )
+				using ( var c = new SqliteConnection ( "Data Source=" + Path.Combine ( folder, db[ 0 ] ) ) )
 				{
 					c.Open ();
-					new SqliteCommand ( Db.Replace ( "{0}", mainVersion.ToString () ), c ).ExecuteNonQuery ();
+					new SqliteCommand ( File.ReadAllText ( Path.Combine ( DbDir, db[ 1 ] ) ) + ( db[ 0 ] == "LanriNor.mde" ? Extra : "" ), c ).ExecuteNonQuery ();
 				}
-			Registry.SetValue ( "HKEY_CURRENT_USER\\Software\\Datos\\LanriNor", "WTAppPath", folder + "/" );
+			using ( var key = Registry.CurrentUser.CreateSubKey ( @"Software\Datos\LanriNor" ) )
+			{
+				key.SetValue ( "WTAppPath", folder + "/" );
+				key.Flush (); // Mono writes the registry late; the started exe reads it from disk
+			}
 		}
 
 		/// <summary>Writes the import file (none when body is null), runs GetCfgSettings (the shipped cfg plus cfgLines), getkonf and import.</summary>
@@ -91,12 +91,13 @@ INSERT INTO Tools VALUES (1), (2), (3); INSERT INTO MatClasses VALUES (4, 'P1');
 			timer.Tick += ( s, e ) =>
 			{
 				Form f = Application.OpenForms.Cast<Form> ().LastOrDefault ( x => x.Visible );
+				// The buttons are pressed after the tick: a dialog they open must get ticks of its own.
 				if ( f is QuestionBox )
-					( ( Button ) f.Controls.Find ( questionButton, true )[ 0 ] ).PerformClick ();
+					f.BeginInvoke ( ( Action ) ( ( ( Button ) f.Controls.Find ( questionButton, true )[ 0 ] ).PerformClick ) );
 				else if ( f is MainForm )
 				{
 					shown.Add ( "MainForm" );
-					( ( MainForm ) f ).btnOK.PerformClick ();
+					f.BeginInvoke ( ( Action ) ( ( MainForm ) f ).btnOK.PerformClick );
 				}
 				else if ( f != null )
 				{
@@ -171,14 +172,14 @@ INSERT INTO Tools VALUES (1), (2), (3); INSERT INTO MatClasses VALUES (4, 'P1');
 		[DllImport ( "libXtst.so.6" )] private static extern int XTestFakeKeyEvent ( IntPtr display, uint keycode, bool press, UIntPtr delay );
 
 		/// <summary>
-		/// The exe on a current (6.8) database, on an X display of its own: it shows the licence message, ends once the
+		/// The exe on a current (6.2) database, on an X display of its own: it shows the licence message, ends once the
 		/// message is answered (Return), and imports nothing.
 		/// </summary>
 		[Fact]
 		public void StartShowsTheLicenceMessageAndEnds ()
 		{
 			string current = Path.Combine ( dir, "current" ), file = Path.Combine ( current, "list.tls" );
-			NewDatabase ( current, 6 );
+			NewDatabase ( current );
 			File.WriteAllText ( file, "FileVersion=\"2.2\"\n" + Header + Lines );
 			using ( var xvfb = Process.Start ( new ProcessStartInfo ( "Xvfb", "-displayfd 1 -nolisten tcp" ) { UseShellExecute = false, RedirectStandardOutput = true } ) )
 			{

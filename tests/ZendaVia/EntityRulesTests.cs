@@ -6,7 +6,7 @@ using Datos.ZendaVia.WTEntities;
 using Mono.Data.Sqlite;
 using Xunit;
 
-namespace Datos.Tests.ZendaVia
+namespace Datos.Tests.ZendaViaEntities
 {
 	/// <summary>
 	/// The key and state rules the ZendaVia entities rest on, on a LanriNor.mde of its own made from the shipped
@@ -30,7 +30,8 @@ namespace Datos.Tests.ZendaVia
 				c.Open();
 				new SqliteCommand(File.ReadAllText(Schema()), c).ExecuteNonQuery();
 			}
-			wtdp = WTDataProvider.GetInstance(db, Path.Combine(dir, "system.mdw"), "Admin", string.Empty);
+			File.WriteAllText(Path.Combine(dir, "system.mdw"), "");    // Jet's default workgroup: Admin, no password
+			wtdp = WTDataProvider.GetInstance(db, Path.Combine(dir, "system.mdw"), "Admin", string.Empty, true);
 		}
 
 		public void Dispose() => Directory.Delete(dir, true);

@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Datos.WTNT.Util;
-using Datos.ZendaVia.Util;
 
 namespace Datos.WTToolExport {
     class WTToolExportApp: WTApplication {

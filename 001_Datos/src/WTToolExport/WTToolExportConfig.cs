@@ -10,8 +10,8 @@ namespace Datos.WTToolExport
     /// </summary>
     public class WTToolExportConfig
     {
-        public string AvailableStartModes = "";
-        public string PortAppPath = "";
+        public string AvailableStartModes { get; set; } = "";
+        public string PortAppPath { get; set; } = "";
 
         public void Load(string path)
         {

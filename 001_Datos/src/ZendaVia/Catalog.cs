@@ -166,7 +166,7 @@ namespace Datos.ZendaVia
       try
       {
         // A price file may hold several owner price rows. Only the one with the last key is read.
-        price_info.Nr = price_info.GetLastKey(null, true);
+        price_info.Nr = price_info.GetLastKey(selectQuery: null, forceRefresh: true);
         price_info.FillData(false);
       }
       catch (WTNT.Util.WTRecordNotFoundException)
@@ -228,7 +228,7 @@ namespace Datos.ZendaVia
         WTNT.Util.GenericDataSource ds = new WTNT.Util.GenericDataSource(WTDP.ConnectionString);
 
         using (Datos.WTNT.Util.LinkedTablesAction lta = Datos.WTNT.Util.LinkedTablesAction.GetInstance(this.WTDPCat.ADOConnWrapper, linkedTables,
-          ds.OdbcConnectionString, localNames, ds.RequiresAuth))
+          ds.OdbcConnectionString, localNames))
         {
           // The key for the price update is the owner number already selected, not price_info.Nr.
           // price_info.Nr is used above only to check that the owner exists in the main database.
@@ -347,7 +347,7 @@ namespace Datos.ZendaVia
         {
           this.WTDPMainDB.ADOConnWrapper.Open();
 
-          using (Datos.WTNT.Util.LinkedTablesAction lta = Datos.WTNT.Util.LinkedTablesAction.GetInstance(this.WTDPMainDB.ADOConnWrapper, linkedTbls, this.WTDPCat.Datasource, tbls.ToArray(), false))
+          using (Datos.WTNT.Util.LinkedTablesAction lta = Datos.WTNT.Util.LinkedTablesAction.GetInstance(this.WTDPMainDB.ADOConnWrapper, linkedTbls, this.WTDPCat.Datasource, tbls.ToArray()))
           {
             if (tbls.Contains("Owner"))
             {
@@ -1289,7 +1289,7 @@ namespace Datos.ZendaVia
             WTNT.Util.GenericDataSource ds = new WTNT.Util.GenericDataSource(WTDP.ConnectionString);
 
             using (Datos.WTNT.Util.LinkedTablesAction lta =
-              Datos.WTNT.Util.LinkedTablesAction.GetInstance(this.WTDPCat.ADOConnWrapper, linkedTables, ds.OdbcConnectionString, localNames, ds.RequiresAuth))
+              Datos.WTNT.Util.LinkedTablesAction.GetInstance(this.WTDPCat.ADOConnWrapper, linkedTables, ds.OdbcConnectionString, localNames))
             {
               this.progressPrimary.SetText(string.Format(this.WTL.GetMsgSafe(422, "Exporting {0}"), this.WTL.GetMsgSafe(432, db_tblName)));
               GenWTData();
@@ -1402,7 +1402,7 @@ namespace Datos.ZendaVia
 						WTNT.Util.GenericDataSource ds = new WTNT.Util.GenericDataSource(WTDP.ConnectionString);
 
 						using (Datos.WTNT.Util.LinkedTablesAction lta =
-							Datos.WTNT.Util.LinkedTablesAction.GetInstance(this.WTDPCat.ADOConnWrapper, link_tbls, ds.OdbcConnectionString, tbls, ds.RequiresAuth))
+							Datos.WTNT.Util.LinkedTablesAction.GetInstance(this.WTDPCat.ADOConnWrapper, link_tbls, ds.OdbcConnectionString, tbls))
 						{
               log.Info(" === Exporting Owner price information");
               this.progressPrimary.SetText(string.Format(this.WTL.GetMsgSafe(422, "Exporting {0}"), this.WTL.GetMsgSafe(431, "Owner price information")));

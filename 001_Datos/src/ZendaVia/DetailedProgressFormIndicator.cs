@@ -11,9 +11,8 @@ namespace Datos.ZendaVia
     {
         private readonly ProgressBarWithText second;
 
-        public DetailedProgressFormIndicator(Form owner)
+        public DetailedProgressFormIndicator(Form owner) : base(owner)
         {
-            progressForm.Owner = owner;
             ProgressBar bar = new ProgressBar { Dock = DockStyle.Bottom, Visible = false };
             Label text = new Label { Dock = DockStyle.Bottom, Visible = false };
             progressForm.Controls.Add(bar);

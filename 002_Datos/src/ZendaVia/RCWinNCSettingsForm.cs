@@ -124,8 +124,7 @@ namespace Datos.ZendaVia
 
 		public RCWinNCSettingsForm(WTDataProvider wtdp, WTLanguage wtlang, RevisionControlSettingsBase rcs) : this()
 		{
-			this.WTDP = wtdp;
-			this.WTLang = wtlang;
+			this.Initialize(wtdp, wtlang);
 			this.RCSettings = rcs;
 		}
 

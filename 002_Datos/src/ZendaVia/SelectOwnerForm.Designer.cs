@@ -122,7 +122,7 @@ namespace Datos.ZendaVia
             this.lbl_Copyright.Size = new System.Drawing.Size(322, 82);
             this.lbl_Copyright.TabIndex = 5;
             this.lbl_Copyright.Tag = "/T";
-            this.lbl_Copyright.Text = resources.GetString("lbl_Copyright.Text");
+            this.lbl_Copyright.Text = ""; // SelectOwnerForm.resx (lbl_Copyright.Text) is missing: blank placeholder
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(350, 297);

@@ -33,8 +33,6 @@ namespace Datos.ZendaVia
 
         private void LoadUsers()
         {
-            lstRoleUsers.DataSource = null;
-            lstOtherUsers.DataSource = null;
             if (SelectedRole == null) return;
             roleUsers.Load(SelectedRole.UserRoleId);
             AppUserRoleNILUsers otherUsers = new AppUserRoleNILUsers(WTDP, SelectedRole.UserRoleId);

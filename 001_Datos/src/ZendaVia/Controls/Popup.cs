@@ -17,6 +17,7 @@ namespace Datos.ZendaVia.Controls
         {
             this.parent = parent;
             this.Padding = Padding.Empty;
+            this.Font = content.Font; // same font as the content, so that hosting it does not scale it again
             this.Items.Add(new ToolStripControlHost(content) { AutoSize = false, Size = content.Size, Margin = Padding.Empty, Padding = Padding.Empty });
         }
 

@@ -303,6 +303,7 @@ namespace Datos.ZendaVia.WTEntities
             this.GroupID = WTDataProvider.GetFieldValueAsNullableInt(dr, "GroupID");
             this.Active = WTDataProvider.GetFieldValueAsBool(dr, "Active");
             this.UpperGroup = WTDataProvider.GetFieldValueAsBool(dr, "UpperGroup");
+            this.URL = WTDataProvider.GetFieldValueAsString(dr, "URL");
         }
 
         public override void PrepareThisForCopy()
@@ -362,7 +363,7 @@ namespace Datos.ZendaVia.WTEntities
 
             // Top level offers slots 1..100, a subtree only 1..10. Example: subtree with positions
             // 2 and 5 taken and pos 5 passed gives 1,3,4,5,6,7,8,9,10.
-            return TypeWrapper<int>.WrapList(from e in Enumerable.Range(1, groupID == null ? 100 : 10) where !Pari.Contains(e) select e);
+            return TypeWrapper<int>.WrapList((from e in Enumerable.Range(1, groupID == null ? 100 : 10) where !Pari.Contains(e) select e).ToList());
         }
 
         /// <summary>
@@ -438,6 +439,7 @@ namespace Datos.ZendaVia.WTEntities
             else {
                 this.Pos = WTDataProvider.GetFieldValueAsInt(dr, "Pos");
             }
+            this.URL = WTDataProvider.GetFieldValueAsString(dr, "URL");
         }
 
         public override string ToString()

@@ -137,7 +137,10 @@ namespace Datos.ZendaVia.WTEntities
 
                 Expert = WTDataProvider.GetFieldValueAsBool(dr, "Expert");
 
+                URLPath = WTDataProvider.GetFieldValueAsString(dr, "URLPath");
                 URL = WTDataProvider.GetFieldValueAsString(dr, "URL");
+                URLLocalPath = WTDataProvider.GetFieldValueAsString(dr, "URLLocalPath");
+                AddressNr = WTDataProvider.GetFieldValueAsNullableInt(dr, "AddressNr");
 
                 OEmail = WTDataProvider.GetFieldValueAsString(dr, "OEmail");
 
@@ -195,6 +198,7 @@ namespace Datos.ZendaVia.WTEntities
                 PriceDate = WTDataProvider.GetFieldValueAsDateTime(dr, "PriceDate");
                 Currency = WTDataProvider.GetFieldValueAsString(dr, "Currency");
                 Expert = WTDataProvider.GetFieldValueAsBool(dr, "Expert");
+                URLPath = WTDataProvider.GetFieldValueAsString(dr, "URLPath");
                 URL = WTDataProvider.GetFieldValueAsString(dr, "URL");
             }
             catch (ArgumentException) { }

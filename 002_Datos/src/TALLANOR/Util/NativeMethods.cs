@@ -33,9 +33,29 @@ namespace Datos.WTNT.Util
 		/// The same string yields the same id in every process of the session, so other instances
 		/// recognise these messages. A value of 0 means registration failed.
 		/// </summary>
-		public static readonly int WM_CLOSEWTFORM = RegisterWindowMessage("WM_CLOSEWTFORM");
-		public static readonly int WM_CLOSEALLWTFORMS = RegisterWindowMessage("WM_CLOSEALLWTFORMS");
-		public static readonly int WM_RELOADCUTDATA = RegisterWindowMessage("WM_RELOADCUTDATA");
+		public static readonly int WM_CLOSEWTFORM = RegisteredMessage("WM_CLOSEWTFORM");
+		public static readonly int WM_CLOSEALLWTFORMS = RegisteredMessage("WM_CLOSEALLWTFORMS");
+		public static readonly int WM_RELOADCUTDATA = RegisteredMessage("WM_RELOADCUTDATA");
+
+		/// <summary>
+		/// RegisterWindowMessage where user32 exists. Without it (Mono off Windows) the id is made
+		/// from the name inside the registered range, so it is the same in every process and
+		/// meets no system message.
+		/// </summary>
+		private static int RegisteredMessage(string message)
+		{
+			try
+			{
+				return RegisterWindowMessage(message);
+			}
+			catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+			{
+				uint hash = 2166136261;
+				foreach (char c in message)
+					hash = (hash ^ c) * 16777619;
+				return WM_APP_REGISTERED + (int)(hash % 0x4000);
+			}
+		}
 		#endregion
 
 		[DllImport("kernel32", EntryPoint="GetCurrentProcess")]

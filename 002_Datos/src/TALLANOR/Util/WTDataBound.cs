@@ -429,7 +429,7 @@ namespace Datos.WTNT.Util
         /// The key parameter is filled from this instance's key property. With beQuiet an empty
         /// result clears every field instead of throwing.
         /// </summary>
-        public virtual void FillData(bool beQuiet)
+        public virtual void FillData(bool beQuiet = false)
         {
             try
             {
@@ -498,7 +498,7 @@ namespace Datos.WTNT.Util
         /// </summary>
         protected void AssignValueToCommandParameter(DbCommand cmd, String paramName, Object value)
         {
-            paramName = DBMetaConfigReader.UnwrapFName(paramName);
+            paramName = WTDataBoundMetaDescriptor.FieldNameToParamName(DBMetaConfigReader.UnwrapFName(paramName));
             if (cmd.Parameters.Contains(paramName))
                 cmd.Parameters[paramName].Value = value;
         }
@@ -754,7 +754,7 @@ namespace Datos.WTNT.Util
                 try
                 {
                     dbfield = DBMeta.DBFields[pinfo.Name];
-                    fieldName = (dbfield.DBFieldName == "") ? pinfo.Name : DBMetaConfigReader.UnwrapFName(dbfield.DBFieldName);
+                    fieldName = WTDataBoundMetaDescriptor.FieldNameToParamName((dbfield.DBFieldName == "") ? pinfo.Name : DBMetaConfigReader.UnwrapFName(dbfield.DBFieldName));
                     if ( cmd.Parameters.Contains(fieldName) ) {
                         Object val;
                         val = pinfo.GetValue(this, null);

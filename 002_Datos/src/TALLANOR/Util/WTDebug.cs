@@ -87,6 +87,17 @@ namespace Datos.WTNT.Util
         }
 
         /// <summary>
+        /// True only when a debugger is attached and the machine name is exactly "ALK-WS".
+        /// </summary>
+        public static bool Is_alk_ws
+        {
+            get
+            {
+                return System.Diagnostics.Debugger.IsAttached && System.Environment.MachineName == "ALK-WS";
+            }
+        }
+
+        /// <summary>
         /// True only when a debugger is attached and the machine name is exactly "HOME".
         /// </summary>
         public static bool Is_alk_local

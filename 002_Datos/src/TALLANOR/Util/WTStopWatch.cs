@@ -97,11 +97,11 @@ namespace Datos.WTNT.Util
         }
 
         /// <summary>
-        /// The watch of this id (see GetWTStopWatch).
+        /// The watch of this type and id (see GetWTStopWatch).
         /// </summary>
-        public static WTStopWatch Get(string WTStopWatchId)
+        public static WTStopWatch Get(Type type = null, string WTStopWatchId = "")
         {
-            return GetWTStopWatch(null, WTStopWatchId);
+            return GetWTStopWatch(type, WTStopWatchId);
         }
         
         /// <summary>
@@ -192,6 +192,18 @@ namespace Datos.WTNT.Util
             if(logResult)
                 log.Debug(String.Format("WTStopWatch({0}, {1}) overall execution time: {2}", Name, MeasuredType.Name, ElapsedMS));
 
+            return ElapsedMS;
+        }
+
+        /// <summary>
+        /// Stops like StopWatch(bool) and logs the overall time with logMsgTemplate ({0} Name, {1}
+        /// type name, {2} milliseconds); an empty template logs nothing.
+        /// </summary>
+        public long StopWatch(string logMsgTemplate)
+        {
+            long ElapsedMS = StopWatch(false);
+            if (logMsgTemplate.Length > 0)
+                log.Debug(String.Format(logMsgTemplate, Name, MeasuredType.Name, ElapsedMS));
             return ElapsedMS;
         }
 

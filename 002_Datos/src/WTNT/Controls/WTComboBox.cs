@@ -21,6 +21,19 @@ namespace Datos.WTNT.Controls
 
         public bool ReadOnly { get; set; }
 
+        private int dropDownWidth;
+
+        /// <summary>Width of the drop-down list; 0 = as wide as the box.</summary>
+        public new int DropDownWidth
+        {
+            get { return dropDownWidth; }
+            set
+            {
+                dropDownWidth = value;
+                if (value > 0) base.DropDownWidth = value;
+            }
+        }
+
         /// <summary>Space added to the width of an item's text, in pixels.</summary>
         public int ColumnPadding { get; set; }
 
@@ -34,7 +47,7 @@ namespace Datos.WTNT.Controls
         public WTComboBox()
         {
             listBox = new ListBox { BorderStyle = BorderStyle.None, DrawMode = DrawMode.OwnerDrawVariable, IntegralHeight = false };
-            listBox.DrawItem += (sender, e) => { if (e.Index >= 0) OnDrawItem(e); };
+            listBox.DrawItem += (sender, e) => OnDrawItem(e);
             listBox.MeasureItem += (sender, e) => OnMeasureItem(e);
             listBox.Click += (sender, e) => { SelectedIndex = listBox.SelectedIndex; popupControl.Close(); };
             controlHost = new ToolStripControlHost(listBox) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
@@ -82,6 +95,12 @@ namespace Datos.WTNT.Controls
         {
             base.OnDropDownClosed(e);
             if (!popupControl.Visible) _isDroppedDown = false;
+        }
+
+        /// <summary>Items are drawn; the empty text area (no item selected, index -1) is not an item.</summary>
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            if (e.Index >= 0) base.OnDrawItem(e);
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)

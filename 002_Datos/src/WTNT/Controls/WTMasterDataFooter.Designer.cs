@@ -12,6 +12,7 @@ namespace Datos.WTNT.Controls
 			this.btnPrev = new System.Windows.Forms.Button();
 			this.btnNext = new System.Windows.Forms.Button();
 			this.btnHelp = new System.Windows.Forms.Button();
+			this.btnSWin = new System.Windows.Forms.Button();
 			this.SuspendLayout();
 			//
 			//btnPrev
@@ -36,6 +37,17 @@ namespace Datos.WTNT.Controls
 			this.btnNext.UseVisualStyleBackColor = true;
 			this.btnNext.Click += btnNext_Click;
 			//
+			//btnSWin
+			//
+			this.btnSWin.Image = Datos.WTNT.Util.img16x16.btnSWin;
+			this.btnSWin.Location = new System.Drawing.Point(49, 4);
+			this.btnSWin.Name = "btnSWin";
+			this.btnSWin.Size = new System.Drawing.Size(23, 23);
+			this.btnSWin.TabIndex = 3;
+			this.btnSWin.Tag = "/L1";
+			this.btnSWin.UseVisualStyleBackColor = true;
+			this.btnSWin.Click += btnSWin_Click;
+			//
 			//btnHelp
 			//
 			this.btnHelp.Anchor = (AnchorStyles)(AnchorStyles.Bottom | AnchorStyles.Right);
@@ -58,6 +70,7 @@ namespace Datos.WTNT.Controls
 			this.Controls.Add(this.btnPrev);
 			this.Controls.Add(this.btnNext);
 			this.Controls.Add(this.btnHelp);
+			this.Controls.Add(this.btnSWin);
 			this.Name = "WTMasterDataFooter";
 			this.Size = new System.Drawing.Size(625, 30);
 			this.Paint += WTMasterDataFooter_Paint;
@@ -74,5 +87,6 @@ namespace Datos.WTNT.Controls
 		public System.Windows.Forms.Button btnHelp;
 		public System.Windows.Forms.Button btnPrev;
 		public System.Windows.Forms.Button btnNext;
+		public System.Windows.Forms.Button btnSWin;
 	}
 }

@@ -23,6 +23,7 @@ namespace Datos.WTNT.Controls
 		private EventHandler helpButtonClick;
 		private EventHandler prevButtonClick;
 		private EventHandler nextButtonClick;
+		private EventHandler sWinButtonClick;
 
 		[System.ComponentModel.Category("Action"), System.ComponentModel.Browsable(true)]
 		public event EventHandler HelpButtonClick {
@@ -40,6 +41,15 @@ namespace Datos.WTNT.Controls
 		public event EventHandler NextButtonClick {
 			add { nextButtonClick = (EventHandler)System.Delegate.Combine(nextButtonClick, value); }
 			remove { nextButtonClick = (EventHandler)System.Delegate.Remove(nextButtonClick, value); }
+		}
+
+		/// <summary>
+		/// The search window button: brings the search form of the records back to the front.
+		/// </summary>
+		[System.ComponentModel.Category("Action"), System.ComponentModel.Browsable(true)]
+		public event EventHandler SWinButtonClick {
+			add { sWinButtonClick = (EventHandler)System.Delegate.Combine(sWinButtonClick, value); }
+			remove { sWinButtonClick = (EventHandler)System.Delegate.Remove(sWinButtonClick, value); }
 		}
 
 		/// <summary>
@@ -95,10 +105,17 @@ namespace Datos.WTNT.Controls
 			OnNextButtonClick(e);
 		}
 
+		private void btnSWin_Click(object sender, EventArgs e)
+		{
+			if (sWinButtonClick != null)
+				sWinButtonClick(this, e);
+		}
+
 		public void ViewPrevNextControls(bool Show)
 		{
 			this.btnPrev.Visible = Show;
 			this.btnNext.Visible = Show;
+			this.btnSWin.Visible = Show;
 		}
 
 		private void WTMasterDataFooter_Layout(object sender, LayoutEventArgs e)

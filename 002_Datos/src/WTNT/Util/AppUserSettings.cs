@@ -12,8 +12,8 @@ namespace Datos.WTNT.Util
 		protected override string Mode { get { return "Setting"; } }
 		protected override string SettingRoot { get { return string.Format(WTConst.WTUserSettings_RegistryRoot, TempSettings.GetInstance().UserName); } }
 
-		public int MasterOwnerNr {
-			get { return GetIntSetting("MasterOwnerNr", 0); }
+		public short MasterOwnerNr {
+			get { return GetShortSetting("MasterOwnerNr", 0); }
 			set { SetSetting("MasterOwnerNr", value); }
 		}
 		public string MasterIdent {

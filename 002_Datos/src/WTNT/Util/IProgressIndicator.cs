@@ -9,6 +9,7 @@ namespace Datos.WTNT.Util
         void Hide();
         void Init(int minValue, int maxValue, int step, int initValue);
         void Init(int maxValue);
+        int Step { get; set; }
         void PerformStep();
         void PerformStep(string stepDescription);
         void SetText(string text);

@@ -24,5 +24,21 @@ namespace Datos.WTNT.Util
             }
             return caller.TrimEnd(new[] { '/' });
         }
+
+        /// <summary>
+        /// As GetCallerProcName(depth), joined by separator; withTypeName puts the declaring type
+        /// before each method name, e.g. "WTToolExportApp.Main".
+        /// </summary>
+        public static String GetCallerProcName(int depth, bool withTypeName, char separator)
+        {
+            String caller = "";
+            StackTrace st = new StackTrace();
+            for (int i = 1; i < Math.Min(depth, st.FrameCount - 1) + 1; ++i)
+            {
+                System.Reflection.MethodBase m = st.GetFrame(i).GetMethod();
+                caller += (withTypeName ? m.DeclaringType.Name + "." : "") + m.Name + separator;
+            }
+            return caller.TrimEnd(separator);
+        }
     }
 }

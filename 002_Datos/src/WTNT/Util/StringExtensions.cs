@@ -112,6 +112,17 @@ namespace Datos.WTNT.Util
         }
 
         /// <summary>
+        /// Whether the list holds value under the given comparison, e.g. {"Nr"} holds "NR" with
+        /// InvariantCultureIgnoreCase.
+        /// </summary>
+        public static bool Contains(this System.Collections.Generic.IEnumerable<string> list, string value, StringComparison comparisonType)
+        {
+            foreach (string s in list)
+                if (string.Equals(s, value, comparisonType)) return true;
+            return false;
+        }
+
+        /// <summary>
         /// The trimmed text between the first startText and the next endText (case-insensitive):
         /// "SELECT a, b FROM T" with "SELECT", "FROM" gives "a, b"; "" when either is missing.
         /// </summary>

@@ -163,6 +163,10 @@ namespace Datos.WTNT.Util
 		/// 10, 1, 0).
 		/// </summary>
 		public virtual void Init(int maxValue) {Init(0, maxValue, 1, 0);}
+		/// <summary>
+		/// How far one PerformStep moves the indicator.
+		/// </summary>
+		public virtual int Step { get; set; }
 		public virtual void PerformStep() {}
 		public virtual void PerformStep(string stepDescription) {}
 		public virtual void SetText(string text) {}

@@ -163,6 +163,12 @@ namespace Datos.WTNT.Util
 			progressBar = pBar;
 		}
 
+		public override int Step
+		{
+			get { return progressBar.Step; }
+			set { progressBar.Step = value; }
+		}
+
 		public override void Show()
 		{
 			progressBar.Visible = true;
@@ -202,6 +208,20 @@ namespace Datos.WTNT.Util
 			this.TextControl = progressForm;
 		}
 
+		/// <summary>
+		/// The progress window belongs to owner (none when null).
+		/// </summary>
+		public ProgressFormIndicator(Form owner) : this()
+		{
+			progressForm.Owner = owner;
+		}
+
+		public override int Step
+		{
+			get { return progressForm.prb_Process.Step; }
+			set { progressForm.prb_Process.Step = value; }
+		}
+
 		public override void Show()
 		{
 			progressForm.Show();
@@ -237,6 +257,12 @@ namespace Datos.WTNT.Util
 		public ToolStripProgressBarIndicator(ToolStripProgressBar pBar)
 		{
 			progressBar = pBar;
+		}
+
+		public override int Step
+		{
+			get { return progressBar.Step; }
+			set { progressBar.Step = value; }
 		}
 
 		public override void Show()

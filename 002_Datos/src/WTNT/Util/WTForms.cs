@@ -132,6 +132,11 @@ namespace Datos.WTNT.Util
       }
     }
     
+    public static void DisplayErrorInfo(Exception ex, bool displayInnerExceptionsAsWell, bool displayCallStack)
+    {
+      DisplayExtErrorInfo(ex, displayInnerExceptionsAsWell, displayCallStack);
+    }
+
     public static void DisplayExtErrorInfo(Exception ex, bool displayInnerExceptionsAsWell, bool displayCallStack)
     {
       string message = displayInnerExceptionsAsWell ? GetInnerExceptionsMessages(ex) : ex.Message;
@@ -451,6 +456,17 @@ namespace Datos.WTNT.Util
       }
       return enableControls;
     }
+    /// <summary>
+    /// The forms of the application's own database (WTApplication.WTDP).
+    /// </summary>
+    public static bool EnableTDRCControls(Control[] tdrcControls)
+    {
+      return EnableTDRCControls(WTApplication.WTDP.ServerPath, tdrcControls);
+    }
+    public static bool EnableTDRCControls(Control[] tdrcControls, bool trackingEnabled, int? ownerNr)
+    {
+      return EnableTDRCControls(WTApplication.WTDP.ServerPath, tdrcControls, trackingEnabled, ownerNr);
+    }
     public static bool EnableTDRCControls(string wtdbpath, System.Windows.Forms.Control[] tdrcControls, bool trackingEnabled, int? ownerNr)
     {
       WTRCToolIniProtection itool = new WTRCToolIniProtection(wtdbpath);
@@ -466,11 +482,18 @@ namespace Datos.WTNT.Util
       return enableControls;
     }
     
-    public static bool AdjustPresettingControls(string wtdbpath, Control[] presettingControls)
+    /// <summary>
+    /// roleRight: the user's role allows presetting (required as well).
+    /// </summary>
+    public static bool AdjustPresettingControls(Control[] presettingControls, bool roleRight)
+    {
+      return AdjustPresettingControls(WTApplication.WTDP.ServerPath, presettingControls, roleRight);
+    }
+    public static bool AdjustPresettingControls(string wtdbpath, Control[] presettingControls, bool roleRight = true)
     {
       WTPresettingAppLauncher appLauncher = new WTPresettingAppLauncher(wtdbpath, 0, "");
       PresettingIniProtection ipreset = new PresettingIniProtection(wtdbpath);
-      bool isPresettingEnabled = appLauncher.AppFileExists && (WTRegistryProtection.GetInstance().GetLicense() == WTKeyLicense.Professional) && ipreset.IsLOk();
+      bool isPresettingEnabled = roleRight && appLauncher.AppFileExists && (WTRegistryProtection.GetInstance().GetLicense() == WTKeyLicense.Professional) && ipreset.IsLOk();
       foreach (Control c in presettingControls)
       {
         // Labels are hidden and buttons disabled; other control types are untouched.

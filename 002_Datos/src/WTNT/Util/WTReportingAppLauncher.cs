@@ -9,6 +9,11 @@ namespace Datos.WTNT.Util
     {        
         public WTReportingAppLauncher(string dbpath) : base(dbpath) { }
 
+        /// <summary>
+        /// WT-Reporting of the LanriNor installation (its folder holds LanriNor.mde).
+        /// </summary>
+        public WTReportingAppLauncher() : this(Path.Combine(WTIO.CurrentLanriNorRootDirectory, "LanriNor.mde")) { }
+
         protected override string AppPath
         {
             get

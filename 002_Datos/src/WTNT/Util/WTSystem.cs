@@ -17,5 +17,13 @@ namespace Datos.WTNT.Util
 
             return (Wow64 != 0);
         }
+
+        /// <summary>
+        /// Free physical memory in bytes.
+        /// </summary>
+        public static ulong GetAvailableMemory()
+        {
+            return new Microsoft.VisualBasic.Devices.ComputerInfo().AvailablePhysicalMemory;
+        }
     }       
 }

@@ -26,7 +26,7 @@ namespace Datos.WTNT.Util {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Datos.WTNT.Util.img", typeof(img).Assembly);
+                    global::System.Resources.ResourceManager temp = new BlankImageResourceManager(32, "WINNC", "LANRINOR");
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -24,7 +24,7 @@ namespace Datos.WTNT.Util {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Datos.WTNT.Util.img16x16", typeof(img16x16).Assembly);
+                    global::System.Resources.ResourceManager temp = new BlankImageResourceManager(16);
                     resourceMan = temp;
                 }
                 return resourceMan;

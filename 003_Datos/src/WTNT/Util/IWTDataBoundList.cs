@@ -5,6 +5,7 @@ namespace Datos.WTNT.Util
     /// </summary>
     public interface IWTDataBoundList
     {
+        void Load();
         void Clear();
         void DBAdd(WTDataBound foreignObject);
         void DBRemove(WTDataBound foreignObject);

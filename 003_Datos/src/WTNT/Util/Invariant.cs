@@ -11,5 +11,14 @@ namespace Datos.WTNT.Util
         {
             return f.ToString(CultureInfo.InvariantCulture);
         }
+
+        /// <summary>
+        /// A date as SQL takes it inside its date delimiters, whatever the user's culture, e.g.
+        /// "2026-12-14 13:05:00".
+        /// </summary>
+        public static string ToSQLString(System.DateTime d)
+        {
+            return d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
     }
 }

@@ -73,6 +73,10 @@ namespace Datos.WTNT.Util
             }
         }
 
+        /// <summary>
+        /// The system database is system.mdw beside serverPath.
+        /// </summary>
+        public WTADODataProvider(string serverPath) : this(serverPath, null) { }
         public WTADODataProvider(string serverPath, string sysDBPath) : this(serverPath, sysDBPath, "", "") { }
         public WTADODataProvider(string serverPath, string sysDBPath, string wtUser) : this(serverPath, sysDBPath, wtUser, "") { }
 

@@ -189,6 +189,10 @@ namespace Datos.WTNT.Util
             CallerObject = _caller;
         }
 
+        public WTForm(ICaller _caller, WTDataProvider _wtDP, WTLanguage _wtLang, string _userId) : this(_caller, _wtDP, _wtLang)
+        {
+        }
+
 
         public void Initialize(WTDataProvider wtDP = null, WTLanguage wtLang = null)
         {

@@ -164,7 +164,12 @@ namespace Datos.WTNT.Util
                     conn.Open();
             }
             else
+            {
                 conn = WTConnection;
+                // The shared connection is opened too when asked for an open one.
+                if (openConnection && conn.State == System.Data.ConnectionState.Closed)
+                    conn.Open();
+            }
 
             return conn;
         }

@@ -32,7 +32,7 @@ namespace Datos.WTNT.Util {
                 // namespace without the .resx makes lookups throw
                 // MissingManifestResourceException.
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Datos.WTNT.Util.img24x24", typeof(img24x24).Assembly);
+                    global::System.Resources.ResourceManager temp = new BlankImageResourceManager(24);
                     resourceMan = temp;
                 }
                 return resourceMan;
