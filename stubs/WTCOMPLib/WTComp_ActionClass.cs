@@ -1,7 +1,7 @@
 // Stand-in for the WTCOMPLib coclass WTComp_ActionClass: one action of the drawing component. The component is a
 // renderer and is not rebuilt: an action here answers what the code asks of it on the BLOB a WTCompClass keeps:
 // an image of the asked size (the BLOB itself when it is a picture, else a blank drawing area), a DXF file written
-// for an export, a file read in for an import, the clipboard exchange and the configuration settings.
+// for an export and the configuration settings (the actions of the WTComp methods the code calls).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -9,7 +9,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Windows.Forms;
 using System.Xml.Linq;
 
 namespace WTCOMPLib
@@ -17,9 +16,7 @@ namespace WTCOMPLib
     public class WTComp_ActionClass : WTComp_Action
     {
         // The component's action numbers (tagWTCompActionType).
-        const int DXFImport = 1, DXFExport = 2, ShapeFilter = 3, GeneralConfig = 7, ImageImport = 8, ImageExport = 9,
-                  License = 11, ImageStreamExport = 13, Clipboard = 14, Config = 16;
-        const string ClipboardFormat = "WTComp";
+        const int DXFExport = 2, GeneralConfig = 7, ImageExport = 9, License = 11, ImageStreamExport = 13, Config = 16;
 
         private int actionType;
         private readonly Dictionary<string, object> settings = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
@@ -62,21 +59,8 @@ namespace WTCOMPLib
                     using (var bmp = Render(Comp(comp).value, Int("Width"), Int("Height")))
                         results["BlobArray"] = Jpeg(bmp, Int("Quality"));
                     return;
-                case DXFImport:
-                case ImageImport:
-                    Comp(comp).value = File.ReadAllBytes(Setting("Filename"));
-                    return;
-                case ShapeFilter:
-                    Comp(comp);   // the imported DXF stays the BLOB
-                    return;
                 case DXFExport:
                     File.WriteAllText(Setting("Filename"), Dxf(Comp(comp).value as byte[]));
-                    return;
-                case Clipboard:
-                    if (Setting("action") == "export")
-                        System.Windows.Forms.Clipboard.SetData(ClipboardFormat, Comp(comp).value);
-                    else
-                        Comp(comp).value = System.Windows.Forms.Clipboard.GetData(ClipboardFormat) as byte[];
                     return;
                 default:
                     throw new NotSupportedException("WTComp action " + actionType + " is not answered by the stand-in.");
@@ -128,7 +112,7 @@ namespace WTCOMPLib
             }
         }
 
-        /// <summary>A BLOB read in from a DXF file is written back as it is; any other drawing gives an empty DXF of the view.</summary>
+        /// <summary>A BLOB that is DXF text is written as it is; any other drawing gives an empty DXF of the view.</summary>
         private string Dxf(byte[] blob)
         {
             if (blob != null)

@@ -23,6 +23,7 @@ namespace Datos.Tests.Catalog
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "catalog-" + Guid.NewGuid().ToString("N"));
 		private readonly List<string> shown = new List<string>();
 		private string Db => Path.Combine(dir, "LanriNor.mde");
+		private string Data => Path.Combine(dir, "WTData.mdb");
 
 		private static string Root([CallerFilePath] string here = "") => Path.Combine(Path.GetDirectoryName(here), "..", "..");
 
@@ -31,20 +32,29 @@ namespace Datos.Tests.Catalog
 			Directory.CreateDirectory(dir);
 			Sql(Db, "db/LanriNor.sql");
 			File.WriteAllText(Path.Combine(dir, "system.mdw"), "");
+			Exec(Db, "DROP TABLE WTData; CREATE TABLE MSysObjects (Name TEXT PRIMARY KEY, Type INT, [Database] TEXT, ForeignName TEXT, Connect TEXT);"
+				+ "INSERT INTO MSysObjects VALUES ('WTData', 6, @file, 'WTData', '')", Sql("WTData.mdb", "db/LanriNor.sql"));   // WTData: a Jet link
 			Sql(Path.Combine(dir, "WTLang.mdb"), "db/WTLang.sql");
 			Sql(Path.Combine(dir, "Template.MDB"), "db/Template.sql");
 			Sql(Path.Combine(dir, "PricesTemplate.MDB"), "db/PricesTemplate.sql");
 			Registry.SetValue(@"HKEY_CURRENT_USER\Software\Datos\LanriNor", "WTAppPath", dir + Path.DirectorySeparatorChar);
 			using (var ready = new CountdownEvent(2))
 			{
+				Exception failed = null;
 				EventHandler<ValueEventArgs<WTDataProvider>> dp = (s, e) => ready.Signal();
 				EventHandler<ValueEventArgs<WTLanguage>> lang = (s, e) => ready.Signal();
+				EventHandler<ValueEventArgs<Exception>> fail = (s, e) => { failed = e.Value; ready.Signal(2); };
 				WTApplication.WTDataProviderReady += dp;
 				WTApplication.WTLangReady += lang;
+				WTApplication.WTDataProviderFailed += fail;
+				WTApplication.WTLangFailed += fail;
 				ZendaViaApplication.Initialize("Admin", Db, "en-US", "WTT", "WTT");
-				Assert.True(ready.Wait(60000), "ZendaViaApplication did not get ready");
+				bool done = ready.Wait(30000);
 				WTApplication.WTDataProviderReady -= dp;
 				WTApplication.WTLangReady -= lang;
+				WTApplication.WTDataProviderFailed -= fail;
+				WTApplication.WTLangFailed -= fail;
+				Assert.True(done && failed == null, "ZendaViaApplication did not get ready: " + failed);
 			}
 			ZendaViaApplication.appUser = AppUser.GetUserByName(WTApplication.WTDP, "Admin");
 		}
@@ -60,12 +70,14 @@ namespace Datos.Tests.Catalog
 			return file;
 		}
 
-		private static void Exec(string file, string sql)
+		private static void Exec(string file, string sql, string value = null)
 		{
 			using (var c = new SqliteConnection("Data Source=" + file))
 			{
 				c.Open();
-				new SqliteCommand(sql, c).ExecuteNonQuery();
+				var cmd = new SqliteCommand(sql, c);
+				cmd.Parameters.AddWithValue("@file", value);
+				cmd.ExecuteNonQuery();
 			}
 		}
 
@@ -122,18 +134,18 @@ namespace Datos.Tests.Catalog
 		public void ImportCatReadsTheChosenOwnerAndANewerCatalogueUpdatesTheSameRows()
 		{
 			Job(c => c.ImportCat(), 0, CatA(), Alpha);
-			Assert.Equal(new[] { "2|Alpha Tools" }, Rows(Db, "SELECT Nr, OName FROM Owner"));
-			Assert.Equal(new[] { "131073|HSK63", "131074|ER32" }, Rows(Db, "SELECT ID, Code FROM MatchCodes ORDER BY ID"));
-			Assert.Equal(new[] { "131073||1", "131074|131073|1", "131075|131073|2", "131076|131074|1" }, Rows(Db, "SELECT ID, GroupID, Pos FROM Groups ORDER BY ID"));
-			Assert.Equal(new[] { "65537|1", "131073|2" }, Rows(Db, "SELECT ID, OwnerNr FROM PartPics ORDER BY ID"));   // with the Datos picture a part uses
-			Assert.Equal(new[] { "131073|Twist drill 8", "131074|Twist drill 10", "131075|Collet chuck ER32" }, Rows(Db, "SELECT ID, Descript FROM Parts ORDER BY ID"));
+			Assert.Equal(new[] { "2|Alpha Tools" }, Rows(Data, "SELECT Nr, OName FROM Owner"));
+			Assert.Equal(new[] { "131073|HSK63", "131074|ER32" }, Rows(Data, "SELECT ID, Code FROM MatchCodes ORDER BY ID"));
+			Assert.Equal(new[] { "131073||1", "131074|131073|1", "131075|131073|2", "131076|131074|1" }, Rows(Data, "SELECT ID, GroupID, Pos FROM Groups ORDER BY ID"));
+			Assert.Equal(new[] { "65537|1", "131073|2" }, Rows(Data, "SELECT ID, OwnerNr FROM PartPics ORDER BY ID"));   // with the Datos picture a part uses
+			Assert.Equal(new[] { "131073|Twist drill 8", "131074|Twist drill 10", "131075|Collet chuck ER32" }, Rows(Data, "SELECT ID, Descript FROM Parts ORDER BY ID"));
 
 			Job(c => c.ImportCat(), 0, Sql("A2.CAT", "db/Template.sql", "examples/catalogs/A.sql", "examples/catalogs/A2.sql"), Alpha);
-			Assert.Equal(new[] { "2|Alpha Tools GmbH" }, Rows(Db, "SELECT Nr, OName FROM Owner"));
-			Assert.Equal("Hollow shank HSK-A63", Rows(Db, "SELECT Text FROM MatchCodes WHERE ID = 131073")[0]);
-			Assert.Equal("Alpha drills", Rows(Db, "SELECT Name1 FROM Groups WHERE ID = 131074")[0]);
+			Assert.Equal(new[] { "2|Alpha Tools GmbH" }, Rows(Data, "SELECT Nr, OName FROM Owner"));
+			Assert.Equal("Hollow shank HSK-A63", Rows(Data, "SELECT Text FROM MatchCodes WHERE ID = 131073")[0]);
+			Assert.Equal("Alpha drills", Rows(Data, "SELECT Name1 FROM Groups WHERE ID = 131074")[0]);
 			Assert.Equal(new[] { "131073|Twist drill 8 mm|AT2", "131074|Twist drill 10 mm|AT", "131075|Collet chuck ER32|AT", "131076|Twist drill 12 mm|AT2" },
-				Rows(Db, "SELECT ID, Descript, USign FROM Parts ORDER BY ID"));
+				Rows(Data, "SELECT ID, Descript, USign FROM Parts ORDER BY ID"));
 		}
 
 		[Fact]
@@ -141,10 +153,10 @@ namespace Datos.Tests.Catalog
 		{
 			string cat = CatA();
 			Job(c => c.ImportCat(), 0, cat, Alpha);
-			Exec(Db, "UPDATE Parts SET UMDate = '2013-01-01 00:00:00', USign = 'ME' WHERE ID = 131075");   // changed here after the catalogue
-			Exec(Db, "UPDATE Parts SET UMDate = '2009-01-01 00:00:00', USign = 'OLD' WHERE ID = 131073");
+			Exec(Data, "UPDATE Parts SET UMDate = '2013-01-01 00:00:00', USign = 'ME' WHERE ID = 131075");   // changed here after the catalogue
+			Exec(Data, "UPDATE Parts SET UMDate = '2009-01-01 00:00:00', USign = 'OLD' WHERE ID = 131073");
 			Job(c => c.ImportCat(), 0, cat, Alpha);
-			Assert.Equal(new[] { "131073|AT", "131074|AT", "131075|ME" }, Rows(Db, "SELECT ID, USign FROM Parts ORDER BY ID"));
+			Assert.Equal(new[] { "131073|AT", "131074|AT", "131075|ME" }, Rows(Data, "SELECT ID, USign FROM Parts ORDER BY ID"));
 		}
 
 		[Fact]
@@ -155,7 +167,7 @@ namespace Datos.Tests.Catalog
 			var ex = Assert.Throws<WTCatalogException>(() => Job(c => c.ImportCat(), 0, cat, Alpha));
 			Assert.Contains("version", ex.Message);
 			Assert.Contains(shown, m => m.Contains("newer than the LanriNor version"));
-			Assert.Empty(Rows(Db, "SELECT Nr FROM Owner"));
+			Assert.Empty(Rows(Data, "SELECT Nr FROM Owner"));
 		}
 
 		[Fact]
@@ -174,12 +186,12 @@ namespace Datos.Tests.Catalog
 		[Fact]
 		public void NewTopLevelGroupsTakeTheFirstFreePositionsAndSubgroupsKeepTheirs()
 		{
-			Exec(Db, "INSERT INTO Groups (ID, GroupID, OwnerNr, Name1, Pos) VALUES (100, NULL, 0, 'Own', 1), (101, NULL, 0, 'Own 2', 3)");
+			Exec(Data, "INSERT INTO Groups (ID, GroupID, OwnerNr, Name1, Pos) VALUES (100, NULL, 0, 'Own', 1), (101, NULL, 0, 'Own 2', 3)");
 			string cat = CatA();
 			Job(c => c.ImportCat(), 0, cat, Alpha);
 			Job(c => c.ImportCat(), 0, cat, Beta);
-			Assert.Equal(new[] { "100|1", "101|3", "131073|2", "196609|4" }, Rows(Db, "SELECT ID, Pos FROM Groups WHERE GroupID IS NULL ORDER BY ID"));
-			Assert.Equal(new[] { "131074|1", "131075|2", "131076|1", "196610|1" }, Rows(Db, "SELECT ID, Pos FROM Groups WHERE GroupID IS NOT NULL ORDER BY ID"));
+			Assert.Equal(new[] { "100|1", "101|3", "131073|2", "196609|4" }, Rows(Data, "SELECT ID, Pos FROM Groups WHERE GroupID IS NULL ORDER BY ID"));
+			Assert.Equal(new[] { "131074|1", "131075|2", "131076|1", "196610|1" }, Rows(Data, "SELECT ID, Pos FROM Groups WHERE GroupID IS NOT NULL ORDER BY ID"));
 		}
 
 		[Fact]
@@ -192,7 +204,7 @@ namespace Datos.Tests.Catalog
 			Assert.Equal(new[] { "2|Alpha Tools" }, Rows(cat, "SELECT Nr, OName FROM Owner"));
 			Assert.Equal(4, Rows(cat, "SELECT ID FROM Groups WHERE OwnerNr = 2").Length);
 			Assert.Equal(new[] { "65537", "131073" }, Rows(cat, "SELECT ID FROM PartPics ORDER BY ID"));
-			Assert.Equal(Rows(Db, "SELECT ID, Descript, OPrice FROM Parts ORDER BY ID"), Rows(cat, "SELECT ID, Descript, OPrice FROM Parts ORDER BY ID"));
+			Assert.Equal(Rows(Data, "SELECT ID, Descript, OPrice FROM Parts ORDER BY ID"), Rows(cat, "SELECT ID, Descript, OPrice FROM Parts ORDER BY ID"));
 		}
 
 		[Fact]
@@ -206,8 +218,8 @@ namespace Datos.Tests.Catalog
 
 			Exec(pri, "UPDATE OwnerPrices SET Currency = 'CHF', PriceDate = '2012-01-01 00:00:00'; UPDATE PartsPrices SET OPrice = OPrice * 2");
 			Job(c => c.ImportPrices(), 2, pri);
-			Assert.Equal(new[] { "CHF|2012-01-01 00:00:00" }, Rows(Db, "SELECT Currency, PriceDate FROM Owner WHERE Nr = 2"));
-			Assert.Equal(new[] { "131073|25", "131074|28", "131075|160" }, Rows(Db, "SELECT ID, OPrice FROM Parts ORDER BY ID"));
+			Assert.Equal(new[] { "CHF|2012-01-01 00:00:00" }, Rows(Data, "SELECT Currency, PriceDate FROM Owner WHERE Nr = 2"));
+			Assert.Equal(new[] { "131073|25", "131074|28", "131075|160" }, Rows(Data, "SELECT ID, OPrice FROM Parts ORDER BY ID"));
 		}
 
 		[Fact]
@@ -216,16 +228,16 @@ namespace Datos.Tests.Catalog
 			string cat = CatA();
 			Job(c => c.ImportCat(), 0, cat, Alpha);
 			Job(c => c.ImportCat(), 0, cat, Beta);
-			Exec(Db, "INSERT INTO ToolParts (ToolNr, PartID, Pos) VALUES (1, 163839, 1)");   // 2 * 65536 + 32767: the last ID of owner 2
+			Exec(Data, "INSERT INTO ToolParts (ToolNr, PartID, Pos) VALUES (1, 163839, 1)");   // 2 * 65536 + 32767: the last ID of owner 2
 			Assert.Throws<WTOperationDeniedException>(() => Job(c => c.DeleteCat(), 2));
-			Assert.Equal(3, Rows(Db, "SELECT ID FROM Parts WHERE OwnerNr = 2").Length);
+			Assert.Equal(3, Rows(Data, "SELECT ID FROM Parts WHERE OwnerNr = 2").Length);
 
-			Exec(Db, "UPDATE ToolParts SET PartID = 163840");   // the first ID of owner 3
+			Exec(Data, "UPDATE ToolParts SET PartID = 163840");   // the first ID of owner 3
 			Job(c => c.DeleteCat(), 2);
 			foreach (string table in new[] { "Parts", "PartPics", "Groups", "MatchCodes" })
-				Assert.Empty(Rows(Db, "SELECT ID FROM " + table + " WHERE OwnerNr = 2"));
-			Assert.Equal(new[] { "3" }, Rows(Db, "SELECT Nr FROM Owner"));
-			Assert.Equal(2, Rows(Db, "SELECT ID FROM Parts WHERE OwnerNr = 3").Length);
+				Assert.Empty(Rows(Data, "SELECT ID FROM " + table + " WHERE OwnerNr = 2"));
+			Assert.Equal(new[] { "3" }, Rows(Data, "SELECT Nr FROM Owner"));
+			Assert.Equal(2, Rows(Data, "SELECT ID FROM Parts WHERE OwnerNr = 3").Length);
 		}
 	}
 }
