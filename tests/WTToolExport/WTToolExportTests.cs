@@ -22,11 +22,13 @@ namespace Datos.Tests.WTToolExportJobs
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "wttoolexport-" + Guid.NewGuid().ToString("N"));
 		public string Mde => Path.Combine(Dir, "LanriNor.mde");
 		public string Cam => Path.Combine(Dir, "cam.sh");
+		public readonly string ShippedCfg;
 
 		public ToolExportDb()
 		{
 			Directory.CreateDirectory(Dir);
 			string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Source()), "..", ".."));
+			ShippedCfg = File.ReadAllText(Path.Combine(root, "001_Datos", "src", "WTToolExport", "WT-ToolExport.cfg"));
 			using (var c = new SqliteConnection("Data Source=" + Mde))
 			{
 				c.Open();
@@ -59,15 +61,20 @@ namespace Datos.Tests.WTToolExportJobs
 	public class WTToolExportTests : IClassFixture<ToolExportDb>
 	{
 		private static readonly MethodInfo Main = typeof(MainMenuForm).Assembly.GetType("Datos.WTToolExport.WTToolExportApp").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-		private static readonly string Cfg = Path.Combine(Path.GetDirectoryName(typeof(Datos.WTNT.Util.WTIO).Assembly.Location), "WT-ToolExport.cfg");
+		// Where the program reads its cfg (beside Datos.dll: under the test runner a shadow copy); the shipped one is in the tree.
+		private static readonly string Cfg = Path.Combine(Datos.WTNT.Util.WTIO.CurrentDir, "WT-ToolExport.cfg");
 		private readonly ToolExportDb db;
 		private readonly List<string> messages = new List<string>();
 
 		public WTToolExportTests(ToolExportDb db) { this.db = db; }
 
-		/// <summary>Runs Main with /w: and the given switches; returns the exit code; the CAM calls are in CamLog.</summary>
-		private int Run(Action<Form> user, int camExit, params string[] args)
+		/// <summary>Runs Main with /w: and the given switches, the shipped WT-ToolExport.cfg (or cfg) beside Datos.dll; returns the exit code; the CAM calls are in CamLog.</summary>
+		private int Run(Action<Form> user, int camExit, params string[] args) => RunWithCfg(db.ShippedCfg, user, camExit, args);
+
+		private int RunWithCfg(string cfg, Action<Form> user, int camExit, params string[] args)
 		{
+			string before = File.Exists(Cfg) ? File.ReadAllText(Cfg) : null;
+			File.WriteAllText(Cfg, cfg);
 			File.WriteAllText(db.Cam + ".exit", camExit.ToString());
 			File.Delete(db.Cam + ".log");
 			Environment.ExitCode = 0;
@@ -90,6 +97,7 @@ namespace Datos.Tests.WTToolExportJobs
 			timer.Start();
 			Main.Invoke(null, new object[] { new[] { "/w:" + db.Mde }.Concat(args).ToArray() });
 			timer.Dispose();
+			if (before == null) File.Delete(Cfg); else File.WriteAllText(Cfg, before);
 			int code = Environment.ExitCode;
 			Environment.ExitCode = 0;
 			return code;
@@ -162,13 +170,7 @@ namespace Datos.Tests.WTToolExportJobs
 		[Fact]
 		public void CommandLineOverridesTheConfigFile()
 		{
-			string shipped = File.ReadAllText(Cfg);
-			File.WriteAllText(Cfg, "* comment\n#PortName=/nowhere\nStartMode=T\nPortName=" + db.Cam + "\n");
-			try
-			{
-				Assert.Equal(0, Run(Pick("txtName", "Mill", "dgvMachines"), 0, "/m:M"));
-			}
-			finally { File.WriteAllText(Cfg, shipped); }
+			Assert.Equal(0, RunWithCfg("* comment\n#PortName=/nowhere\nStartMode=T\nPortName=" + db.Cam + "\n", Pick("txtName", "Mill", "dgvMachines"), 0, "/m:M"));
 			Assert.Equal(new[] { "/M 3 -> 0" }, CamLog);
 		}
 	}
