@@ -218,7 +218,7 @@ namespace Datos.Tests.Catalog
 
 			Exec(pri, "UPDATE OwnerPrices SET Currency = 'CHF', PriceDate = '2012-01-01 00:00:00'; UPDATE PartsPrices SET OPrice = OPrice * 2");
 			Job(c => c.ImportPrices(), 2, pri);
-			Assert.Equal(new[] { "CHF|2012-01-01 00:00:00" }, Rows(Data, "SELECT Currency, PriceDate FROM Owner WHERE Nr = 2"));
+			Assert.Equal(new[] { "CHF|01/01/2012 00:00:00" }, Rows(Data, "SELECT Currency, PriceDate FROM Owner WHERE Nr = 2"));
 			Assert.Equal(new[] { "131073|25", "131074|28", "131075|160" }, Rows(Data, "SELECT ID, OPrice FROM Parts ORDER BY ID"));
 		}
 

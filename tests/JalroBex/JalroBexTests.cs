@@ -31,8 +31,8 @@ namespace Datos.Tests.JalroBexImport
 		// The [NAME] and SUB templates of the header, as a WT-MakeList.cfg holds them.
 		private const string Templates = "ToolListsIdent=[PROGNAME]\nToolListsDescript=SUB([PART],1,'_') & \" \" & [MAT]\nToolListsNCP=SUB([PROGNAME],2,3)\n";
 
-		private static readonly string ExeDir = Path.GetDirectoryName ( typeof ( modmain ).Assembly.Location );
-		private static readonly string DbDir = Path.Combine ( Root ( ExeDir ) ?? Root ( Directory.GetCurrentDirectory () ), "db" );
+		private static readonly string ExeDir = AppDomain.CurrentDomain.BaseDirectory;
+		private static readonly string DbDir = Path.Combine ( Root ( ExeDir ), "db" );
 		private readonly string dir = Path.Combine ( Path.GetTempPath (), "jalrobex-" + Guid.NewGuid ().ToString ( "N" ) );
 		private readonly List<string> shown = new List<string> ();
 
