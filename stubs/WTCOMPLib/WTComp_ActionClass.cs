@@ -21,7 +21,7 @@ namespace WTCOMPLib
         private int actionType;
         private readonly Dictionary<string, object> settings = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, object> results = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-        /// <summary>The view of the XML configuration (WTComp.xml: &lt;WTComp&gt;&lt;View Name="..."/&gt;...) run into this action.</summary>
+        /// <summary>The view of the XML configuration (WTComp.xml: &lt;function&gt;&lt;view name="..."/&gt;...) run into this action.</summary>
         private string view;
 
         public void type(Enum actionType) { this.actionType = Convert.ToInt32(actionType); }
@@ -39,7 +39,7 @@ namespace WTCOMPLib
                 if (other.actionType != Config) throw new NotSupportedException("Only a configuration action can be run into an action.");
                 var config = XDocument.Load(other.Setting("Filename"));
                 view = other.Setting("view");
-                if (view != null && !config.Root.Elements("View").Any(v => (string)v.Attribute("Name") == view))
+                if (view != null && !config.Descendants("view").Any(v => (string)v.Attribute("name") == view))
                     throw new ArgumentException("View not found in the WTComp configuration: " + view);
                 return;
             }

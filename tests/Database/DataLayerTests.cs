@@ -141,9 +141,9 @@ namespace Datos.Tests.Database
 			wtdp.ExecuteNonQuery("INSERT INTO MatClasses (Description) VALUES ('kept only on commit');", conn, tr);
 			var ex = Assert.Throws<WTDataProviderException>(() =>
 				wtdp.ExecuteNonQuery("INSERT INTO NoSuchTable (Description) VALUES ('x');", conn, tr, true));
-			wtdp.ReleaseConnection(conn);
 			Assert.Contains("transaction rolled back", ex.Message);
-			Assert.Equal(0L, Read(mde, "SELECT COUNT(*) FROM MatClasses"));
+			Assert.Equal(0, wtdp.ExecuteScalar("SELECT COUNT(*) FROM MatClasses;", conn));   // not even on its own connection
+			wtdp.ReleaseConnection(conn);
 		}
 	}
 }

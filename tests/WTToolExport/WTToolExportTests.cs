@@ -77,6 +77,10 @@ namespace Datos.Tests.WTToolExportJobs
 			File.WriteAllText(Cfg, cfg);
 			File.WriteAllText(db.Cam + ".exit", camExit.ToString());
 			File.Delete(db.Cam + ".log");
+			seen.Clear();
+			// A new process each time: the selection forms are per-process singletons (and keep their DataChanged handlers).
+			foreach (var t in new[] { typeof(ToolSelectionForm), typeof(ToolListSelectionForm), typeof(MachineSelectionForm) })
+				((Form)t.GetField("single_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))?.Dispose();
 			Environment.ExitCode = 0;
 			Registry.SetValue(@"HKEY_CURRENT_USER\Software\Datos\LanriNor", "WTAppPath", db.Dir + "/");
 			int ticks = 0;
@@ -105,12 +109,21 @@ namespace Datos.Tests.WTToolExportJobs
 
 		private string[] CamLog => File.Exists(db.Cam + ".log") ? File.ReadAllLines(db.Cam + ".log") : new string[0];
 
+		private readonly Dictionary<Form, int> seen = new Dictionary<Form, int>();
+
+		/// <summary>True from the third tick a form is seen on (its Load is over), once per form and run.</summary>
+		private bool Settled(Form f)
+		{
+			seen[f] = seen.TryGetValue(f, out int n) ? n + 1 : 1;
+			return seen[f] == 3;
+		}
+
 		private static T Find<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
 
 		/// <summary>In a selection form: types the filter, Search, picks the first row, OK.</summary>
-		private static Action<Form> Pick(string filterBox, string filter, string grid) => f =>
+		private Action<Form> Pick(string filterBox, string filter, string grid) => f =>
 		{
-			if (!(f is SelectionForm)) return;
+			if (!(f is SelectionForm) || !Settled(f)) return;
 			Find<TextBox>(f, filterBox).Text = filter;
 			Find<Button>(f, "btnSearch").PerformClick();
 			var g = Find<DataGridView>(f, grid);
@@ -144,16 +157,16 @@ namespace Datos.Tests.WTToolExportJobs
 		[Fact]
 		public void AnExistingNrInTheMenuBoxExportsAtOnce()
 		{
-			var seen = new List<string>();
+			var forms = new List<string>();
 			Assert.Equal(0, Run(f =>
 			{
-				seen.Add(f.Name);
-				if (!(f is MainMenuForm)) return;
+				forms.Add(f.Name);
+				if (!(f is MainMenuForm) || !Settled(f)) return;
 				Find<TextBox>(f, "txtToolListName").Text = "12";
 				Find<Button>(f, "btnToolList").PerformClick();
 			}, 0, "/m:TLM", "/p:" + db.Cam));
 			Assert.Equal(new[] { "/L 12 -> 0" }, CamLog);
-			Assert.DoesNotContain("ToolListSelectionForm", seen);
+			Assert.DoesNotContain("ToolListSelectionForm", forms);
 		}
 
 		[Fact]
@@ -162,7 +175,7 @@ namespace Datos.Tests.WTToolExportJobs
 			Assert.Equal(2, Run(f => { }, 0, "/m:X", "/p:" + db.Cam));
 			Assert.Equal(2, Run(f => { }, 0, "/m:T"));
 			Assert.Equal(new[] { "Search is not available, exiting", "CAM-Interface application is either undefined or does not exist" }, messages);
-			Assert.Equal(1, Run(f => Find<Button>(f, "btnEsc").PerformClick(), 0, "/m:T", "/p:" + db.Cam));
+			Assert.Equal(1, Run(f => { if (Settled(f)) Find<Button>(f, "btnEsc").PerformClick(); }, 0, "/m:T", "/p:" + db.Cam));
 			Assert.Empty(CamLog);
 		}
 

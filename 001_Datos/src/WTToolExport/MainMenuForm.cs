@@ -153,8 +153,9 @@ namespace Datos.WTToolExport
             f.InitialValue = initialValue;
             LastSelectionFormDialogResult = f.ShowDialog();
 
-            // With a single mode there is no menu to return to, so Cancel ends the program.
-            if (LastSelectionFormDialogResult == DialogResult.Cancel && Cfg.OnlyOneSearchModeAvailable)
+            // With a single mode there is no menu to return to, so Cancel ends the program. OK (the interface was
+            // launched, see ExecuteCAMInterfaceApp) ends it too.
+            if (LastSelectionFormDialogResult == DialogResult.OK || (LastSelectionFormDialogResult == DialogResult.Cancel && Cfg.OnlyOneSearchModeAvailable))
                 Close();
         }
 
@@ -205,9 +206,10 @@ namespace Datos.WTToolExport
             }
 
             WTToolExportApp.SetExitCode(exitCode);
-            // Marks the selection as done so that FormClosing keeps this exit code.
+            // Marks the selection as done so that FormClosing keeps this exit code. RunSelectionForm closes this form
+            // once ShowDialog has returned: on Mono a Close() from inside the selection form's modal loop is ignored
+            // or leaves Application.Run running.
             LastSelectionFormDialogResult = DialogResult.OK;
-            Close();
         }
 
         #endregion

@@ -126,6 +126,8 @@ namespace Datos.WTToolExport
                             // The typed ID exists, so the result is sent at once and the main form
                             // launches without the grid. The flag makes DataLoadingHook suspend
                             // grid loading, and false tells the caller no search is needed.
+                            // DialogResult is set first, as ChangeData does, so that ShowDialog returns OK.
+                            this.DialogResult = DialogResult.OK;
                             OnDataChanged(new SearchValueEventArgs<object>(new ExportSearchResult(this.StartMode, initID)));
                             this.suppressDgvDataOperations = true;
                             return false;
