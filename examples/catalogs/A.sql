@@ -9,7 +9,7 @@ INSERT INTO MatchCodes (ID, Nr, OwnerNr, [Code], [Text]) VALUES
   (65537, 1, 1, 'SK40', 'Steep taper 40'), (131073, 1, 2, 'HSK63', 'Hollow shank 63'),
   (131074, 2, 2, 'ER32', 'Collet ER32'), (196609, 1, 3, 'W20', 'Weldon 20');
 INSERT INTO Groups (ID, GroupID, Nr, OwnerNr, Name1, Pos, Active) VALUES
-  (131073, NULL, 1, 2, 'Alpha', 1, 1), (131074, 131073, 2, 2, 'Drills', 1, 1),
+  (65537, NULL, 1, 1, 'Datos', 1, 1), (131073, NULL, 1, 2, 'Alpha', 1, 1), (131074, 131073, 2, 2, 'Drills', 1, 1),
   (131075, 131073, 3, 2, 'Holders', 2, 1), (131076, 131074, 4, 2, 'Twist drills', 1, 1),
   (196609, NULL, 1, 3, 'Beta', 1, 1), (196610, 196609, 2, 3, 'End mills', 1, 1);
 INSERT INTO PartPics (ID, Nr, OwnerNr, Name1, MDate, PicDetail) VALUES

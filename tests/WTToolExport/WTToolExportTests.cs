@@ -78,16 +78,18 @@ namespace Datos.Tests.WTToolExportJobs
 			File.WriteAllText(db.Cam + ".exit", camExit.ToString());
 			File.Delete(db.Cam + ".log");
 			seen.Clear();
-			// A new process each time: the selection forms are per-process singletons (and keep their DataChanged handlers).
-			foreach (var t in new[] { typeof(ToolSelectionForm), typeof(ToolListSelectionForm), typeof(MachineSelectionForm) })
-				((Form)t.GetField("single_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))?.Dispose();
+			DisposeSelectionForms();
 			Environment.ExitCode = 0;
 			Registry.SetValue(@"HKEY_CURRENT_USER\Software\Datos\LanriNor", "WTAppPath", db.Dir + "/");
 			int ticks = 0;
 			var timer = new Timer { Interval = 200 };
 			timer.Tick += (s, e) =>
 			{
-				if (++ticks > 150) Application.Exit();
+				if (++ticks > 150)
+				{
+					DisposeSelectionForms();
+					Application.Exit();
+				}
 				Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible);
 				FieldInfo text = f?.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 				if (text != null)
@@ -105,6 +107,13 @@ namespace Datos.Tests.WTToolExportJobs
 			int code = Environment.ExitCode;
 			Environment.ExitCode = 0;
 			return code;
+		}
+
+		/// <summary>A new process each time: the selection forms are per-process singletons (with their DataChanged handlers).</summary>
+		private static void DisposeSelectionForms()
+		{
+			foreach (var t in new[] { typeof(ToolSelectionForm), typeof(ToolListSelectionForm), typeof(MachineSelectionForm) })
+				((Form)t.GetField("single_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))?.Dispose();
 		}
 
 		private string[] CamLog => File.Exists(db.Cam + ".log") ? File.ReadAllLines(db.Cam + ".log") : new string[0];
