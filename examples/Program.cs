@@ -36,6 +36,7 @@ namespace Datos.Example
             try
             {
                 ZendaViaApplication.appUser = AppUser.GetUserByName(WTApplication.WTDP, WTApplication.UserId);
+                if (DialogJobs.Run(args)) return;
                 Catalog catalog = CatalogFactory.GetCatalog(WTApplication.WTDP, int.Parse(args[2]));
                 catalog.FilePath = args.Length > 3 ? args[3] : "";
                 switch (args[0])

@@ -90,7 +90,7 @@ namespace Datos.Tests.JalroBexImport
 			var timer = new Timer { Interval = 200 };
 			timer.Tick += ( s, e ) =>
 			{
-				Form f = Application.OpenForms.Cast<Form> ().LastOrDefault ( x => x.Visible );
+				Form f = Application.OpenForms.Cast<Form> ().LastOrDefault ( x => x.Visible && ! x.InvokeRequired ); // ours, not another test's
 				// The buttons are pressed after the tick: a dialog they open must get ticks of its own.
 				if ( f is QuestionBox )
 					f.BeginInvoke ( ( Action ) ( ( ( Button ) f.Controls.Find ( questionButton, true )[ 0 ] ).PerformClick ) );

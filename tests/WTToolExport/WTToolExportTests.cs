@@ -82,12 +82,18 @@ namespace Datos.Tests.WTToolExportJobs
 			Environment.ExitCode = 0;
 			Registry.SetValue(@"HKEY_CURRENT_USER\Software\Datos\LanriNor", "WTAppPath", db.Dir + "/");
 			int ticks = 0;
+			bool stuck = false;
 			var timer = new Timer { Interval = 200 };
 			timer.Tick += (s, e) =>
 			{
-				if (++ticks > 150)
+				if (++ticks > 150)   // 30 s: the job is stuck; end it so that the test fails instead of hanging
 				{
-					DisposeSelectionForms();
+					stuck = true;
+					foreach (SelectionForm sf in SelectionForms())
+					{
+						sf.HideOnQuit = false;
+						sf.Close();
+					}
 					Application.Exit();
 				}
 				Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible);
@@ -106,15 +112,20 @@ namespace Datos.Tests.WTToolExportJobs
 			if (before == null) File.Delete(Cfg); else File.WriteAllText(Cfg, before);
 			int code = Environment.ExitCode;
 			Environment.ExitCode = 0;
+			Assert.False(stuck, "the program did not end by itself");
 			return code;
 		}
 
 		/// <summary>A new process each time: the selection forms are per-process singletons (with their DataChanged handlers).</summary>
 		private static void DisposeSelectionForms()
 		{
-			foreach (var t in new[] { typeof(ToolSelectionForm), typeof(ToolListSelectionForm), typeof(MachineSelectionForm) })
-				((Form)t.GetField("single_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))?.Dispose();
+			foreach (SelectionForm f in SelectionForms())
+				f.Dispose();
 		}
+
+		private static IEnumerable<SelectionForm> SelectionForms() =>
+			new[] { typeof(ToolSelectionForm), typeof(ToolListSelectionForm), typeof(MachineSelectionForm) }
+				.Select(t => (SelectionForm)t.GetField("single_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Where(f => f != null);
 
 		private string[] CamLog => File.Exists(db.Cam + ".log") ? File.ReadAllLines(db.Cam + ".log") : new string[0];
 
@@ -184,7 +195,7 @@ namespace Datos.Tests.WTToolExportJobs
 			Assert.Equal(2, Run(f => { }, 0, "/m:X", "/p:" + db.Cam));
 			Assert.Equal(2, Run(f => { }, 0, "/m:T"));
 			Assert.Equal(new[] { "Search is not available, exiting", "CAM-Interface application is either undefined or does not exist" }, messages);
-			Assert.Equal(1, Run(f => { if (Settled(f)) Find<Button>(f, "btnEsc").PerformClick(); }, 0, "/m:T", "/p:" + db.Cam));
+			Assert.Equal(1, Run(f => { if (f is SelectionForm && Settled(f)) Find<Button>(f, "btnEsc").PerformClick(); }, 0, "/m:T", "/p:" + db.Cam));
 			Assert.Empty(CamLog);
 		}
 

@@ -616,6 +616,7 @@ namespace Datos.ZendaVia.WTEntities
         {
             return "PartID";
         }
+        protected override long RevisionEntityKey { get { return ID; } }
 
         public override string GetRevisionEntityName()
         {

@@ -34,6 +34,8 @@ namespace Datos.ZendaVia.WTEntities
         public abstract RevisionBase GetRevisionInstance(WTDataProvider wtdp, int nr);
         public abstract string GetRevisionsTableName();
         public abstract string GetRevisionEntityFieldName();
+        /// <summary> Value of GetRevisionEntityFieldName() in the revisions table (a Part's is its ID) </summary>
+        protected virtual long RevisionEntityKey { get { return Nr; } }
 
         public abstract bool HasCascaded();
         public abstract DbCommand GetCascadedCommand();
@@ -46,7 +48,7 @@ namespace Datos.ZendaVia.WTEntities
             // The entity's Nr is formatted straight into the SQL; only the highest revision row's
             // target state is read.
             using (WTDataSet revRow = WTDP.OpenDataset(String.Format("SELECT TOP 1 ChangeToState AS State FROM {0} WHERE {1}={2} ORDER BY Revision DESC;",
-                GetRevisionsTableName(), GetRevisionEntityFieldName(), Nr)))
+                GetRevisionsTableName(), GetRevisionEntityFieldName(), RevisionEntityKey)))
             {
                 // An entity with no revision rows is reported as being in the Edit state.
                 if (revRow.IsEmpty()) return RevisionStates.Edit;
@@ -100,7 +102,7 @@ namespace Datos.ZendaVia.WTEntities
         {
             // For example, with field "ItemNr", table "ItemRevs" and Nr 7, the query groups only
             // Nr 7's rows and returns its highest Revision.
-            return String.Format("SELECT {0}, Max(Revision) AS MaxRevision FROM {1} WHERE {0}={2} GROUP BY {0};", GetRevisionEntityFieldName(), GetRevisionsTableName(), Nr);
+            return String.Format("SELECT {0}, Max(Revision) AS MaxRevision FROM {1} WHERE {0}={2} GROUP BY {0};", GetRevisionEntityFieldName(), GetRevisionsTableName(), RevisionEntityKey);
         }
 
         public virtual int GetMaxRevision()

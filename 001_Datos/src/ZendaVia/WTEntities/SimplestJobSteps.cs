@@ -51,13 +51,12 @@ namespace Datos.ZendaVia.WTEntities
         }
 
         /// <summary>
-        /// Both select parameters are bound with null here; the actual values are supplied
-        /// elsewhere in the select path.
+        /// Both select parameters are bound from this step's JobMasterId and JobStep.
         /// </summary>
         protected override void AssignValuesToSelectParameters()
         {
-            AssignValueToCommandParameter(SelectCommand, "JobMasterId", null);
-            AssignValueToCommandParameter(SelectCommand, "JobStep", null);
+            AssignValueToCommandParameter(SelectCommand, "JobMasterId");
+            AssignValueToCommandParameter(SelectCommand, "JobStep");
         }
 
 		public string JobStepStr
@@ -248,6 +247,7 @@ namespace Datos.ZendaVia.WTEntities
         public int GetNextStep()
         {
             JobMaster jobMas = new JobMaster(WTDP, JobMasterId);
+            jobMas.FillData(true);
 
             JTNr jobtype = JTNr.easy;
             if (Enum.IsDefined(typeof(JTNr), jobMas.JobType))

@@ -190,7 +190,7 @@ public class WTDNCTextFileEntry : WTID
     {
         string keyName = GetKeyName();
         // Assign the next counter to the Nr.
-        this.SetFieldOrPropertyValueByName( keyName, GetLastKey() + 1 );
+        this.SetFieldOrPropertyValueByName( keyName, GetLastKey(false) + 1 );
         return base.DBInsert();
     }
 

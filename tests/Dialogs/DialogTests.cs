@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Datos.WTNT.Util;
+using Datos.ZendaVia;
+using Datos.ZendaVia.Controls;
+using Datos.ZendaVia.WTEntities;
+using Microsoft.Win32;
+using Mono.Data.Sqlite;
+using Xunit;
+
+namespace Datos.Tests.Dialogs
+{
+	/// <summary>
+	/// The ZendaVia dialog jobs (as bin/example opens them) on a LanriNor folder of their own made from db/*.sql: the test
+	/// fills the dialog's controls and clicks its buttons, then reads the database or the settings back. Message boxes are
+	/// answered (closed) by a timer and their texts kept in <see cref="boxes"/>. Needs the DISPLAY of xvfb-run.
+	/// </summary>
+	[Collection("WTAppPath")]
+	public class DialogTests : IDisposable
+	{
+		private readonly string dir = Path.Combine(Path.GetTempPath(), "dialogs-" + Guid.NewGuid().ToString("N"));
+		private readonly WTDataProvider wtdp;
+		private readonly WTLanguage wtl;
+		private readonly List<string> boxes = new List<string>();
+		private readonly Timer boxCloser = new Timer { Interval = 100 };
+
+		private static string Root([CallerFilePath] string here = "") => Path.Combine(Path.GetDirectoryName(here), "..", "..");
+
+		public DialogTests()
+		{
+			Directory.CreateDirectory(dir);
+			string db = Path.Combine(dir, "LanriNor.mde");
+			Exec(db, File.ReadAllText(Path.Combine(Root(), "db", "LanriNor.sql")));
+			Exec(Path.Combine(dir, "WTData.mdb"), File.ReadAllText(Path.Combine(Root(), "db", "LanriNor.sql")));
+			Exec(db, "DROP TABLE WTData; CREATE TABLE MSysObjects (Name TEXT PRIMARY KEY, Type INT, [Database] TEXT, ForeignName TEXT, Connect TEXT);"
+				+ "INSERT INTO MSysObjects VALUES ('WTData', 6, '" + Path.Combine(dir, "WTData.mdb") + "', 'WTData', '')");
+			Exec(Path.Combine(dir, "WTLang.mdb"), File.ReadAllText(Path.Combine(Root(), "db", "WTLang.sql"))
+				+ "INSERT INTO Translations (Application, Object, Name, Caption) VALUES ('WTT','MaterialForm','MaterialForm','Materials'),"
+				+ "('WTT','EditMaterialForm','EditMaterialForm','Edit material'), ('ZENDAVIA','Msg','002','<new>');");
+			File.WriteAllText(Path.Combine(dir, "system.mdw"), "");
+			Registry.SetValue(@"HKEY_CURRENT_USER\Software\Datos\LanriNor", "WTAppPath", dir + Path.DirectorySeparatorChar);
+			WTApplication.InitializeSynchronous(new WTAppArguments { dbpath = db, user = "Admin", culture = "en-US" }, "WTT", "WTT");
+			wtdp = WTApplication.WTDP;
+			wtl = WTLanguage.GetInstance(wtdp, "WTT");
+			ZendaViaApplication.appUser = AppUser.GetUserByName(wtdp, "Admin");
+			boxCloser.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+				{
+					boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+					f.Close();
+				}
+			};
+			boxCloser.Start();
+		}
+
+		public void Dispose()
+		{
+			boxCloser.Dispose();
+			foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
+			Directory.Delete(dir, true);
+		}
+
+		private void Exec(string file, string sql)
+		{
+			using (var c = new SqliteConnection("Data Source=" + file))
+			{
+				c.Open();
+				new SqliteCommand(sql, c).ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>Classes, owners (with a group each) and materials, in both files (the jobs read the WTData link's provider).</summary>
+		private void Seed()
+		{
+			const string sql = "INSERT INTO ClassGroups1 (Nr, [Name]) VALUES (1, 'Milling'), (2, 'Turning');"
+				+ "INSERT INTO ClassGroups2 (Nr, ClassGroup1Nr, [Name]) VALUES (1, 1, 'End mills'), (2, 2, 'Inserts');"
+				+ "INSERT INTO Classes (Nr, ClassGroup2Nr, [Name]) VALUES (1, 1, 'Solid carbide'), (2, 1, 'HSS'), (3, 2, 'CNMG');"
+				+ "INSERT INTO Owner (Nr, Description, OName, Expert) VALUES (2, 'Sandvik', 'Sandvik', 1), (3, 'Iscar', 'Iscar', 0);"
+				+ "INSERT INTO Groups (ID, Nr, OwnerNr, Name1) VALUES (131073, 1, 2, 'Sandvik tools'), (196609, 1, 3, 'Iscar tools');"
+				+ "INSERT INTO MatGroups1 (Nr, Description, Pos) VALUES (1, 'Steel', 1);"
+				+ "INSERT INTO MatGroups2 (Nr, Description, MatGroup1Nr, Pos) VALUES (1, 'Unalloyed', 1, 1);"
+				+ "INSERT INTO MatClasses (Nr, Description, MatGroup2Nr, Pos) VALUES (1, 'Construction steel', 1, 1);"
+				+ "INSERT INTO Materials (Nr, Description, DIN, StNr, AFNOR, MatClassNr, [User]) VALUES (1, 'S235JR', 'S235JR', '1.0038', 'E24-2', 1, ''), (2, 'C45', 'C45', '1.0503', 'XC45', 1, 'Admin');";
+			Exec(Path.Combine(dir, "LanriNor.mde"), sql);
+			Exec(Path.Combine(dir, "WTData.mdb"), sql);
+		}
+
+		/// <summary>The dialog's own control (or field) NAME.</summary>
+		private static T F<T>(object form, string name)
+		{
+			for (Type t = form.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo fi = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (fi != null) return (T)fi.GetValue(form);
+			}
+			throw new MissingFieldException(form.GetType().Name, name);
+		}
+
+		private static void Click(object form, string button) => F<Button>(form, button).PerformClick();
+
+		private static void Type(object form, params string[] nameValue)
+		{
+			for (int i = 0; i < nameValue.Length; i += 2) F<TextBox>(form, nameValue[i]).Text = nameValue[i + 1];
+		}
+
+		private void Pump(int ms = 300)
+		{
+			for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+		}
+
+		// ---- job 3: revision settings ----
+
+		[Fact]
+		public void RevisionSettingsAreSavedAndReadBack()
+		{
+			var rcs = new RevisionControlSettings(wtdp) { TrackMode = TrackModes.None, TrackParts = false, TrackTools = false, TrackToolLists = false };
+			RCSettingsForm f = RCSettingsForm.GetInstance(new DummyCaller(), wtdp, wtl, rcs);
+			f.Show();
+			F<RadioButton>(f, "rbt_ISOMode").Checked = true;
+			F<CheckBox>(f, "chk_Tools").Checked = true;
+			F<CheckBox>(f, "chk_Toollists").Checked = true;
+			Click(f, "btn_OK");
+			var back = new RevisionControlSettings(wtdp);
+			Assert.Equal((TrackModes.ISO, false, true, true), (back.TrackMode, back.TrackParts, back.TrackTools, back.TrackToolLists));
+
+			RCWinNCSettingsForm w = RCWinNCSettingsForm.GetInstance(new DummyCaller(), wtdp, wtl, back);
+			w.Show();
+			Assert.True(F<RadioButton>(w, "rbt_ISOMode").Checked);
+			F<RadioButton>(w, "rbt_FDAMode").Checked = true;
+			Click(w, "btn_OK");
+			Assert.Equal(TrackModes.FDA, new RevisionControlSettings(wtdp).TrackMode);
+		}
+			[Fact]
+		public void ANameThatIsTakenIsRefusedWhateverItsCase()
+		{
+			var add = new frmAddUser(wtdp);
+			add.Show();
+			Type(add, "txtName", "ADMIN", "txtNewPwd", "x", "txtRepeatPwd", "x");
+			Click(add, "btnOK");
+			var role = new frmRolesAdd(wtdp);
+			role.Show();
+			Type(role, "txtRoleName", "admin");
+			Click(role, "btnOK");
+			Assert.Equal(2, boxes.Count);
+			var all = new AppUsers(wtdp);
+			all.Load();
+			Assert.Single(all);
+			Assert.Equal(DialogResult.None, role.DialogResult);
+		}
+
+		[Fact]
+		public void PasswordHashIsPerUserAndTheNoLoginHashMatchesNoPassword()
+		{
+			AppUser admin = ZendaViaApplication.appUser;
+			Assert.True(admin.IsPasswordValid(""));
+			Assert.False(admin.IsPasswordValid("x"));
+			var add = new frmAddUser(wtdp);
+			add.Show();
+			Type(add, "txtName", "Nemo");
+			F<CheckBox>(add, "chkNoLogin").Checked = true;
+			Click(add, "btnOK");
+			AppUser nemo = AppUser.GetUserByName(wtdp, "Nemo");
+			Assert.Equal(nemo.CreateNoLoginHash(), nemo.PHash);
+			Assert.NotEqual(admin.CreateNoLoginHash(), nemo.PHash);
+			Assert.False(nemo.IsPasswordValid("") || nemo.IsPasswordValid("LoginDisallowed"));
+			Assert.NotEqual(admin.CreatePasswordHash(""), nemo.CreatePasswordHash(""));
+		}
+
+		// ---- job 4: class search, owner selection ----
+
+		[Fact]
+		public void ClassSearchWalksTheGroupsAndOwnerSelectionReturnsTheNr()
+		{
+			Seed();
+			int classNr = 0, ownerNr = 0;
+			ClassSearchBaseForm cs = ClassSearchBaseForm.GetInstance(wtdp, wtl);
+			cs.DataCommitted += (s, e) => classNr = e.ValueAsInt;
+			cs.Show();
+			F<ListBox>(cs, "lbo_ClassGroups1").SelectedIndex = 1;                       // Turning
+			Assert.Equal(new[] { "Inserts" }, F<ListBox>(cs, "lbo_ClassGroups2").Items.Cast<object>().Select(F<ListBox>(cs, "lbo_ClassGroups2").GetItemText));
+			F<ListBox>(cs, "lbo_ClassGroups2").SelectedIndex = 0;
+			F<ListBox>(cs, "lbo_Classes").SelectedIndex = 0;                             // CNMG
+			Click(cs, "btn_OK");
+			Assert.Equal(3, classNr);
+
+			var so = new SelectOwnerForm(new DummyCaller(), wtdp, wtl);
+			so.DataChanged += (s, e) => ownerNr = e.ValueAsInt;
+			so.Show();
+			Pump();
+			DataGridView grid = F<DataGridView>(so, "dgv_Owners");
+			Assert.Equal(2, grid.Rows.Count);
+			grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => Equals(c.Value, "Iscar"))).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+			Click(so, "btnOK");
+			Assert.Equal(3, ownerNr);
+		}
+
+		// ---- job 2: users and roles ----
+
+		[Fact]
+		public void UsersAndRolesAreAddedEditedAndLinked()
+		{
+			var add = new frmAddUser(wtdp);
+			add.Show();
+			Type(add, "txtName", "Lucia", "txtComment", "night shift", "txtNewPwd", "pw1", "txtRepeatPwd", "pw1");
+			Click(add, "btnOK");
+			Assert.Equal(DialogResult.OK, add.DialogResult);
+			AppUser lucia = AppUser.GetUserByName(wtdp, "Lucia");
+			Assert.True(lucia.IsPasswordValid("pw1"));
+
+			var pwd = new ChangePassword(wtdp, wtl, lucia, lucia);
+			pwd.Show();
+			Type(pwd, "txtOldPwd", "wrong", "txtNewPwd", "pw2", "txtRepeatPwd", "pw2");
+			Click(pwd, "btnOk");
+			Assert.NotEqual(DialogResult.OK, pwd.DialogResult);
+			Type(pwd, "txtOldPwd", "pw1");
+			Click(pwd, "btnOk");
+			Assert.True(AppUser.GetUserByName(wtdp, "Lucia").IsPasswordValid("pw2"));
+
+			var edit = new ChangeUser(wtdp, wtl, AppUser.GetUserByName(wtdp, "Lucia"), ZendaViaApplication.appUser);
+			edit.Show();
+			Type(edit, "txtComment", "locked");
+			F<CheckBox>(edit, "chkNoLogin").Checked = true;
+			Click(edit, "btnOk");
+			lucia = AppUser.GetUserByName(wtdp, "Lucia");
+			Assert.Equal(("locked", lucia.CreateNoLoginHash()), (lucia.Comment, lucia.PHash));
+			Assert.False(new ChangeUser(wtdp, wtl, ZendaViaApplication.appUser, ZendaViaApplication.appUser).Controls.Find("chkNoLogin", true)[0].Enabled);
+
+			var role = new frmRolesAdd(wtdp);
+			role.Show();
+			Type(role, "txtRoleName", "Night Shift", "txtDescription", "after 22h");
+			Click(role, "btnOK");
+			AppUserRole night = AppUserRole.GetRoleByName(wtdp, "night_shift");
+			Assert.Equal("Night Shift", night.DisplayName);
+
+			var users = new frmAppUsers(wtdp);
+			users.Show();
+			Timer t = new Timer { Interval = 300 };
+			t.Tick += (s, e) =>
+			{
+				t.Stop();
+				Form dlg = Application.OpenForms.Cast<Form>().Last();
+				if (dlg is frmRoles)
+				{
+					F<ListBox>(dlg, "lstRoles").SelectedItem = F<ListBox>(dlg, "lstRoles").Items.Cast<AppUserRole>().First(r => r.UserRole == "night_shift");
+					F<ListBox>(dlg, "lstOtherUsers").SelectedItem = F<ListBox>(dlg, "lstOtherUsers").Items.Cast<AppUser>().First(u => u.Name == "Lucia");
+					Click(dlg, "btnAdd");
+				}
+				else
+				{
+					F<ListBox>(dlg, "lstRoles").SelectedItem = F<ListBox>(dlg, "lstRoles").Items.Cast<AppUserRole>().First(r => r.UserRole == "night_shift");
+					F<CheckedListBox>(dlg, "clbRights").SetItemChecked(1, true);
+				}
+				dlg.Close();
+			};
+			t.Start();
+			Click(users, "btnUserRoles");
+			t.Start();
+			Click(users, "btnRoleRights");
+			Assert.Equal("Night Shift", AppUser.GetUserByName(wtdp, "Lucia").AppUserRoles.ToString());
+			Assert.Equal(new[] { "Lists_ND" }, AppUserRole.GetRoleByName(wtdp, "night_shift").AppUserRights.Select(r => r.Name));
+		}
+	}
+}
