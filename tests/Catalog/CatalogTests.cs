@@ -18,6 +18,7 @@ namespace Datos.Tests.Catalog
 	/// The catalogue jobs (Catalog through CatalogFactory, as bin/example runs them) on a LanriNor folder of their own made
 	/// from db/*.sql, with the sample catalogues of examples/catalogs; the dialogs are answered by a timer (OK, the owner asked for).
 	/// </summary>
+	[Collection("WTAppPath")]
 	public class CatalogTests : IDisposable
 	{
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "catalog-" + Guid.NewGuid().ToString("N"));

@@ -85,7 +85,7 @@ namespace Datos.Tests.Dialogs
 				+ "INSERT INTO Groups (ID, Nr, OwnerNr, Name1) VALUES (131073, 1, 2, 'Sandvik tools'), (196609, 1, 3, 'Iscar tools');"
 				+ "INSERT INTO MatGroups1 (Nr, Description, Pos) VALUES (1, 'Steel', 1);"
 				+ "INSERT INTO MatGroups2 (Nr, Description, MatGroup1Nr, Pos) VALUES (1, 'Unalloyed', 1, 1);"
-				+ "INSERT INTO MatClasses (Nr, Description, MatGroup2Nr, Pos) VALUES (1, 'Construction steel', 1, 1);"
+				+ "INSERT INTO MatClasses (Nr, Description, MatGroup2Nr, Pos, DMC, Quality) VALUES (1, 'Construction steel', 1, 1, 'P1.1', 'unalloyed steel');"
 				+ "INSERT INTO Materials (Nr, Description, DIN, StNr, AFNOR, MatClassNr, [User]) VALUES (1, 'S235JR', 'S235JR', '1.0038', 'E24-2', 1, ''), (2, 'C45', 'C45', '1.0503', 'XC45', 1, 'Admin');";
 			Exec(Path.Combine(dir, "LanriNor.mde"), sql);
 			Exec(Path.Combine(dir, "WTData.mdb"), sql);
@@ -170,6 +170,37 @@ namespace Datos.Tests.Dialogs
 			Assert.NotEqual(admin.CreateNoLoginHash(), nemo.PHash);
 			Assert.False(nemo.IsPasswordValid("") || nemo.IsPasswordValid("LoginDisallowed"));
 			Assert.NotEqual(admin.CreatePasswordHash(""), nemo.CreatePasswordHash(""));
+		}
+
+		// ---- job 1: materials ----
+
+		[Fact]
+		public void MaterialFormShowsTheChosenNormsFiltersMineAndReturnsMaterialAndClass()
+		{
+			Seed();
+			AppUserSettings.GetInstance().MaterialField1 = "DIN";
+			AppUserSettings.GetInstance().MaterialField2 = "StNr";
+			AppUserSettings.GetInstance().MaterialField3 = "AFNOR";
+			MaterialFormResult result = null;
+			MaterialForm mf = MaterialForm.GetInstance(wtdp, SelectMaterialFormMode.SelectMaterial);
+			mf.DataCommitted += (s, e) => result = e;
+			mf.Show();
+			Pump();
+			DataGridView mats = F<DataGridView>(mf, "dgvMaterials");
+			Assert.Equal(new[] { "DIN", "StNr", "AFNOR" }, mats.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).Take(3).Select(c => c.DataPropertyName));
+			int din = mats.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == "DIN").Index;
+			F<CheckBox>(mf, "chkMineOnly").Checked = true;
+			Pump();
+			Assert.Equal(new object[] { "C45" }, mats.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => r.Cells[din].Value));
+			mats.CurrentCell = mats.Rows.Cast<DataGridViewRow>().First(r => r.Visible).Cells[din];
+			Click(mf, "btnSelectMaterial");
+			Assert.Equal((2, 1), (result.MatNr, result.ClassNr));
+
+			bool cancelled = false;
+			mf.Cancelled += (s, e) => cancelled = true;
+			Click(mf, "btnCancelMaterial");
+			Assert.True(cancelled);
+			Assert.Equal("True", Registry.GetValue(@"HKEY_CURRENT_USER\Software\Datos\WT-Technology", "SelectMaterialCanceled", null));
 		}
 
 		// ---- job 4: class search, owner selection ----

@@ -251,7 +251,7 @@ namespace Datos.Tests.ZendaViaEntities
 				Assert.Equal(new[] { "1 G0 X0", "2 M30" }, ds.GetRows().Cast<System.Data.DataRow>().Select(r => r["Nr"] + " " + r["TextLine"]));
 
 			WTID.ClearAllByOldTimeStamp(wtdp);                               // older than a day, every session
-			Assert.Equal(4L, Count("SELECT COUNT(*) FROM WTDIDList") + Count("SELECT COUNT(*) FROM WTDNCTextFile"));
+			Assert.Equal(3L + 2L, Count("SELECT COUNT(*) FROM WTDIDList") + Count("SELECT COUNT(*) FROM WTDNCTextFile"));
 			WTID.ClearAllByWTGUID(wtdp);                                     // this session's rows
 			Assert.Equal(1L, Count("SELECT COUNT(*) FROM WTDIDList") + Count("SELECT COUNT(*) FROM WTDNCTextFile"));
 		}
@@ -263,6 +263,65 @@ namespace Datos.Tests.ZendaViaEntities
 				c.Open();
 				return (long)new SqliteCommand(sql, c).ExecuteScalar();
 			}
+		}
+
+		// 2. NC archive
+		[Fact]
+		public void NCObjectFileIsNamedByItsTypeKeptInRevisionsAndTheLookupsAnswerByMachineTypeWorkstationAndRole()
+		{
+			ZendaViaApplication.appUser = AppUser.GetUserByName(wtdp, "Admin");
+			string ncDir = Path.Combine(dir, "nc");
+			Directory.CreateDirectory(ncDir);
+			Sql("INSERT INTO NCMachines (Nr, Name) VALUES (1, 'Lathe');" +
+				"INSERT INTO NCObjectTypes (Nr, Caption, FileExtension, FileNameType, EnableRCTool, InternalServerType) VALUES (2, 'Program', 'nc', 1, 1, 1), (3, 'Setup', 'txt', 2, 0, 1);" +
+				$"INSERT INTO NCMachinePath (NCMachineNr, NCObjectTypeNr, FilePath) VALUES (1, 2, '{ncDir}'), (1, 3, '{ncDir}');" +
+				"INSERT INTO NCFolderStati (Nr, Descript, Pos) VALUES (1, 'Done', 2), (2, 'New', 1), (3, 'Test', 0);" +
+				"INSERT INTO NCRoleFolderStati (NCFolderStatusNr, UserRoleId) VALUES (1, 1), (2, 1);" +
+				"INSERT INTO NCFolders (Nr, Name, [No], NCMachineNr, NCFolderStatusNr) VALUES (4, 'Shaft', 7, 1, 2);" +
+				"INSERT INTO NCMachineEditors (NCMachineNr, NCObjectTypeNr, EditorSettings) VALUES (1, 2, X'0102'), (1, 3, X'03');" +
+				"INSERT INTO NCPorts (Nr, Caption, WorkstationId, NCMachineNr, NCObjectTypeNr) VALUES (1, 'COM1', 5, 1, 2), (2, 'COM2', 6, 1, 2);" +
+				"INSERT INTO NCObjectVerbs (Nr, Name) VALUES (1, 'Read'), (2, 'Write'), (3, 'Delete');" +
+				"INSERT INTO NCObjectTypeVerbs (Nr, NCObjectTypeNr, NCObjectVerbNr) VALUES (1, 2, 1), (2, 2, 2), (3, 2, 3);" +
+				"INSERT INTO NCRoleObjectTypeVerbs (NCObjectTypeVerbNr, UserRoleId) VALUES (1, 1), (2, 1);");
+
+			var file = new NCObjectFile(wtdp, 0) { NCFolderNr = 4, NCObjectTypeNr = 2, Revision = 1 };
+			file.SetFileNameDefault();                                   // NCFName: the folder's name
+			Assert.Equal(Path.Combine(ncDir, "Shaft.nc"), file.FullFilePath);
+			File.WriteAllText(file.FullFilePath, "G0 X0\r\n");        // the host copies the file into its folder's directory
+			file.SwitchToNewEntity();
+			file.MakeFileRevisioned();                                   // Shaft.nc -> Shaft-001.nc
+			Assert.Equal(("Shaft-001.nc", "Shaft.nc", "001"), (file.FileName, file.FileNameBase, file.Version));
+			file.CopyFile();                                             // a new revision beside the old one
+			file.DBUpdate();
+			Assert.True(File.Exists(Path.Combine(ncDir, "Shaft-001.nc")) && File.Exists(Path.Combine(ncDir, "Shaft-002.nc")));
+			Assert.Equal(2, file.Revision);
+			Assert.True(new NCFolder(wtdp, 4).ContainsFile(Path.Combine(ncDir, "Shaft-002.nc")));
+			Assert.Equal("E", file.Status);                              // no revision record yet: Edit
+			Assert.Equal(System.Windows.Forms.DialogResult.Yes, file.CheckFileChanged(null, DateTime.Now.AddHours(-1)));
+			Assert.Equal(System.Windows.Forms.DialogResult.No, file.CheckFileChanged(null, DateTime.Now.AddHours(1)));
+			var setup = new NCObjectFile(wtdp, 0) { NCFolderNr = 4, NCObjectTypeNr = 3 };
+			setup.SetFileNameDefault();                                  // Autonum: the folder's number
+			Assert.Equal("4.txt", setup.FullFileName);
+
+			var folder = new NCFolder(wtdp, 4);                          // move the folder to the user's first status
+			folder.FillData();
+			folder.NCFolderStatusNr = NCFolderStatus.GetDefaultStatusNr(wtdp, ZendaViaApplication.appUser.AppUserId);
+			folder.DBUpdate();
+			Assert.Equal(2L, Count("SELECT NCFolderStatusNr FROM NCFolders WHERE Nr = 4"));
+			Sql("INSERT INTO NCFolders (Name, NCMachineNr) VALUES ('100', 1), ('100-1', 1);");
+			Assert.Equal("100-2", folder.GetNewFolderName(100));
+			Assert.Equal(7, folder.GetMaxNo(1));
+
+			var editors = new NCMachineEditors(wtdp, 1, 3);
+			editors.FillData();
+			Assert.Equal(new byte[] { 3 }, editors.EditorSettings);
+			Assert.Equal(ncDir, NCMachinePath.GetMachinePathByMachineAndObjectType(wtdp, 1, 3).FilePath);
+			var ports = new NCPortsByWksMachineObjectType(wtdp, 6, 1, 2);
+			ports.Load(6, 1, 2);
+			Assert.Equal(new[] { "COM2" }, ports.Select(p => p.Caption));
+			var verbs = new NCObjectVerbsByUserIdAndObjectType(wtdp, ZendaViaApplication.appUser.AppUserId, 2);
+			verbs.Load(ZendaViaApplication.appUser.AppUserId, 2);
+			Assert.Equal(new[] { "Read", "Write" }, verbs.Select(v => v.Name));
 		}
 	}
 }

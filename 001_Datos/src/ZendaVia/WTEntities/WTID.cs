@@ -55,7 +55,7 @@ public abstract class WTID : WTDataBoundWithNoAutoKey
         DateTime now = DateTime.Now;
         // The cutoff is 24 hours before now (-1.0 * 24.0 = -24 hours).
         string oldDate = Invariant.ToSQLString( now.AddHours( -1.0 * 24.0 ) );
-        DbCommand dbCmd = WTDP.GetCommand( WTDP.GetQuery.S_OldWTID( oldDate ) );
+        DbCommand dbCmd = WTDP.GetCommand( WTDP.GetQuery.S_OldWTID( oldDate ).Replace( "WTDIDList", GetTableName() ) );
         WTDP.ExecuteNonQuery( dbCmd );
     }
 
