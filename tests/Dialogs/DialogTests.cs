@@ -85,10 +85,20 @@ namespace Datos.Tests.Dialogs
 				+ "INSERT INTO Groups (ID, Nr, OwnerNr, Name1) VALUES (131073, 1, 2, 'Sandvik tools'), (196609, 1, 3, 'Iscar tools');"
 				+ "INSERT INTO MatGroups1 (Nr, Description, Pos) VALUES (1, 'Steel', 1);"
 				+ "INSERT INTO MatGroups2 (Nr, Description, MatGroup1Nr, Pos) VALUES (1, 'Unalloyed', 1, 1);"
-				+ "INSERT INTO MatClasses (Nr, Description, MatGroup2Nr, Pos, DMC, Quality) VALUES (1, 'Construction steel', 1, 1, 'P1.1', 'unalloyed steel');"
+				+ "INSERT INTO MatClasses (Nr, Description, MatGroup2Nr, Pos, DMC, Quality) VALUES (1, 'Construction steel', 1, 1, '111', 'unalloyed steel');"
 				+ "INSERT INTO Materials (Nr, Description, DIN, StNr, AFNOR, MatClassNr, [User]) VALUES (1, 'S235JR', 'S235JR', '1.0038', 'E24-2', 1, ''), (2, 'C45', 'C45', '1.0503', 'XC45', 1, 'Admin');";
 			Exec(Path.Combine(dir, "LanriNor.mde"), sql);
 			Exec(Path.Combine(dir, "WTData.mdb"), sql);
+		}
+
+		/// <summary>A value from the database the jobs work on (the WTData link's file).</summary>
+		private object Scalar(string sql)
+		{
+			using (var c = new SqliteConnection("Data Source=" + Path.Combine(dir, "WTData.mdb")))
+			{
+				c.Open();
+				return new SqliteCommand(sql, c).ExecuteScalar();
+			}
 		}
 
 		/// <summary>The dialog's own control (or field) NAME.</summary>
@@ -100,6 +110,17 @@ namespace Datos.Tests.Dialogs
 				if (fi != null) return (T)fi.GetValue(form);
 			}
 			throw new MissingFieldException(form.GetType().Name, name);
+		}
+
+		/// <summary>Runs the form's own handler or method NAME (e.g. a header button's click handler).</summary>
+		private static object Call(object form, string name, params object[] args)
+		{
+			for (Type t = form.GetType(); t != null; t = t.BaseType)
+			{
+				MethodInfo mi = t.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (mi != null) return mi.Invoke(form, args);
+			}
+			throw new MissingMethodException(form.GetType().Name, name);
 		}
 
 		private static void Click(object form, string button) => F<Button>(form, button).PerformClick();
@@ -185,7 +206,9 @@ namespace Datos.Tests.Dialogs
 			MaterialForm mf = MaterialForm.GetInstance(wtdp, SelectMaterialFormMode.SelectMaterial);
 			mf.DataCommitted += (s, e) => result = e;
 			mf.Show();
+			mf.Activate();
 			Pump();
+			mf.InitializeFormContent();                      // what its Activated does (no window manager under Xvfb: no Activated)
 			DataGridView mats = F<DataGridView>(mf, "dgvMaterials");
 			Assert.Equal(new[] { "DIN", "StNr", "AFNOR" }, mats.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).Take(3).Select(c => c.DataPropertyName));
 			int din = mats.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == "DIN").Index;
@@ -198,9 +221,43 @@ namespace Datos.Tests.Dialogs
 
 			bool cancelled = false;
 			mf.Cancelled += (s, e) => cancelled = true;
+			mf.Show();
 			Click(mf, "btnCancelMaterial");
 			Assert.True(cancelled);
 			Assert.Equal("True", Registry.GetValue(@"HKEY_CURRENT_USER\Software\Datos\WT-Technology", "SelectMaterialCanceled", null));
+		}
+
+		[Fact]
+		public void EditMaterialFormCreatesSavesAndDeletesAMaterial()
+		{
+			Seed();
+			EditMaterialForm em = EditMaterialForm.GetInstance(wtdp, 1);
+			em.MsgCreate = 0;
+			em.MsgDelete = 0;
+			em.Show();
+			Assert.Equal("S235JR", F<TextBox>(em, "txt_Description").Text);
+			Call(em, "wtMasterDataHeader_NewButtonClick", null, EventArgs.Empty);
+			int nr = ((Material)em.CurrentEntity).NrAsInt;
+			Assert.Equal(3, nr);
+			Type(em, "txt_Description", "C60", "txt_DIN", "C60", "txt_StNr", "1.0601");
+			Call(em, "wtMasterDataHeader_SaveButtonClick", null, EventArgs.Empty);
+			Console.WriteLine("DBG " + wtdp.ServerPath + " " + Scalar("SELECT group_concat(Nr || Description) FROM Materials"));
+			using (var c = new SqliteConnection("Data Source=" + Path.Combine(dir, "LanriNor.mde"))) { c.Open(); Console.WriteLine("DBG2 " + new SqliteCommand("SELECT group_concat(Nr || Description || DIN) FROM Materials", c).ExecuteScalar()); }
+			Assert.Equal("C60|1.0601|1", Scalar("SELECT DIN || '|' || StNr || '|' || MatClassNr FROM Materials WHERE Nr = 3"));
+			Call(em, "wtMasterDataHeader_DeleteButtonClick", null, EventArgs.Empty);
+			Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM Materials WHERE Nr = 3"));
+		}
+
+		[Fact]
+		public void DeleteIsRefusedWhileReferencedAndTheReferencesAreListed()
+		{
+			Seed();
+			Exec(Path.Combine(dir, "WTData.mdb"), "INSERT INTO ToolLists (Nr, Ident, MaterialNr) VALUES (1, 'TL-100', 2)");
+			Exec(Path.Combine(dir, "LanriNor.mde"), "INSERT INTO ToolLists (Nr, Ident, MaterialNr) VALUES (1, 'TL-100', 2)");
+			Assert.True(WTEntityForm.CheckBeforeDelete("ToolLists", "MaterialNr", 1, "Ident", wtl, "Materials", 0, 0));
+			Assert.Empty(boxes);
+			Assert.False(WTEntityForm.CheckBeforeDelete("ToolLists", "MaterialNr", 2, "Ident", wtl, "Materials", 0, 0));
+			Assert.Contains(boxes, b => b.Contains("ToolLists"));
 		}
 
 		// ---- job 4: class search, owner selection ----

@@ -86,6 +86,18 @@ namespace Datos.Tests.ZendaViaEntities
 			Assert.Equal(1, cd.Teeth);
 		}
 
+		[Fact]
+		public void ADatabaseBelowVersion6KeepsCutDataInTheOlderListType()
+		{
+			Sql("UPDATE WTData SET MainVersion = 5;" +
+				"INSERT INTO Parts (ID, Nr, OwnerNr) VALUES (131073, 1, 2);" +
+				"INSERT INTO CutData (PartId, Vc) VALUES (131073, 90), (131074, 1);");
+			var part = new Part(wtdp, 131073);
+			Assert.IsType<PartCutDataList>(part.CutDataList);
+			Assert.Equal(new[] { 90f }, part.CutDataList.Select(c => c.Vc));
+			Assert.IsType<PartCutData>(part.CutDataList[0]);
+		}
+
 		// 5. revisions: what a host does after saving a tracked entity
 		private static void WriteRevision(RevisionedEntity e, int revision, RevisionStates to, string reason)
 		{
@@ -103,8 +115,12 @@ namespace Datos.Tests.ZendaViaEntities
 		public void TrackedEntitiesWriteTheirRevisionRecordsAndReadTheStateBack()
 		{
 			ZendaViaApplication.appUser = AppUser.GetUserByName(wtdp, "Admin");
-			var rc = new RevisionControlSettings(wtdp) { TrackTools = true, TrackParts = true, TrackToolLists = true };
+			var rc = new RevisionControlSettings(wtdp);
+			var old = (rc.TrackTools, rc.TrackParts, rc.TrackToolLists);
+			(rc.TrackTools, rc.TrackParts, rc.TrackToolLists) = (true, true, false);   // kept in the registry
 			Assert.True(new RevisionControlSettings(wtdp).TrackParts);
+			Assert.False(new RevisionControlSettings(wtdp).TrackToolLists);
+			(rc.TrackTools, rc.TrackParts, rc.TrackToolLists) = old;
 			Sql("INSERT INTO Parts (ID, Nr, OwnerNr) VALUES (131080, 8, 2);");
 			var part = new Part(wtdp, 131080);
 			part.FillData();
@@ -263,6 +279,22 @@ namespace Datos.Tests.ZendaViaEntities
 				c.Open();
 				return (long)new SqliteCommand(sql, c).ExecuteScalar();
 			}
+		}
+
+		[Fact]
+		public void NCFileNamesTakeTheTypesExtensionAndA3DigitRevisionSuffix()
+		{
+			Sql("INSERT INTO NCObjectTypes (Nr, FileExtension) VALUES (2, 'nc');");
+			var f = new NCObjectFile(wtdp, 0) { NCObjectTypeNr = 2 };
+			foreach (var (name, full, bas) in new[] { ("part.NC", "part.NC", "part.NC"), ("part.txt", "part.txt.nc", "part.txt.nc"),
+				("part-007.nc", "part-007.nc", "part.nc"), ("part-abc.nc", "part-abc.nc", "part-abc.nc") })
+			{
+				f.FileName = name;
+				Assert.Equal((full, bas), (f.FullFileName, f.FileNameBase));
+			}
+			f.FileName = "part-007.nc";
+			Assert.True(f.IsFileRevisioned);
+			Assert.Equal("part-012.nc", f.GetRevisionedFileName(12));
 		}
 
 		// 2. NC archive

@@ -29,8 +29,8 @@ namespace Datos.ZendaVia.WTEntities
 
         protected override void AssignValuesToSelectParameters()
         {
-            AssignValueToCommandParameter(SelectCommand, "NCMachineNr", null);
-            AssignValueToCommandParameter(SelectCommand, "NCObjectTypeNr", null);
+            AssignValueToCommandParameter(SelectCommand, "NCMachineNr");
+            AssignValueToCommandParameter(SelectCommand, "NCObjectTypeNr");
         }
 
         protected override void AssignValuesToInsertParameters()
