@@ -75,7 +75,7 @@ namespace Datos.Tests.Dialogs
 			}
 		}
 
-		/// <summary>Classes, owners (with a group each) and materials, in both files (the jobs read the WTData link's provider).</summary>
+		/// <summary>Classes, owners (with a group each) and materials, in LanriNor.mde and its WTData link's file.</summary>
 		private void Seed()
 		{
 			const string sql = "INSERT INTO ClassGroups1 (Nr, [Name]) VALUES (1, 'Milling'), (2, 'Turning');"
@@ -91,10 +91,10 @@ namespace Datos.Tests.Dialogs
 			Exec(Path.Combine(dir, "WTData.mdb"), sql);
 		}
 
-		/// <summary>A value from the database the jobs work on (the WTData link's file).</summary>
+		/// <summary>A value from the database the jobs work on.</summary>
 		private object Scalar(string sql)
 		{
-			using (var c = new SqliteConnection("Data Source=" + Path.Combine(dir, "WTData.mdb")))
+			using (var c = new SqliteConnection("Data Source=" + Path.Combine(dir, "LanriNor.mde")))
 			{
 				c.Open();
 				return new SqliteCommand(sql, c).ExecuteScalar();
@@ -241,8 +241,6 @@ namespace Datos.Tests.Dialogs
 			Assert.Equal(3, nr);
 			Type(em, "txt_Description", "C60", "txt_DIN", "C60", "txt_StNr", "1.0601");
 			Call(em, "wtMasterDataHeader_SaveButtonClick", null, EventArgs.Empty);
-			Console.WriteLine("DBG " + wtdp.ServerPath + " " + Scalar("SELECT group_concat(Nr || Description) FROM Materials"));
-			using (var c = new SqliteConnection("Data Source=" + Path.Combine(dir, "LanriNor.mde"))) { c.Open(); Console.WriteLine("DBG2 " + new SqliteCommand("SELECT group_concat(Nr || Description || DIN) FROM Materials", c).ExecuteScalar()); }
 			Assert.Equal("C60|1.0601|1", Scalar("SELECT DIN || '|' || StNr || '|' || MatClassNr FROM Materials WHERE Nr = 3"));
 			Call(em, "wtMasterDataHeader_DeleteButtonClick", null, EventArgs.Empty);
 			Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM Materials WHERE Nr = 3"));
@@ -286,6 +284,45 @@ namespace Datos.Tests.Dialogs
 			grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => Equals(c.Value, "Iscar"))).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
 			Click(so, "btnOK");
 			Assert.Equal(3, ownerNr);
+		}
+
+		// ---- job 6: print ----
+
+		[Fact]
+		public void PrintWritesTheIdListAndCallsTheReportingProgram()
+		{
+			string reporting = Path.Combine(dir, "WT-Reporting");
+			Directory.CreateDirectory(reporting);
+			string script = Path.Combine(reporting, "WT-Reporting.exe");             // a script of the test's own records the call
+			File.WriteAllText(script, "#!/bin/sh\nprintf '%s\\n' \"$*\" >> \"$(dirname \"$0\")/calls.txt\"\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+			WTPrint.Print(wtdp, new List<object> { 5, 7 }, "Materials");
+			Assert.Equal("5,7", Scalar("SELECT group_concat(ID) FROM (SELECT ID FROM WTDIDList WHERE AppUserId = 1 ORDER BY ID)"));
+			string call = File.ReadAllText(Path.Combine(reporting, "calls.txt"));
+			Assert.StartsWith(" /id:IDList /location:root\\Materials  /dbpath:\"" + Path.Combine(dir, "LanriNor.mde") + "\"",
+				(string)Registry.GetValue(@"HKEY_CURRENT_USER\Software\Datos\WT-Reporting", "CommandLine", ""));
+			// the program got it (Mono splits arguments by shell rules: the backslash of root\Materials is taken as an escape there)
+			Assert.StartsWith("/id:IDList /location:rootMaterials /dbpath:" + Path.Combine(dir, "LanriNor.mde"), call);
+			Assert.Contains("/user:Admin", call);
+		}
+
+		// ---- job 5: experts (SetSentinelServer looks for its helper beside the entry assembly, which a test host has not: tried with bin/example) ----
+
+		[Fact]
+		public void ExpertsAreListedAsInstalledOrMissingByTheirFiles()
+		{
+			Seed();
+			Exec(Path.Combine(dir, "LanriNor.mde"), "ALTER TABLE LanriNor ADD pic2 BLOB; ALTER TABLE LanriNor ADD pic4 BLOB;"
+				+ "INSERT INTO Owner (Nr, Description, OName, Expert) VALUES (4, 'Walter', 'Walter', 1);");
+			File.WriteAllText(Path.Combine(dir, "WTE2.exe"), "");                        // the file of expert 2 only
+			var parent = new Form();
+			var f = new ExpertHandlingForm(wtdp, wtl, parent);
+			f.Show();
+			Func<string, IEnumerable<string>> names = lbo => F<ListBox>(f, lbo).Items.Cast<object>().Select(F<ListBox>(f, lbo).GetItemText);
+			Assert.Equal(new[] { "Sandvik" }, names("lboInstalled"));
+			Assert.Equal(new[] { "Walter" }, names("lboMissing"));
+			Click(f, "btnOk");
+			Assert.True(parent.IsDisposed);
 		}
 
 		// ---- job 2: users and roles ----
