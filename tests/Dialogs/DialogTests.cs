@@ -38,7 +38,7 @@ namespace Datos.Tests.Dialogs
 			Exec(db, File.ReadAllText(Path.Combine(Root(), "db", "LanriNor.sql")));
 			Exec(Path.Combine(dir, "WTData.mdb"), File.ReadAllText(Path.Combine(Root(), "db", "LanriNor.sql")));
 			Exec(db, "DROP TABLE WTData; CREATE TABLE MSysObjects (Name TEXT PRIMARY KEY, Type INT, [Database] TEXT, ForeignName TEXT, Connect TEXT);"
-				+ "INSERT INTO MSysObjects VALUES ('WTData', 6, '" + Path.Combine(dir, "WTData.mdb") + "', 'WTData', '')");
+				+ "INSERT INTO MSysObjects VALUES ('WTData', 6, @file, 'WTData', '')", Path.Combine(dir, "WTData.mdb"));   // WTData: a Jet link
 			Exec(Path.Combine(dir, "WTLang.mdb"), File.ReadAllText(Path.Combine(Root(), "db", "WTLang.sql"))
 				+ "INSERT INTO Translations (Application, Object, Name, Caption) VALUES ('WTT','MaterialForm','MaterialForm','Materials'),"
 				+ "('WTT','EditMaterialForm','EditMaterialForm','Edit material'), ('ZENDAVIA','Msg','002','<new>');");
@@ -66,12 +66,14 @@ namespace Datos.Tests.Dialogs
 			Directory.Delete(dir, true);
 		}
 
-		private void Exec(string file, string sql)
+		private void Exec(string file, string sql, string fileParam = null)
 		{
 			using (var c = new SqliteConnection("Data Source=" + file))
 			{
 				c.Open();
-				new SqliteCommand(sql, c).ExecuteNonQuery();
+				var cmd = new SqliteCommand(sql, c);
+				cmd.Parameters.AddWithValue("@file", fileParam);
+				cmd.ExecuteNonQuery();
 			}
 		}
 
@@ -125,7 +127,7 @@ namespace Datos.Tests.Dialogs
 
 		private static void Click(object form, string button) => F<Button>(form, button).PerformClick();
 
-		private static void Type(object form, params string[] nameValue)
+		private static void Enter(object form, params string[] nameValue)
 		{
 			for (int i = 0; i < nameValue.Length; i += 2) F<TextBox>(form, nameValue[i]).Text = nameValue[i + 1];
 		}
@@ -156,17 +158,19 @@ namespace Datos.Tests.Dialogs
 			F<RadioButton>(w, "rbt_FDAMode").Checked = true;
 			Click(w, "btn_OK");
 			Assert.Equal(TrackModes.FDA, new RevisionControlSettings(wtdp).TrackMode);
+			rcs.TrackMode = TrackModes.None;                                              // leave the shared settings as they were
+			rcs.TrackTools = rcs.TrackToolLists = false;
 		}
 			[Fact]
 		public void ANameThatIsTakenIsRefusedWhateverItsCase()
 		{
 			var add = new frmAddUser(wtdp);
 			add.Show();
-			Type(add, "txtName", "ADMIN", "txtNewPwd", "x", "txtRepeatPwd", "x");
+			Enter(add, "txtName", "ADMIN", "txtNewPwd", "x", "txtRepeatPwd", "x");
 			Click(add, "btnOK");
 			var role = new frmRolesAdd(wtdp);
 			role.Show();
-			Type(role, "txtRoleName", "admin");
+			Enter(role, "txtRoleName", "admin");
 			Click(role, "btnOK");
 			Assert.Equal(2, boxes.Count);
 			var all = new AppUsers(wtdp);
@@ -183,7 +187,7 @@ namespace Datos.Tests.Dialogs
 			Assert.False(admin.IsPasswordValid("x"));
 			var add = new frmAddUser(wtdp);
 			add.Show();
-			Type(add, "txtName", "Nemo");
+			Enter(add, "txtName", "Nemo");
 			F<CheckBox>(add, "chkNoLogin").Checked = true;
 			Click(add, "btnOK");
 			AppUser nemo = AppUser.GetUserByName(wtdp, "Nemo");
@@ -219,12 +223,29 @@ namespace Datos.Tests.Dialogs
 			Click(mf, "btnSelectMaterial");
 			Assert.Equal((2, 1), (result.MatNr, result.ClassNr));
 
+			mf.Show();                                                                   // the walk: MatGroups1 -> MatGroups2 -> MatClasses -> materials
+			F<TabControl>(mf, "tabMatClass").SelectedIndex = 1;
+			foreach (string level in new[] { "dgv_MatGroups1", "dgv_MatGroups2", "dgv_MatClasses" })
+			{
+				DataGridView g = F<DataGridView>(mf, level);
+				g.CurrentCell = g.Rows.Cast<DataGridViewRow>().First(r => r.Visible).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+				Pump(100);
+			}
+			DataGridView classMats = F<DataGridView>(mf, "dgvMCMaterials");
+			Assert.Equal(2, classMats.Rows.Cast<DataGridViewRow>().Count(r => r.Visible));
+			classMats.CurrentCell = classMats.Rows.Cast<DataGridViewRow>().Last(r => r.Visible).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+			Click(mf, "btnSelectMatClass");
+			Assert.Equal(1, result.ClassNr);
+			Assert.NotNull(result.MatNr);
+
 			bool cancelled = false;
 			mf.Cancelled += (s, e) => cancelled = true;
 			mf.Show();
+			F<TabControl>(mf, "tabMatClass").SelectedIndex = 0;
 			Click(mf, "btnCancelMaterial");
 			Assert.True(cancelled);
 			Assert.Equal("True", Registry.GetValue(@"HKEY_CURRENT_USER\Software\Datos\WT-Technology", "SelectMaterialCanceled", null));
+			AppUserSettings.GetInstance().MaterialField1 = AppUserSettings.GetInstance().MaterialField2 = AppUserSettings.GetInstance().MaterialField3 = null;
 		}
 
 		[Fact]
@@ -239,7 +260,7 @@ namespace Datos.Tests.Dialogs
 			Call(em, "wtMasterDataHeader_NewButtonClick", null, EventArgs.Empty);
 			int nr = ((Material)em.CurrentEntity).NrAsInt;
 			Assert.Equal(3, nr);
-			Type(em, "txt_Description", "C60", "txt_DIN", "C60", "txt_StNr", "1.0601");
+			Enter(em, "txt_Description", "C60", "txt_DIN", "C60", "txt_StNr", "1.0601");
 			Call(em, "wtMasterDataHeader_SaveButtonClick", null, EventArgs.Empty);
 			Assert.Equal("C60|1.0601|1", Scalar("SELECT DIN || '|' || StNr || '|' || MatClassNr FROM Materials WHERE Nr = 3"));
 			Call(em, "wtMasterDataHeader_DeleteButtonClick", null, EventArgs.Empty);
@@ -332,7 +353,7 @@ namespace Datos.Tests.Dialogs
 		{
 			var add = new frmAddUser(wtdp);
 			add.Show();
-			Type(add, "txtName", "Lucia", "txtComment", "night shift", "txtNewPwd", "pw1", "txtRepeatPwd", "pw1");
+			Enter(add, "txtName", "Lucia", "txtComment", "night shift", "txtNewPwd", "pw1", "txtRepeatPwd", "pw1");
 			Click(add, "btnOK");
 			Assert.Equal(DialogResult.OK, add.DialogResult);
 			AppUser lucia = AppUser.GetUserByName(wtdp, "Lucia");
@@ -340,16 +361,16 @@ namespace Datos.Tests.Dialogs
 
 			var pwd = new ChangePassword(wtdp, wtl, lucia, lucia);
 			pwd.Show();
-			Type(pwd, "txtOldPwd", "wrong", "txtNewPwd", "pw2", "txtRepeatPwd", "pw2");
+			Enter(pwd, "txtOldPwd", "wrong", "txtNewPwd", "pw2", "txtRepeatPwd", "pw2");
 			Click(pwd, "btnOk");
 			Assert.NotEqual(DialogResult.OK, pwd.DialogResult);
-			Type(pwd, "txtOldPwd", "pw1");
+			Enter(pwd, "txtOldPwd", "pw1");
 			Click(pwd, "btnOk");
 			Assert.True(AppUser.GetUserByName(wtdp, "Lucia").IsPasswordValid("pw2"));
 
 			var edit = new ChangeUser(wtdp, wtl, AppUser.GetUserByName(wtdp, "Lucia"), ZendaViaApplication.appUser);
 			edit.Show();
-			Type(edit, "txtComment", "locked");
+			Enter(edit, "txtComment", "locked");
 			F<CheckBox>(edit, "chkNoLogin").Checked = true;
 			Click(edit, "btnOk");
 			lucia = AppUser.GetUserByName(wtdp, "Lucia");
@@ -358,7 +379,7 @@ namespace Datos.Tests.Dialogs
 
 			var role = new frmRolesAdd(wtdp);
 			role.Show();
-			Type(role, "txtRoleName", "Night Shift", "txtDescription", "after 22h");
+			Enter(role, "txtRoleName", "Night Shift", "txtDescription", "after 22h");
 			Click(role, "btnOK");
 			AppUserRole night = AppUserRole.GetRoleByName(wtdp, "night_shift");
 			Assert.Equal("Night Shift", night.DisplayName);
