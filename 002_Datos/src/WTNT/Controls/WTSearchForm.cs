@@ -264,8 +264,8 @@ namespace Datos.WTNT.Controls
 		private void WTSearchForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
 			// The form is hidden instead of closed only when the user closes it and HideOnQuit is
-			// set. Closes from code or from shutdown go ahead.
-			if (e.CloseReason == CloseReason.UserClosing & HideOnQuit) {
+			// set. Closes from code or from shutdown go ahead (Mono reports a close by DialogResult as UserClosing too).
+			if (e.CloseReason == CloseReason.UserClosing & HideOnQuit & DialogResult == DialogResult.None) {
 				this.Hide();
 				e.Cancel = true;
 			}
