@@ -17,7 +17,7 @@ namespace Datos.Tests.WTComp
 	/// <summary>
 	/// The drawing component's jobs through the project's own callers, on a LanriNor folder of its own (registry
 	/// WTAppPath): LanriNor.mde from db/LanriNor.sql with owner 1, part picture 65537 and NC object type 1 whose
-	/// BLOBs hold a red 32x32 PNG, and the view configuration stubs/WTCOMPLib/WTComp.xml.
+	/// BLOBs hold a red 32x32 PNG, and the view configuration db/WTComp.xml.
 	/// </summary>
 	[Collection("WTAppPath")]
 	public class WTCompTests : IDisposable
@@ -50,7 +50,7 @@ namespace Datos.Tests.WTComp
 				cmd.ExecuteNonQuery();
 			}
 			File.WriteAllText(Path.Combine(dir, "system.mdw"), "");
-			File.Copy(Path.Combine(Root(), "stubs", "WTCOMPLib", "WTComp.xml"), Path.Combine(dir, "WTComp.xml"));
+			File.Copy(Path.Combine(Root(), "db", "WTComp.xml"), Path.Combine(dir, "WTComp.xml"));
 			Registry.SetValue(WTConst.LanriNor_RegistryRoot, WTConst.LanriNorApp_RegistryKey, dir + "/");
 			wtdp = WTDataProvider.GetInstance(db, Path.Combine(dir, "system.mdw"), "Admin", string.Empty, true);
 		}
