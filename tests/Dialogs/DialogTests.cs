@@ -327,7 +327,51 @@ namespace Datos.Tests.Dialogs
 			Assert.Contains("/user:Admin", call);
 		}
 
-		// ---- job 5: experts (SetSentinelServer looks for its helper beside the entry assembly, which a test host has not: tried with bin/example) ----
+		// ---- job 5: experts and licence server ----
+
+		[Fact]
+		public void LicenceServerIsSetThroughItsHelperAndReadBack()
+		{
+			// bin/example in an application domain of its own: the form looks for its helper beside the entry assembly, and
+			// reads back the machine registry (MONO_REGISTRY_PATH) that the helper, a script of the test's own, writes
+			string exe = Path.Combine(dir, "Example.exe"), store = Path.Combine(dir, "registry"), script = Path.Combine(dir, "WT-SetSentinelServer.exe");
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.exe"), exe);
+			File.WriteAllText(script, "#!/bin/sh\nd=\"$MONO_REGISTRY_PATH/LocalMachine/software/datos\"; mkdir -p \"$d\"\n"
+				+ "printf '<values><value name=\"LicenseServer\" type=\"string\">%s</value></values>' \"$1\" > \"$d/values.xml\"\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", store);
+			AppDomain host = AppDomain.CreateDomain("example", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				host.SetData("WTAppPath", dir + Path.DirectorySeparatorChar);
+				host.DoCallBack(() => Registry.SetValue(@"HKEY_CURRENT_USER\Software\Datos\LanriNor", "WTAppPath", AppDomain.CurrentDomain.GetData("WTAppPath")));
+				var run = new System.Threading.Thread(() => host.ExecuteAssembly(exe, new[] { "SetSentinelServer", Path.Combine(dir, "LanriNor.mde") }));
+				run.Start();
+				host.DoCallBack(TypeLicenceServer);
+				Assert.True(run.Join(30000), "the dialog stayed open");
+				Assert.Equal("OK", host.GetData("result"));
+				AppDomain.Unload(host);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			}
+			Assert.Contains(">lic-server.test<", File.ReadAllText(Path.Combine(store, "LocalMachine", "software", "datos", "values.xml")));
+		}
+
+		/// <summary>In the host's domain: types a server of one's own into the open SetSentinelServer and clicks OK.</summary>
+		private static void TypeLicenceServer()
+		{
+			Form f = null;
+			for (int i = 0; i < 600 && f == null; i++, System.Threading.Thread.Sleep(100)) f = Application.OpenForms.OfType<SetSentinelServer>().FirstOrDefault();
+			f.BeginInvoke(new Action(() =>
+			{
+				F<RadioButton>(f, "rbtServer").Checked = true;
+				Enter(f, "txtServer", "lic-server.test");
+				Click(f, "btnOK");
+				AppDomain.CurrentDomain.SetData("result", f.DialogResult.ToString());
+			}));
+		}
 
 		[Fact]
 		public void ExpertsAreListedAsInstalledOrMissingByTheirFiles()
