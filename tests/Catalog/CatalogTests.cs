@@ -217,6 +217,8 @@ namespace Datos.Tests.Catalog
 			Assert.Equal(new[] { "2|EUR" }, Rows(pri, "SELECT Nr, Currency FROM OwnerPrices"));
 			Assert.Equal(new[] { "131073|12.5", "131074|14", "131075|80" }, Rows(pri, "SELECT ID, OPrice FROM PartsPrices ORDER BY ID"));
 
+			Job(c => c.ImportPrices(), 2, Sql("EMPTY.PRI", "db/PricesTemplate.sql"));   // no owner row: the code's own message
+			Assert.Equal("Error executing the function! Reason unknown.", shown.Last());
 			Exec(pri, "UPDATE OwnerPrices SET Currency = 'CHF', PriceDate = '2012-01-01 00:00:00'; UPDATE PartsPrices SET OPrice = OPrice * 2");
 			Job(c => c.ImportPrices(), 2, pri);
 			Assert.Equal(new[] { "CHF|01/01/2012 00:00:00" }, Rows(Data, "SELECT Currency, PriceDate FROM Owner WHERE Nr = 2"));

@@ -69,6 +69,9 @@ namespace Datos.Tests.ZendaViaEntities
 			Assert.Equal(new[] { 120f, 80f }, tool.CutDataList10.Select(c => c.Vc));
 			Assert.All(tool.CutDataList10, c => Assert.IsType<ToolCutData10>(c));
 			Assert.Equal("Roughing", tool.CutDataList10[0].TypeOfCutName);
+			tool.CutDataList10.DBRemoveAll();                 // deletes the tool's rows, not the rows numbered as the tool
+			Assert.Empty(new Tool(wtdp, 5).CutDataList10);
+			Assert.Single(new Tool(wtdp, 6).CutDataList10);
 		}
 
 		[Fact]
@@ -96,6 +99,11 @@ namespace Datos.Tests.ZendaViaEntities
 			Assert.IsType<PartCutDataList>(part.CutDataList);
 			Assert.Equal(new[] { 90f }, part.CutDataList.Select(c => c.Vc));
 			Assert.IsType<PartCutData>(part.CutDataList[0]);
+			part.CutDataList.DBRemoveAll();
+			Assert.Empty(new Part(wtdp, 131073).CutDataList);
+			var others = new PartCutDataList(wtdp, 131074);
+			others.Load();
+			Assert.Single(others);
 		}
 
 		// 5. revisions: what a host does after saving a tracked entity
@@ -210,6 +218,17 @@ namespace Datos.Tests.ZendaViaEntities
 			var loaded = new Job(wtdp, job.ID);
 			loaded.FillData();
 			Assert.Equal((30, "A-1", (DateTime?)DateTime.Today, "Admin", (DateTime?)null), (loaded.Status, loaded.OrderNo, loaded.S30Date, loaded.S30User, loaded.S40Date));
+
+			Sql("INSERT INTO JobMaster (ID, Name, JobType) VALUES (2, 'Measuring', 0);" +
+				"INSERT INTO JobSteps (JobMasterId, JobStep) VALUES (2, 0), (2, 10);");   // step IDs 4 and 5
+			var other = new JobMaster(wtdp, 2);
+			other.FillData();
+			other.DBDelete();                                            // its steps go with it, not step ID 2 of master 1
+			master.JobSteps.Load();
+			Assert.Equal(new[] { 0, 10, 30 }, master.JobSteps.Select(s => s.JobStep));
+			var steps = new SimplestJobStepsList(wtdp, 2);
+			steps.Load();
+			Assert.Empty(steps);
 		}
 
 		// 6. translations

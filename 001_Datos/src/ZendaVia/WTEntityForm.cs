@@ -301,14 +301,11 @@ namespace Datos.ZendaVia
             {
                 CurrentEntity.FillData(false);
             }
-            catch (Datos.WTNT.Util.WTDataBoundException dbe)
+            catch (WTRecordNotFoundException)
             {
-                // A missing record clears the form instead of failing. Every other data error is
-                // rethrown.
-                if (dbe.InnerException is WTRecordNotFoundException)
-                { CurrentEntity = null; }
-                else
-                { throw dbe; }
+                // A missing record clears the form instead of failing. Every other data error
+                // propagates.
+                CurrentEntity = null;
             }
             // Refresh runs again here because FillData changed the entity's values without
             // changing the reference, so no change event fired.

@@ -75,13 +75,17 @@ namespace Datos.ZendaVia.WTEntities
 		public override void DBRemoveAll()
 		{
 			// Clears memory and then deletes every CutData row of this parent with one
-			// parameterised statement keyed on the item key column.
+			// parameterised statement keyed on the parent's column.
 			this.Clear();
 			const string MyQueryPatternWhereParam = "DELETE FROM CutData WHERE {0}=@{0}";
-			string qry = string.Format(MyQueryPatternWhereParam, GetItemKeyName());
-			WTDP.ExecuteNonQuery(qry, new string[] { GetItemKeyName() }, new object[] { ParentId }, null, null, false);
+			string qry = string.Format(MyQueryPatternWhereParam, GetParentKeyName());
+			WTDP.ExecuteNonQuery(qry, new string[] { GetParentKeyName() }, new object[] { ParentId }, null, null, false);
 		}
 		#endregion
+		/// <summary>
+		/// The CutData column that holds ParentId: the tool and part lists name theirs.
+		/// </summary>
+		protected virtual string GetParentKeyName() { return GetItemKeyName(); }
 	}
 
 	/// <summary>
@@ -107,10 +111,11 @@ namespace Datos.ZendaVia.WTEntities
 			// loaded into this list.
 			this.Clear();
 			const string MyQueryPatternWhereParam = "DELETE FROM CutData WHERE {0}=@{0}";
-			string qry = string.Format(MyQueryPatternWhereParam, GetItemKeyName());
-			WTDP.ExecuteNonQuery(qry, new string[] { GetItemKeyName() }, new object[] { ParentId }, null, null, false);
+			string qry = string.Format(MyQueryPatternWhereParam, GetParentKeyName());
+			WTDP.ExecuteNonQuery(qry, new string[] { GetParentKeyName() }, new object[] { ParentId }, null, null, false);
 		}
 		#endregion
+		protected virtual string GetParentKeyName() { return GetItemKeyName(); }
 	}
 
 	public class ToolCutData : CutData
@@ -156,6 +161,7 @@ namespace Datos.ZendaVia.WTEntities
 			// ParentId is numeric, so it is concatenated into the SQL text directly.
 			return "SELECT CutData.* FROM CutData WHERE (ToolNr=" + ParentId + ");";
 		}
+		protected override string GetParentKeyName() { return "ToolNr"; }
 
 		public override CutData GetItemInstance()
 		{
@@ -176,6 +182,7 @@ namespace Datos.ZendaVia.WTEntities
 		{
 			return "SELECT CutData.* FROM CutData WHERE (ToolNr=" + ParentId + ");";
 		}
+		protected override string GetParentKeyName() { return "ToolNr"; }
 
 		public override CutData10 GetItemInstance()
 		{
@@ -195,6 +202,7 @@ namespace Datos.ZendaVia.WTEntities
 			const string MyQueryPatternWhereParam = "SELECT CutData.* FROM CutData WHERE (PartId={0});";
 			return  string.Format(MyQueryPatternWhereParam, ParentId);
 		}
+		protected override string GetParentKeyName() { return "PartId"; }
 		public override CutData GetItemInstance()
 		{
 			// New items are pre-bound to this part through PartId.
@@ -215,6 +223,7 @@ namespace Datos.ZendaVia.WTEntities
 			const string MyQueryPatternWhereParam = "SELECT CutData.* FROM CutData WHERE (PartId={0});";
 			return  string.Format(MyQueryPatternWhereParam, ParentId);
 		}
+		protected override string GetParentKeyName() { return "PartId"; }
 
 		public override CutData10 GetItemInstance()
 		{

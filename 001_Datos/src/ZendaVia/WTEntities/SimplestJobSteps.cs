@@ -335,8 +335,8 @@ namespace Datos.ZendaVia.WTEntities
 		public override void DBRemoveAll()
 		{
 			Clear();
-			WTDP.ExecuteNonQuery("DELETE FROM JobSteps WHERE " + GetItemKeyName() +
-				"=@" + GetItemKeyName() + ";", new string[] { GetItemKeyName() }, new object[] { ParentId });
+			WTDP.ExecuteNonQuery("DELETE FROM JobSteps WHERE JobMasterId=@JobMasterId;",
+				new string[] { "JobMasterId" }, new object[] { ParentId });
 		}
 
         /// <summary>

@@ -373,7 +373,7 @@ namespace Datos.ZendaVia.WTEntities
 
         /// <summary>
         /// Builds the active Tool or Part from TempSettings. Returns null for an unknown entityName
-        /// or when FillData throws WTDataBoundException.
+        /// or when FillData finds no record or throws WTDataBoundException.
         /// </summary>
         public static ToolPartBase GetCurrentToolPart(string entityName, WTDataProvider wtdp)
         {
@@ -401,6 +401,10 @@ namespace Datos.ZendaVia.WTEntities
             try
             {
                 curr.FillData(false);
+            }
+            catch (WTRecordNotFoundException)
+            {
+                return null;
             }
             catch (WTDataBoundException)
             {

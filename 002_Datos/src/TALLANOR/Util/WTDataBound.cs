@@ -222,8 +222,7 @@ namespace Datos.WTNT.Util
 
         /// <summary>
         /// This reads the stored record into this instance, overwriting its properties and
-        /// resetting Changed. Only a not-found cause, seen as the inner exception, yields false.
-        /// Other failures propagate.
+        /// resetting Changed. Only a not-found yields false. Other failures propagate.
         /// </summary>
         public virtual bool Exists()
         {
@@ -231,10 +230,9 @@ namespace Datos.WTNT.Util
             {
                 FillData(false);
             }
-            catch (WTDataBoundException e)
+            catch (WTRecordNotFoundException)
             {
-                if (e.InnerException is WTRecordNotFoundException) return false;
-                throw e;
+                return false;
             }
             return true;
         }
@@ -453,6 +451,10 @@ namespace Datos.WTNT.Util
             {
                 log.Debug("FillData() failed for {0}", Diag.OleDbCommand2String(SelectCommand));
                 throw dbex;
+            }
+            catch (WTRecordNotFoundException)
+            {
+                throw;
             }
             catch (System.Exception ex)
             {
