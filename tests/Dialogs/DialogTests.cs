@@ -39,9 +39,7 @@ namespace Datos.Tests.Dialogs
 			Exec(Path.Combine(dir, "WTData.mdb"), File.ReadAllText(Path.Combine(Root(), "db", "LanriNor.sql")));
 			Exec(db, "DROP TABLE WTData; CREATE TABLE MSysObjects (Name TEXT PRIMARY KEY, Type INT, [Database] TEXT, ForeignName TEXT, Connect TEXT);"
 				+ "INSERT INTO MSysObjects VALUES ('WTData', 6, @file, 'WTData', '')", Path.Combine(dir, "WTData.mdb"));   // WTData: a Jet link
-			Exec(Path.Combine(dir, "WTLang.mdb"), File.ReadAllText(Path.Combine(Root(), "db", "WTLang.sql"))
-				+ "INSERT INTO Translations (Application, Object, Name, Caption) VALUES ('WTT','MaterialForm','MaterialForm','Materials'),"
-				+ "('WTT','EditMaterialForm','EditMaterialForm','Edit material'), ('ZENDAVIA','Msg','002','<new>');");
+			Exec(Path.Combine(dir, "WTLang.mdb"), File.ReadAllText(Path.Combine(Root(), "db", "WTLang.sql")));
 			File.WriteAllText(Path.Combine(dir, "system.mdw"), "");
 			Registry.SetValue(@"HKEY_CURRENT_USER\Software\Datos\LanriNor", "WTAppPath", dir + Path.DirectorySeparatorChar);
 			WTApplication.InitializeSynchronous(new WTAppArguments { dbpath = db, user = "Admin", culture = "en-US" }, "WTT", "WTT");
@@ -336,7 +334,7 @@ namespace Datos.Tests.Dialogs
 			// reads back the machine registry (MONO_REGISTRY_PATH) that the helper, a script of the test's own, writes
 			string exe = Path.Combine(dir, "Example.exe"), store = Path.Combine(dir, "registry"), script = Path.Combine(dir, "WT-SetSentinelServer.exe");
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.exe"), exe);
-			File.WriteAllText(script, "#!/bin/sh\nd=\"$MONO_REGISTRY_PATH/LocalMachine/software/datos\"; mkdir -p \"$d\"\n"
+			File.WriteAllText(script, "#!/bin/sh\n[ \"$1\" = refused.test ] && exit 0\nd=\"$MONO_REGISTRY_PATH/LocalMachine/software/datos\"; mkdir -p \"$d\"\n"
 				+ "printf '<values><value name=\"LicenseServer\" type=\"string\">%s</value></values>' \"$1\" > \"$d/values.xml\"\n");
 			System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", store);
@@ -349,6 +347,7 @@ namespace Datos.Tests.Dialogs
 				run.Start();
 				host.DoCallBack(TypeLicenceServer);
 				Assert.True(run.Join(30000), "the dialog stayed open");
+				Assert.Equal("Error executing the function! Reason unknown.", host.GetData("box"));   // the helper wrote nothing
 				Assert.Equal("OK", host.GetData("result"));
 				AppDomain.Unload(host);
 			}
@@ -359,14 +358,27 @@ namespace Datos.Tests.Dialogs
 			Assert.Contains(">lic-server.test<", File.ReadAllText(Path.Combine(store, "LocalMachine", "software", "datos", "values.xml")));
 		}
 
-		/// <summary>In the host's domain: types a server of one's own into the open SetSentinelServer and clicks OK.</summary>
+		/// <summary>In the host's domain: types a server that the helper refuses into the open SetSentinelServer and clicks OK
+		/// (its message box is kept and closed), then a server of one's own and OK.</summary>
 		private static void TypeLicenceServer()
 		{
 			Form f = null;
 			for (int i = 0; i < 600 && f == null; i++, System.Threading.Thread.Sleep(100)) f = Application.OpenForms.OfType<SetSentinelServer>().FirstOrDefault();
 			f.BeginInvoke(new Action(() =>
 			{
+				var closer = new Timer { Interval = 100 };
+				closer.Tick += (s, e) =>
+				{
+					foreach (Form box in Application.OpenForms.Cast<Form>().Where(b => b.GetType().Name == "MessageBoxForm").ToArray())
+					{
+						AppDomain.CurrentDomain.SetData("box", box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+						box.Close();
+					}
+				};
+				closer.Start();
 				F<RadioButton>(f, "rbtServer").Checked = true;
+				Enter(f, "txtServer", "refused.test");
+				Click(f, "btnOK");
 				Enter(f, "txtServer", "lic-server.test");
 				Click(f, "btnOK");
 				AppDomain.CurrentDomain.SetData("result", f.DialogResult.ToString());

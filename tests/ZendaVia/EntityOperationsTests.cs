@@ -262,6 +262,30 @@ namespace Datos.Tests.ZendaViaEntities
 			}
 		}
 
+		[Fact]
+		public void NewNCMachinesStatiObjectTypesAndAddressTypesAreNamedFromTheShippedTexts()
+		{
+			Sql(File.ReadAllText(Path.Combine(Db(), "WTLang.sql")), "WTLang.mdb");
+			object oldPath = Registry.GetValue(LanriNorKey, "WTAppPath", null);
+			Registry.SetValue(LanriNorKey, "WTAppPath", dir + Path.DirectorySeparatorChar);
+			try
+			{
+				var machine = new NCMachine(wtdp);
+				machine.DBInsert(generateNameIfEmpty: true);
+				var status = new NCFolderStatus { WTDP = wtdp };
+				status.DBInsert(generateDescriptIfEmpty: true);
+				var type = new NCObjectTypeBase(wtdp, 0);
+				type.DBInsert(generateCaptionIfEmpty: true);
+				Assert.Equal(("NC machine 1", "Folder status 1", "Object type 1"), (machine.Name, status.Descript, type.Caption));
+				WTApplication.WTLang = WTLanguage.GetInstance(dir, "WTT");
+				Assert.Equal("New", new AddressType(wtdp, 0).NewDefaultCaption());
+			}
+			finally
+			{
+				if (oldPath != null) Registry.SetValue(LanriNorKey, "WTAppPath", oldPath);
+			}
+		}
+
 		// 7. WTID session lists
 		[Fact]
 		public void SessionIdListsFeedTheIDListAndNCTextFileViewsAndAreClearedBySessionAndAge()
