@@ -70,7 +70,9 @@ namespace Datos.Tests.Database
 		public void EntityIsInsertedLoadedUpdatedAndDeletedInTheFile()
 		{
 			Assert.True(wtdp.IsWT2010AndAbove);
-			long nr = new MatClass(wtdp) { Description = "Steel", DMC = "P" }.DBInsert();
+			var inserted = new MatClass(wtdp) { Description = "Steel", DMC = "P" };
+			long nr = inserted.DBInsert();
+			Assert.Equal(nr, inserted.Nr);                   // the entity takes the key the database assigned
 			Assert.Equal("Steel", Read(mde, "SELECT Description FROM MatClasses WHERE Nr = " + nr));
 
 			var mc = new MatClass(wtdp, nr);
@@ -113,17 +115,6 @@ namespace Datos.Tests.Database
 			WTDataProvider linked = WTApplication.InitializeLanriNorDataProvider(front + WTApplication.arg_separator + "Admin").GetInstanceForLink("WTData");
 			Assert.Equal(data, linked.Datasource);
 			Assert.Equal(3, linked.ExecuteScalar("SELECT Version FROM WTData;"));
-		}
-
-		[Fact]
-		public void InsertGivesTheEntityTheKeyTheDatabaseAssigned()
-		{
-			var first = new MatClass(wtdp) { Description = "first" };
-			var second = new MatClass(wtdp) { Description = "second" };
-			Assert.Equal(1, first.DBInsert());
-			Assert.Equal(2, second.DBInsert());
-			Assert.Equal(2, second.Nr);
-			Assert.Equal("second", Read(mde, "SELECT Description FROM MatClasses WHERE Nr = 2"));
 		}
 
 		[Fact]

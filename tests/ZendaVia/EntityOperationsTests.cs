@@ -135,15 +135,15 @@ namespace Datos.Tests.ZendaViaEntities
 			foreach (RevisionedEntity e in new RevisionedEntity[] { new Tool(wtdp, 5), part, new ToolList(wtdp, 3), new NCFolder(wtdp, 4), new NCObjectFile(wtdp, 6) })
 			{
 				Assert.Equal(RevisionStates.Edit, e.GetLastRevisionState());
-				WriteRevision(e, 1, RevisionStates.Release, "first release");
 				WriteRevision(e, 2, RevisionStates.Lock, "locked");
-				Assert.Equal(RevisionStates.Lock, e.GetLastRevisionState());
+				WriteRevision(e, 1, RevisionStates.Release, "first release");   // the state is that of the highest revision, not the last written
+				Assert.Equal((RevisionStates.Lock, RevisionStates.Lock, "Lock"), (e.GetLastRevisionState(), e.RCState, e.RCStateName));
 				Assert.Equal(2, e.GetMaxRevision());
 			}
 			using (WTDataSet ds = wtdp.OpenDataset("SELECT * FROM RCParts WHERE Revision = 2"))
 			{
 				Assert.Equal(131080, ds.GetFieldValueAsInt("PartID"));
-				Assert.Equal((int)RevisionStates.Release, ds.GetFieldValueAsInt("ChangeFromState"));
+				Assert.Equal((int)RevisionStates.Edit, ds.GetFieldValueAsInt("ChangeFromState"));
 				Assert.Equal("Admin", ds.GetFieldValueAsString("LanriNorUser"));
 				Assert.Equal("locked", ds.GetFieldValueAsString("ChangeReason"));
 			}
@@ -211,6 +211,9 @@ namespace Datos.Tests.ZendaViaEntities
 			Assert.Equal("Admin", job.GUser);
 			int next = JobStepType.GetNextStep((int)job.MLocation.jobMaster.JobType, job.Status);
 			Assert.True(JobStepType.IsLegal((int)job.MLocation.jobMaster.JobType, job.Status, next));
+			Assert.False(JobStepType.IsLegal((int)JTNr.brutto, 10, 40));                // no step is skipped
+			Assert.Equal(-1, JobStepType.GetNextStep((int)JTNr.easy, 80));              // the last step has no next
+			Assert.Equal(50, JobStepType.GetNextStep(99, 10));                          // an unknown job type takes the easy steps
 			job.Status = next;                                           // as a host advances a job
 			job.S30Date = DateTime.Today;
 			job.S30User = ZendaViaApplication.appUser.Name;

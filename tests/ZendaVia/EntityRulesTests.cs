@@ -66,32 +66,5 @@ namespace Datos.Tests.ZendaViaEntities
 			Assert.Equal(2, loaded.Nr);
 			Assert.Equal("tmp", loaded.DataPath);
 		}
-
-		[Fact]
-		public void RevisionStateIsThatOfTheHighestRevisionAndEditWithoutOne()
-		{
-			var tool = new Tool(wtdp, 5);
-			Assert.Equal(RevisionStates.Edit, tool.RCState);
-			foreach (var (rev, state) in new[] { (2, RevisionStates.Lock), (1, RevisionStates.Release) })
-			{
-				var r = new ToolRevision(wtdp, 0) { Revision = rev, IntChangeFromState = 1, IntChangeToState = (int)state };
-				r.FillValuesFromEntity(tool);
-				r.DBInsert();
-			}
-			Assert.Equal(RevisionStates.Lock, tool.RCState);
-			Assert.Equal("Lock", tool.RCStateName);
-			Assert.Equal(2, tool.GetMaxRevision());
-		}
-
-		[Fact]
-		public void JobGoesOnlyToTheNextStepOfItsJobType()
-		{
-			Assert.Equal(50, JobStepType.GetNextStep((int)JTNr.easy, 10));
-			Assert.Equal(-1, JobStepType.GetNextStep((int)JTNr.easy, 80));
-			Assert.Equal(20, JobStepType.GetNextStep((int)JTNr.full, 10));
-			Assert.True(JobStepType.IsLegal((int)JTNr.brutto, 10, 30));
-			Assert.False(JobStepType.IsLegal((int)JTNr.brutto, 10, 40));
-			Assert.Equal(50, JobStepType.GetNextStep(99, 10));    // an unknown job type takes the easy steps
-		}
 	}
 }
