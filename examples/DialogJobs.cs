@@ -46,7 +46,7 @@ namespace Datos.Example
                     mf.Cancelled += (s, e) => Console.WriteLine("cancelled");
                     f = mf; break;
                 case "EditMaterialForm": f = EditMaterialForm.GetInstance(wtdp, arg == null ? 0 : int.Parse(arg)); break;
-                case "ExpertHandlingForm": f = new ExpertHandlingForm(wtdp, wtl, null); break;
+                case "ExpertHandlingForm": f = new ExpertHandlingForm(wtdp, wtl, new Form()); break;   // a host hands in the form it is opened from; it is closed with it
                 case "SetSentinelServer": f = new SetSentinelServer(wtdp); break;
                 case "WTPrint": WTPrint.Print(wtdp, int.Parse(arg), args.Length > 3 ? args[3] : ""); return true;
                 default: return false;

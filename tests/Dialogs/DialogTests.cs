@@ -392,14 +392,31 @@ namespace Datos.Tests.Dialogs
 			Exec(Path.Combine(dir, "LanriNor.mde"), "ALTER TABLE LanriNor ADD pic2 BLOB; ALTER TABLE LanriNor ADD pic4 BLOB;"
 				+ "INSERT INTO Owner (Nr, Description, OName, Expert) VALUES (4, 'Walter', 'Walter', 1);");
 			File.WriteAllText(Path.Combine(dir, "WTE2.exe"), "");                        // the file of expert 2 only
-			var parent = new Form();
-			var f = new ExpertHandlingForm(wtdp, wtl, parent);
-			f.Show();
-			Func<string, IEnumerable<string>> names = lbo => F<ListBox>(f, lbo).Items.Cast<object>().Select(F<ListBox>(f, lbo).GetItemText);
-			Assert.Equal(new[] { "Sandvik" }, names("lboInstalled"));
-			Assert.Equal(new[] { "Walter" }, names("lboMissing"));
-			Click(f, "btnOk");
-			Assert.True(parent.IsDisposed);
+			Func<Form, string, string[]> names = (f, lbo) => F<ListBox>(f, lbo).Items.Cast<object>().Select(F<ListBox>(f, lbo).GetItemText).ToArray();
+			string[] installed = null, missing = null;
+			EventHandler user = null;
+			user = (s, e) =>                                                              // the user, once the dialog waits: reads the lists, clicks Schliessen
+			{
+				Form f = Application.OpenForms.OfType<ExpertHandlingForm>().FirstOrDefault();
+				if (f == null) return;
+				Application.Idle -= user;
+				(installed, missing) = (names(f, "lboInstalled"), names(f, "lboMissing"));
+				Click(f, "btnOk");
+			};
+			System.Threading.ThreadExceptionEventHandler fail = (s, e) => throw new InvalidOperationException("a handler of the form threw", e.Exception);   // Mono reports it here
+			Application.Idle += user;
+			Application.ThreadException += fail;
+			try
+			{
+				Type.GetType("Datos.Example.DialogJobs, Example").GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static)
+					.Invoke(null, new object[] { new[] { "ExpertHandlingForm", Path.Combine(dir, "LanriNor.mde") } });   // as bin/example opens it
+			}
+			finally
+			{
+				Application.ThreadException -= fail;
+			}
+			Assert.Equal(new[] { "Sandvik" }, installed);
+			Assert.Equal(new[] { "Walter" }, missing);
 		}
 
 		// ---- job 2: users and roles ----

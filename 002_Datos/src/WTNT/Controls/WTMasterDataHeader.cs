@@ -25,9 +25,8 @@ namespace Datos.WTNT.Controls
             btnClose = AddButton("btnClose", null, 5, (s, e) => Raise(CloseButtonClick, e));
             btnCopy.Text = "C";
             btnClose.Text = "X";
-            btnClose.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            btnClose.Left = Width - btnClose.Width - 7;
-            lblSearchBy = new Label { Name = "lblSearchBy", AutoSize = true, Location = new Point(3, 34), Text = "Search by:" };
+            Layout += (s, e) => btnClose.Left = Width - btnClose.Width - 7;   // 7 px from the right at each layout, as the footer keeps Help (under Mono an anchor drifts when the form scales)
+            lblSearchBy = new Label { Name = "lblSearchBy", AutoSize = true, Location = new Point(124, 9), Text = "Search by:" };   // right of the buttons: the form's search controls lie below them
             Controls.Add(lblSearchBy);
             BackColor = Color.FromArgb(195, 218, 249);
             Size = new Size(625, 74);
