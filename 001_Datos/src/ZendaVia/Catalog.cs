@@ -54,7 +54,7 @@ namespace Datos.ZendaVia
     protected bool BatchMode;
 
     /// <summary>
-    /// These are cached for the whole process and shared by every Catalog instance. See
+    /// These are cached for one InsertGroups run and shared by every Catalog instance. See
     /// InsertGroupLevel.
     /// </summary>
     private static string InsertQ = null;
@@ -634,8 +634,10 @@ namespace Datos.ZendaVia
           {
             // Resetting the cached position list here runs even when the import throws. Otherwise
             // the next group import or delete would dequeue positions computed against an older
-            // table state.
+            // table state. The cached level queries are dropped for the same reason.
             WTEntities.Group.GetAllAvailablePositions(null, true);
+            UpdateQ = null;
+            InsertQ = null;
           }
 				}
     }
@@ -649,10 +651,9 @@ namespace Datos.ZendaVia
           DataRowCollection rows = ds.GetRows();
           if (rows.Count > 0)
           {
-            // UpdateQ and InsertQ are static and built only once per process, from the first table
-            // pair and field lists seen. Later calls with different from/to tables reuse that
-            // first text, so they stay correct only while the table names and columns are the
-            // same.
+            // UpdateQ and InsertQ are static and built only once per InsertGroups run, from the
+            // first table pair and field lists seen. Later calls in that run reuse that first
+            // text, so they stay correct only while the table names and columns are the same.
             if (UpdateQ == null) // Init @UpdateQ by static field
             {
               // Calculate update query
@@ -832,9 +833,9 @@ namespace Datos.ZendaVia
 		{
 			if (!WTDPCat.GetColumns("Parts").Contains("UID"))
 				return false;
-			// With OR, any row whose UID is not null satisfies the condition. Null comes back when
-			// no row matches.
-			object commonCheck = WTDPCat.ExecuteScalar("SELECT TOP 1 Parts.UID FROM Parts WHERE (((Parts.UID) Is Not Null)) OR (((Parts.UID)<>''))");
+			// With AND, only a row whose UID is neither null nor empty satisfies the condition.
+			// Null comes back when no row matches.
+			object commonCheck = WTDPCat.ExecuteScalar("SELECT TOP 1 Parts.UID FROM Parts WHERE (((Parts.UID) Is Not Null)) AND (((Parts.UID)<>''))");
 			return (commonCheck != null);
 		}
 
@@ -1264,9 +1265,9 @@ namespace Datos.ZendaVia
     {
 			if (!WTDP.GetColumns("Parts").Contains("UID"))
 				return false;
-			// With OR, any non-null UID for this owner matches.
+			// With AND, only a non-null, non-empty UID for this owner matches.
 			Datos.WTNT.Util.WTDataSet ds = WTDP.OpenDataset("SELECT TOP 1 Parts.UID FROM Parts " +
-        "WHERE ((Parts.UID Is Not Null) OR (Parts.UID <> '')) AND Parts.OwnerNr = " + selectedOwnerNr);
+        "WHERE ((Parts.UID Is Not Null) AND (Parts.UID <> '')) AND Parts.OwnerNr = " + selectedOwnerNr);
       return !ds.IsEmpty();
     }
     public void ExportCat()
