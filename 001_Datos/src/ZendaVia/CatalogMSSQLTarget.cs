@@ -260,10 +260,12 @@ namespace Datos.ZendaVia
                 InsertRow(srcDr, iFields, dst);
                 acctualyUpdatedOrInserted++;
                 // A new group is saved at once, before its children, so that the children's
-                // GroupID references point to an existing row. The local copy is then removed so
-                // it is not sent again later.
-                da.Update(new DataRow[] { dst.Rows[dst.Rows.Count - 1] });
-                dst.Rows.RemoveAt(dst.Rows.Count - 1);
+                // GroupID references point to an existing row. The local copy of a saved row is
+                // then removed so it is not sent again later; a row that failed stays pending.
+                var newGroupRow = dst.Rows[dst.Rows.Count - 1];
+                da.Update(new DataRow[] { newGroupRow });
+                if (!newGroupRow.HasErrors)
+                    dst.Rows.RemoveAt(dst.Rows.Count - 1);
             }
             foreach (DataRowView gr in dvsrc)
             {
@@ -302,9 +304,9 @@ namespace Datos.ZendaVia
         private bool MatchPrimaryKeyAnd_SelectedOwnerOrNewerDatos(DataRow srcDataRow, DataRow dstDataRow)
         {
             // Updates a match code when its key matches and it either belongs to the selected
-            // owner, or belongs to owner 1 and the catalog is newer. The && binds tighter than |,
-            // giving exactly this grouping.
-            return (MatchPrimaryKey(srcDataRow, dstDataRow) & (Convert.ToInt32(srcDataRow["OwnerNr"]).Equals(selectedOwnerNr) | isNewer && Convert.ToInt32(srcDataRow["OwnerNr"]).Equals(1) ));
+            // owner, or belongs to owner 1 and the catalog is newer. The parentheses around the
+            // && part give exactly this grouping.
+            return (MatchPrimaryKey(srcDataRow, dstDataRow) & (Convert.ToInt32(srcDataRow["OwnerNr"]).Equals(selectedOwnerNr) | (isNewer && Convert.ToInt32(srcDataRow["OwnerNr"]).Equals(1)) ));
         }
         private bool MatchPrimaryKeyAndSelectedNrOnly(DataRow srcDataRow, DataRow dstDataRow)
         {
