@@ -11,11 +11,11 @@ namespace Datos.ZendaVia
 		#region CONSTANTS
 
 		/// <summary>
-		/// The inner select takes the first offset+chunk_size keys ascending. The middle select
-		/// keeps the last chunk_size of those, and the outer select reorders them ascending.
+		/// The inner select takes the first offset+chunk_size filtered keys ascending. The middle select
+		/// drops the first offset keys and keeps the last chunk_size of the rest, and the outer select reorders them ascending.
 		/// Example: chunk_size 50, offset 100 gives TOP 150, then TOP 50, which is keys 101-150.
 		/// </summary>
-		const string SELECT_CMD_CHUNKS_TEMPLATE = "SELECT {0} FROM {1} WHERE {2}{3} IN ( SELECT TOP {4} A.{3} FROM [SELECT TOP {5} {3} FROM {1} ORDER BY {3}]. AS A ORDER BY A.{3} DESC) ORDER BY {3};";
+		const string SELECT_CMD_CHUNKS_TEMPLATE = "SELECT {0} FROM {1} WHERE {2}{3} IN ( SELECT TOP {4} A.{3} FROM [SELECT TOP {5} {3} FROM {1} {6}ORDER BY {3}]. AS A {7}ORDER BY A.{3} DESC) ORDER BY {3};";
 		
 		#endregion CONSTANTS
 
@@ -31,6 +31,7 @@ namespace Datos.ZendaVia
 		{
 			where = where ?? WhereClause;
 			orderBy = orderBy ?? OrderByClause;
+			string filterWhere = where.Length > 0 ? "WHERE " + where + " " : "";
 
 			return WTDP.GetCommand(string.Format(SELECT_CMD_CHUNKS_TEMPLATE
 				, CsvFieldNames
@@ -38,7 +39,9 @@ namespace Datos.ZendaVia
 				, where.Length > 0 ? where + " AND " : ""
 				, PrimaryKeyName
 				, chunk_size
-				, offset + chunk_size));
+				, offset + chunk_size
+				, filterWhere
+				, offset > 0 ? string.Format("WHERE A.{0} NOT IN (SELECT TOP {1} {0} FROM {2} {3}ORDER BY {0}) ", PrimaryKeyName, offset, TableName, filterWhere) : ""));
 		}
 
 		#endregion CONSTRUCTORS
