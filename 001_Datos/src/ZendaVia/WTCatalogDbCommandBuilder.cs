@@ -53,7 +53,7 @@ namespace Datos.ZendaVia
 				// With no order-by tokens this falls back to ordering by the primary key, e.g. key
 				// "Nr" gives "  ORDER BY Nr". With neither set, the result is a single space.
 				return " " + (this.queryTokens.CsvOrderBy.Length > 0
-					? this.queryTokens.CsvOrderBy
+					? " ORDER BY " + this.queryTokens.CsvOrderBy
 					: this.PrimaryKeyName.Length > 0
 						? " ORDER BY " + this.PrimaryKeyName
 						: "");
