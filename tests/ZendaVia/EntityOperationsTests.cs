@@ -77,13 +77,14 @@ namespace Datos.Tests.ZendaViaEntities
 		[Fact]
 		public void InchCutDataUsesFeetPerMinuteAndInchDiametersAndSwitchingConvertsTheValues()
 		{
-			var cd = new CutData(wtdp) { Metric = true, DM = 0.5f, Vc = 300 };   // Metric set = inch
+			var cd = new CutData(wtdp) { Metric = true, DM = 0.5f, Vc = 300, L = 4 };   // Metric set = inch
 			Assert.False(cd.IsMetric());
 			cd.Calc("DM");
 			Assert.Equal(2292, cd.S);                        // 300*12/(pi*0.5)
 			cd.Inch = false;                                 // back to metric: DM in mm, Vc in m/min
 			Assert.Equal(12.7f, cd.DM, 3);
 			Assert.Equal(300 / 3.28084f, cd.Vc, 2);
+			Assert.Equal(101.6f, cd.L, 3);                   // a length in inch, as DM
 			cd.MaskNr = Mask.ManualInput;
 			cd.Teeth = 6;                                    // manual-input masks always count one tooth
 			Assert.Equal(1, cd.Teeth);

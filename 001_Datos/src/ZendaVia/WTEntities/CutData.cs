@@ -171,7 +171,7 @@ namespace Datos.ZendaVia.WTEntities
             }
             set
             {
-                if (Material != null) WTDataBound.GetFieldOrPropertyValueByName(value, GetMatNorm1Name());
+                if (Material != null) Material.SetFieldOrPropertyValueByName(GetMatNorm1Name(), value);
             }
         }
 
@@ -574,7 +574,7 @@ namespace Datos.ZendaVia.WTEntities
                     F = F * 25.4f;
                     fz = fz * 25.4f;
                     Vc = Vc / 3.28084f;
-                    L = L * 3.28084f;
+                    L = L * 25.4f;
                 }
                 else
                 {
@@ -584,7 +584,7 @@ namespace Datos.ZendaVia.WTEntities
                     F = F / 25.4f;
                     fz = fz / 25.4f;
                     Vc = Vc * 3.28084f;
-                    L = L / 3.28084f;
+                    L = L / 25.4f;
                 }
             }
             catch (Exception exc)
