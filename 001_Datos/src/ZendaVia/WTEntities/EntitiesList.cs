@@ -46,21 +46,23 @@ namespace Datos.ZendaVia.WTEntities
     {
         public int ParentId { get; set; } = 0;        
 
+        private bool parentLoaded = false;
+
         public ForeignEntitiesList(WTDataProvider wtdp, int parentId) : base(wtdp) => ParentId = parentId;
 
         public virtual void Load(int pId)
         {
             ParentId = pId;
             Load();
+            parentLoaded = true;
         }
 
         /// <summary>
-        /// Reloads only when the parent differs. Because ParentId starts at 0, a call with 0 never
-        /// triggers the first load.
+        /// Reloads only when the parent differs, or when no load by parent id has happened yet.
         /// </summary>
         public virtual void LoadIfParentChanged(int pId)
         {
-            if (ParentId != pId)
+            if (ParentId != pId || !parentLoaded)
                 Load(pId);
         }
     }
