@@ -44,7 +44,7 @@ namespace Datos.Tests.WTComp
 				c.Open();
 				new SqliteCommand(File.ReadAllText(Path.Combine(Root(), "db", "LanriNor.sql")), c).ExecuteNonQuery();
 				var cmd = new SqliteCommand("INSERT INTO Owner (Nr, OName) VALUES (1, 'Own'); " +
-					"INSERT INTO PartPics (ID, Nr, OwnerNr, Name1, PicDraft1, Ref1X, Ref1Z, Size1X, Size1Z) VALUES (65537, 1, 1, 'P100', @pic, 1, 2, 10, 20); " +
+					"INSERT INTO PartPics (ID, Nr, OwnerNr, Name1, PicDraft1, Ref1X, Ref1Z, RefLength1, RefLength2, Size1X, Size1Z) VALUES (65537, 1, 1, 'P100', @pic, 1, 2, 5, 6, 10, 20); " +
 					"INSERT INTO NCObjectTypes (Nr, Caption, FileIcon) VALUES (1, 'NC program', @pic);", c);
 				cmd.Parameters.AddWithValue("@pic", drawing);
 				cmd.ExecuteNonQuery();
@@ -62,6 +62,7 @@ namespace Datos.Tests.WTComp
 		{
 			var pic = new PartPic(wtdp, 65537);
 			pic.FillData();
+			Assert.Equal(new[] { 5f, 6f }, new[] { pic.RefLength1, pic.RefLength2 });
 			string dxf = Path.Combine(dir, "P100.dxf");
 			pic.ExportDXF(dxf);
 			string text = File.ReadAllText(dxf);

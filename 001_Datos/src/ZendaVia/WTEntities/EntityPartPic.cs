@@ -389,10 +389,8 @@ namespace Datos.ZendaVia.WTEntities
             // becomes 12.34568, so the change-check setters do not fire on float noise.
             Ref1X = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref1X"), 5));
             Ref1Z = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref1Z"), 5));
-            // RefLength1 and RefLength2 are read from the Ref1X and Ref1Z columns, so they always
-            // equal Ref1X and Ref1Z after loading.
-            RefLength1 = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref1X"), 5));
-            RefLength2 = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref1Z"), 5));
+            RefLength1 = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "RefLength1"), 5));
+            RefLength2 = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "RefLength2"), 5));
             Size1X = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Size1X"), 5));
             Size1Z = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Size1Z"), 5));
             Ref2X = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref2X"), 5));
@@ -441,8 +439,8 @@ namespace Datos.ZendaVia.WTEntities
 
             Ref1X = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref1X"), 5));
             Ref1Z = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref1Z"), 5));
-            RefLength1 = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref1X"), 5));
-            RefLength2 = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref1Z"), 5));
+            RefLength1 = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "RefLength1"), 5));
+            RefLength2 = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "RefLength2"), 5));
             Size1X = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Size1X"), 5));
             Size1Z = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Size1Z"), 5));
             Ref2X = Convert.ToSingle(Math.Round(WTDataProvider.GetFieldValueAsFloat(dr, "Ref2X"), 5));
