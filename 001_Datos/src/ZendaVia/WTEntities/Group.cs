@@ -411,7 +411,7 @@ namespace Datos.ZendaVia.WTEntities
 
         public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
         {
-            return new Group(WTDP, keyvalue);
+            return new Group(wtdp, keyvalue);
         }
 
         public void FillDataFromCatalog(DataRow dr)
@@ -429,11 +429,11 @@ namespace Datos.ZendaVia.WTEntities
             this.Active = WTDataProvider.GetFieldValueAsBool(dr, "Active");
             this.Pic = WTDataProvider.GetFieldValueAsByteArray(dr, "Pic");
             this.UpperGroup = WTDataProvider.GetFieldValueAsBool(dr, "UpperGroup");
-            // A null Pos in the catalog row keeps a zero position as zero; any other current
-            // position is replaced by the highest position already used in the same subtree.
+            // A null Pos in the catalog row keeps a non-zero position; a zero position is given
+            // the slot after the highest position already used in the same subtree.
             if (dr["Pos"] == DBNull.Value) {
-                if (this.Pos != 0) {
-                    this.Pos = Group.GetMaxPosForSubtree(this.WTDP, this.GroupID);
+                if (this.Pos == 0) {
+                    this.Pos = Group.GetMaxPosForSubtree(this.WTDP, this.GroupID) + 1;
                 }
             }
             else {
