@@ -305,12 +305,17 @@ namespace Datos.ZendaVia.WTEntities
             System.Data.DataTable dt = wtdp.OpenDataTable( "SELECT Nr, FileIcon FROM NCObjectTypes ORDER BY Nr");
             foreach (System.Data.DataRow dr in dt.Rows)
             {
-                wtcb.set_bin_data(WTDataProvider.GetFieldValueAsByteArray(dr, "FileIcon"));
-                // Every icon is converted to a 16x16 PNG. An empty or invalid blob throws, and the
-                // whole load stops partway through.
+                byte[] iconData = WTDataProvider.GetFieldValueAsByteArray(dr, "FileIcon");
+                if (iconData == null || iconData.Length == 0)
+                    continue;
+                wtcb.set_bin_data(iconData);
+                // Every icon is converted to a 16x16 PNG. Rows without an icon are skipped; an
+                // invalid blob throws, and the whole load stops partway through.
                 using (MemoryStream ms = new MemoryStream(wtcb.get_png(16, 16, 100)))
                 {
-                    Image newIcon = Image.FromStream(ms);
+                    Image newIcon;
+                    using (Image src = Image.FromStream(ms))
+                        newIcon = new Bitmap(src);
                     // Image keys have the form "NCOT" plus Nr, for example "NCOT12", which callers
                     // need to match.
                     NCOTIcons.Images.Add("NCOT" + WTDataProvider.GetFieldValueAsInt(dr, "Nr").ToString(), newIcon);
