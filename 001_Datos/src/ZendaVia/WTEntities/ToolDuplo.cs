@@ -546,9 +546,10 @@ namespace Datos.ZendaVia.WTEntities
             // concurrent callers can get the same number.
             DuploNr = GetMaxDuploNr(WTDP, toolNr) + 1;
             T = tool.TNumber;
-            // The per-user registry value wins over the lowest tool-crib location id; the cast
-            // throws if the registry value is not an int.
-            CurLoc = (int)Registry.GetValue("HKEY_CURRENT_USER\\Software\\Datos\\WT-Process", "ToolCrib", LocationBase.GetMinLocationIdOfLocationType(WTDP, LocationType.ToolCrib));
+            // The per-user registry value wins over the lowest tool-crib location id; a missing
+            // registry key also falls back to that id.
+            object toolCrib = Registry.GetValue("HKEY_CURRENT_USER\\Software\\Datos\\WT-Process", "ToolCrib", null);
+            CurLoc = (toolCrib != null) ? Convert.ToInt64(toolCrib) : LocationBase.GetMinLocationIdOfLocationType(WTDP, LocationType.ToolCrib);
         }
 
         /// <summary>
