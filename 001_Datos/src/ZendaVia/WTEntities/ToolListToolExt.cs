@@ -272,13 +272,14 @@ namespace Datos.ZendaVia.WTEntities
         protected override void FillDataFromDataRow(DataRow dr)
         {
             // The base fill has to run first because the drawing query keys on ToolNr. Each fill
-            // costs one extra query on Tools. If no Tools row matches ToolNr, the empty result
-            // makes Rows[0] throw.
+            // costs one extra query on Tools. If no Tools row matches ToolNr, Drawing is left
+            // null.
             base.FillDataFromDataRow(dr);
             /* The Drawing field is stored as image, so it has to be treated as a byte-array to get the data.*/
-            Drawing =
-                WTDataProvider.GetFieldValueAsByteArray(
-                    WTDP.OpenDataTable("SELECT Drawing FROM Tools WHERE Nr={0}", ToolNr).Rows[0], "Drawing");
+            var dtDrawing = WTDP.OpenDataTable("SELECT Drawing FROM Tools WHERE Nr={0}", ToolNr);
+            Drawing = dtDrawing.Rows.Count > 0
+                ? WTDataProvider.GetFieldValueAsByteArray(dtDrawing.Rows[0], "Drawing")
+                : null;
         }
 
     }
