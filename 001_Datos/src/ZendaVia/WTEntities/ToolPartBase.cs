@@ -260,20 +260,22 @@ namespace Datos.ZendaVia.WTEntities
                 {
                     DbConnection connection = WTDP.GetConnection(true);
                     DbTransaction trans = connection.BeginTransaction();
-                    // The last key is read on the same connection and transaction used for the
-                    // insert that follows.
-                    lastnr = GetLastKey(null, true, connection, trans) + 1;
-                    // The key has to be set before AssignValuesToInsertParameters so the insert
-                    // parameters carry the new value.
-                    SetKeyValue(lastnr);
-                    AssignValuesToInsertParameters();
 
                     try
                     {
+                        // The last key is read on the same connection and transaction used for the
+                        // insert that follows.
+                        lastnr = GetLastKey(null, true, connection, trans) + 1;
+                        // The key has to be set before AssignValuesToInsertParameters so the insert
+                        // parameters carry the new value.
+                        SetKeyValue(lastnr);
+                        AssignValuesToInsertParameters();
                         WTDP.ExecuteNonQuery(InsertCommand, connection, trans, true);
                     }
                     catch (Exception ex)
                     {
+                        trans.Dispose();
+                        WTDP.ReleaseConnection(connection);
                         // Any failure of the retry insert is rethrown as WTDataBoundException with
                         // this entity's ToString output in the message.
                         throw new WTDataBoundException(string.Format("DBInsertNew transaction failed for {0}", this), ex);
@@ -305,6 +307,8 @@ namespace Datos.ZendaVia.WTEntities
             }
             catch (Exception ex)
             {
+               trans.Dispose();
+               WTDP.ReleaseConnection(connection);
                throw new WTDataBoundException(string.Format("DBInsertNew transaction failed for {0}", this), ex);
             }
             WTDP.ReleaseConnection(connection);
