@@ -191,7 +191,7 @@ namespace Datos.Tests.Dialogs
 			AppUser nemo = AppUser.GetUserByName(wtdp, "Nemo");
 			Assert.Equal(nemo.CreateNoLoginHash(), nemo.PHash);
 			Assert.NotEqual(admin.CreateNoLoginHash(), nemo.PHash);
-			Assert.False(nemo.IsPasswordValid("") || nemo.IsPasswordValid("LoginDisallowed"));
+			Assert.False(nemo.IsPasswordValid("") || nemo.IsPasswordValid("LoginDisallowed") || nemo.IsPasswordValid(Hashing.GetDATOSSecurityCode()));
 			Assert.NotEqual(admin.CreatePasswordHash(""), nemo.CreatePasswordHash(""));
 		}
 

@@ -194,7 +194,7 @@ namespace Datos.ZendaVia.WTEntities
                 {
                     if (PHash.Trim() == "") PHash = CreatePasswordHash("");
                     DBUpdate();
-                    return true;
+                    return false;
                 }
                 return false;
             }
