@@ -112,7 +112,7 @@ namespace Datos.ZendaVia.WTEntities
             selectString = string.Format(selectString, keyName);
             string qry = $"SELECT {selectString} FROM {tableName};";
             object obj = wtdp.ExecuteScalar(qry);
-            if (obj == null)
+            if (obj == null || obj is DBNull)
                 throw new WTRecordNotFoundException($"No records is found in {tableName} table.");
             else
                 return Convert.ToInt32(obj);
