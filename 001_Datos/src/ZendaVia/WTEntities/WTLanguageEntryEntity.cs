@@ -85,7 +85,7 @@ namespace Datos.ZendaVia.WTEntities
         {
             // The key is escaped by doubling single quotes and a null key is queried as an empty
             // string, so a null key counts rows whose Key is empty.
-            using (WTDataSet wtds = WTDP.OpenDataset(String.Format("SELECT COUNT({0}) AS records FROM {1} WHERE Key='{2}';", KeyName, TableName, (Key ?? "").Replace("'", "''")), (System.Data.Common.DbConnection)null, (System.Data.Common.DbTransaction)null))
+            using (WTDataSet wtds = WTDP.OpenDataset(String.Format("SELECT COUNT([{0}]) AS records FROM {1} WHERE [Key]='{2}';", KeyName, TableName, (Key ?? "").Replace("'", "''")), (System.Data.Common.DbConnection)null, (System.Data.Common.DbTransaction)null))
             {
                 int t = wtds.GetFieldValueAsInt("records");
                 return t > 0;
@@ -204,10 +204,10 @@ namespace Datos.ZendaVia.WTEntities
                 // If 6th key is present then it shows our KEY to use for replacement for the record in DB with the same content of Key, App, Object, Name
                 if (lineSplitRes.Length == 6)
                 {
-                    // The sixth field is not trimmed, unlike the others. Loading by that key keeps
+                    // The sixth field is trimmed like the others. Loading by that key keeps
                     // the source entry's caption, tooltip and help id, then the first four fields
                     // overwrite the key, application, object and name.
-                    wtle.Key = lineSplitRes[5];
+                    wtle.Key = lineSplitRes[5].Trim();
                     wtle.FillData();
 
                     // With exactly five fields the caption from the line is used; more than six
@@ -233,7 +233,7 @@ namespace Datos.ZendaVia.WTEntities
             string _ret = "";
             // The caption is used as a LIKE pattern, so '%' and '_' in it act as wildcards. Only
             // the first row, ordered by key, is read.
-            using (WTDataSet wtds = wtdp.OpenDataset(String.Format(@"SELECT DISTINCT [Key], Application, [Object], Name, Caption, ToolTip, HelpContextId FROM Translations WHERE Caption LIKE '{0}' ORDER BY Key;", (caption ?? "").Replace("'", "''")), (System.Data.Common.DbConnection)null, (System.Data.Common.DbTransaction)null))
+            using (WTDataSet wtds = wtdp.OpenDataset(String.Format(@"SELECT DISTINCT [Key], Application, [Object], Name, Caption, ToolTip, HelpContextId FROM Translations WHERE Caption LIKE '{0}' ORDER BY [Key];", (caption ?? "").Replace("'", "''")), (System.Data.Common.DbConnection)null, (System.Data.Common.DbTransaction)null))
             {
                 _ret = wtds.GetFieldValueAsString("Key");
             }
