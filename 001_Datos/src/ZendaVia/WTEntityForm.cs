@@ -225,7 +225,10 @@ namespace Datos.ZendaVia
             {
                 // The outgoing entity is saved before the next one is loaded, so navigating in a
                 // search window never discards edits.
-                SaveCurrentEntity();
+                if (CurrentEntity != null && EntityIsSaveable && CurrentEntity.Changed)
+                { if (!SaveData()) { return; } }
+                else
+                { SaveCurrentEntity(); }
                 LoadData(e.ValueAsInt);
                 this.BringToFront();
             }
@@ -687,8 +690,8 @@ namespace Datos.ZendaVia
         protected void CloseAllSearchForms()
         {
             // An index loop is used because closing a search form can fire Hidden, which removes
-            // it from this list. Removal shifts the later entries, so some forms may be skipped.
-            for (int i = 0; i < searchForms.Count; i++)
+            // it from this list. Walking backwards keeps a removal from shifting entries not yet visited.
+            for (int i = searchForms.Count - 1; i >= 0; i--)
             {
                 Form f = searchForms[i];
                 if (f != null && !f.Disposing && !f.IsDisposed) { f.Close(); }
