@@ -222,6 +222,7 @@ namespace Datos.Tests.JalroBexImport
 			var getTag = typeof ( modmain ).GetMethod ( "GetTAG", BindingFlags.NonPublic | BindingFlags.Static );
 			Func<string, short, string> tag = ( buf, mode ) => ( string ) getTag.Invoke ( null, new object[] { buf, mode } );
 			Assert.Equal ( "L100", tag ( "ToolListsIdent=\"L100\" x", 2 ) );
+			Assert.Equal ( "2.2", tag ( "FileVersion= \"2.2\"", 2 ) );
 			Assert.Equal ( "ToolListsIdent", tag ( "ToolListsIdent=\"L100\"", 1 ) );
 			Assert.Equal ( " a=b", tag ( "T-Prefix= a=b", 3 ) );
 			Assert.Equal ( "Tools", tag ( "Tools:", 1 ) );

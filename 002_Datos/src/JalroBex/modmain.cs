@@ -814,7 +814,7 @@ namespace JalroBex
 					{
 						string h = Strings.Mid ( buf, Conversions.ToInteger ( Operators.AddObject ( pos, 1 ) ) );
 						object pos1 = Strings.InStr ( 1, h, "\"", CompareMethod.Text );
-						var pos2 = checked ( ( short ) Strings.InStr ( 2, h, "\"", CompareMethod.Text ) );
+						var pos2 = checked ( ( short ) Strings.InStr ( Conversions.ToInteger ( pos1 ) + 1, h, "\"", CompareMethod.Text ) );
 						pos2 = Conversions.ToShort ( Operators.SubtractObject ( Operators.SubtractObject ( pos2, pos1 ), 1 ) );
 						pos1 = Operators.AddObject ( pos1, 1 );
 						if ( pos2 < 1 )
