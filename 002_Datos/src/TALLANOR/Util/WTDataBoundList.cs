@@ -187,8 +187,13 @@ namespace Datos.WTNT.Util
 		}
 		public virtual void DBRemoveAll()
 		{
-			// This only empties the list, and no DBDelete is issued.
-			Clear();
+			// Each record is deleted before its item leaves the list, so if DBDelete throws, the
+			// remaining items stay in the list.
+			for (int i = Count - 1; i >= 0; i--)
+			{
+				this[i].DBDelete();
+				RemoveAt(i);
+			}
 		}
 
 		void IWTDataBoundList.DBAdd(WTDataBound foreignObject)
