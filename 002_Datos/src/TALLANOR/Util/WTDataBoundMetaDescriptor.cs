@@ -378,7 +378,7 @@ namespace Datos.WTNT.Util
 
 		protected internal virtual string GetUpdateQuery()
 		{
-			return string.Format("UPDATE {0} SET {1} WHERE {2}=@{2};", this.TableName, this.GetUpdateFieldsAsString(), this.KeyName);
+			return string.Format("UPDATE {0} SET {1} WHERE {2}=?;", this.TableName, this.GetUpdateFieldsAsString(), this.KeyName);
 		}
 
 		protected internal virtual string GetUpdateFieldsAsString()
