@@ -35,7 +35,7 @@ namespace Datos.WTNT.Controls
 
         public void SaveAppUserSelection()
         {
-            if (this.AppUserSelectionOperationsEnabled && this.SelPropertyName.Length > 0)
+            if (this.AppUserSelectionOperationsEnabled && !string.IsNullOrEmpty(this.SelPropertyName))
             {
                 log.Debug("Saving AppUserSelection value: {0}={1}", this.SelPropertyName, this.Checked);
                 AppUserSelections.GetInstance().SetSetting(this.SelPropertyName, this.Checked);
@@ -44,7 +44,7 @@ namespace Datos.WTNT.Controls
 
         public void RestoreAppUserSelection()
         {
-            if (this.AppUserSelectionOperationsEnabled && this.SelPropertyName.Length > 0)
+            if (this.AppUserSelectionOperationsEnabled && !string.IsNullOrEmpty(this.SelPropertyName))
             {
                 try
                 {
