@@ -147,7 +147,7 @@ namespace Datos.WTNT.Controls
 		/// Both strings must be non-empty, or the arrays from construction or an earlier parse are
 		/// kept. Example: "5.5;12;50;" gives widths 5.5, 12 and 50 with a total of 67.5, and the
 		/// trailing separator is dropped by RemoveEmptyEntries. Convert.ToSingle parses with the
-		/// current culture.
+		/// invariant culture.
 		/// </summary>
 		private void InitializeColumns()
 		{
@@ -169,7 +169,7 @@ namespace Datos.WTNT.Controls
 					columnWidths = new float[array.Length];
 					for (int i = 0; i < array.Length; i++)
 					{
-						columnWidths[i] = Convert.ToSingle(array[i]);
+						columnWidths[i] = Convert.ToSingle(array[i], CultureInfo.InvariantCulture);
 						TotalColumnsWidth += columnWidths[i];
 					}
 				}
@@ -243,8 +243,8 @@ namespace Datos.WTNT.Controls
 			for (int i = 0; i < columnNames.Length; i++)
 			{
 				object obj = FilterItemOnProperty(base.Items[e.Index], columnNames[i]);
-				// Property values that are not strings give null here.
-				string text = obj as string;
+				// Property values are converted to their string form here.
+				string text = Convert.ToString(obj);
 				bounds.X = num + base.ColumnPadding / 2;
 				bounds.Width = (int)columnWidths[i];
 				num += bounds.Width + base.ColumnPadding;
