@@ -52,6 +52,9 @@ namespace Datos.WTNT.Controls
 
 		[DllImport("user32", ExactSpelling = true, CharSet = CharSet.Auto)]
 		static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
+		[DllImport("user32.dll")]
+		static extern bool ValidateRect(IntPtr hWnd, IntPtr lpRect);
 		#endregion
 		#region Overrides and Properties
 
@@ -95,7 +98,7 @@ namespace Datos.WTNT.Controls
 							DropDownStyle = ComboBoxStyle.DropDown;
 						}
 					}
-					else
+					else if (mReadOnly)
 					{
 						// If we were readonly and no longer are, restore dropdownstyle
 						DropDownStyle = mDropDownStyle;
@@ -367,6 +370,7 @@ namespace Datos.WTNT.Controls
 				m.Result = (IntPtr)1;
 				ReleaseDC(m.HWnd, hdc);
 				gr.Dispose();
+				ValidateRect(Handle, IntPtr.Zero);
 
 				return;
 			}
