@@ -25,6 +25,8 @@ namespace Datos.Tests.WTNT
 			machine.All = true;    // "all machines": no condition on MachineNr, and the list filters again at once
 			Assert.Equal(" WHERE Ident LIKE 'O''Mill%'", set.Query);
 			Assert.Equal(1, requests);
+			ident.Set("O'Mill%");                         // the wildcard typed as itself
+			Assert.Equal(" WHERE Ident LIKE 'O''Mill%'", set.Query);
 
 			ident.Set("");
 			Assert.Equal("", set.Query);

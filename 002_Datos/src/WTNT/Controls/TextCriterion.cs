@@ -302,9 +302,9 @@ namespace Datos.WTNT.Controls
                     return "";
                 }
 
-                // '[', ']' and '%' are wrapped in brackets so LIKE matches them literally, e.g.
-                // "50%" becomes "50[%]".
-                string filterString = Regex.Replace(this.FilterString, "(?<chr>[\\[\\]%])", "[${chr}]").TrimEnd();
+                // '[', ']' and, unless it is the wildcard, '%' are wrapped in brackets so LIKE
+                // matches them literally, e.g. with the wildcard '*', "50%" becomes "50[%]".
+                string filterString = Regex.Replace(this.FilterString, this.StringWildCard == "%" ? "(?<chr>[\\[\\]])" : "(?<chr>[\\[\\]%])", "[${chr}]").TrimEnd();
                 // Single quotes are doubled so the text stays inside the quoted SQL literal.
                 filterString = filterString.Replace("'", "''");
 
