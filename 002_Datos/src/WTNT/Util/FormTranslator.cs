@@ -188,7 +188,7 @@ namespace Datos.WTNT.Util
                 else if (ctrl is ToolStripItem)
                 {
                     ((ToolStripItem)ctrl).Text = txt;
-                    ((ToolStripItem)ctrl).Tag += "/H" + hci;
+                    ((ToolStripItem)ctrl).Tag += hci;
                     if (this._tooltip != null)
                     {
                         ((ToolStripItem)ctrl).ToolTipText = tt;
@@ -197,7 +197,7 @@ namespace Datos.WTNT.Util
                 else if (ctrl is Control)
                 {
                     ((Control)ctrl).Text = txt;
-                    ((Control)ctrl).Tag += "/H" + hci;
+                    ((Control)ctrl).Tag += hci;
                     if (this._tooltip != null)
                     {
                         this._tooltip.SetToolTip((Control)ctrl, tt);
