@@ -60,7 +60,8 @@ namespace Datos.WTNT.Util
 
         /// <summary>
         /// The catalog of the parsed source is copied into DbSpecificInfo; subclasses that set
-        /// their own info before this runs keep that object and only get the catalog overwritten.
+        /// their own info before this runs keep that object, and its default catalog when the
+        /// source names none.
         /// </summary>
         protected override GenericDataSource Init(string connectionString)
         {
@@ -69,7 +70,8 @@ namespace Datos.WTNT.Util
             {
                 DbSpecificInfo = new DataDbSpecificInfo();
             }
-            DbSpecificInfo.Catalog = gds.Database;
+            if (!string.IsNullOrEmpty(gds.Database))
+                DbSpecificInfo.Catalog = gds.Database;
             return gds;
         }
 
@@ -182,9 +184,9 @@ namespace Datos.WTNT.Util
             {
                 srv = machineName;
             }
-            else if (srv.Contains(".") || srv.Contains("(local)") || srv.Contains("localhost"))
+            else if (srv == "." || srv.StartsWith(@".\") || srv.Contains("(local)") || srv.Contains("localhost"))
             {
-                srv = srv.Replace(".", machineName).Replace("(local)", machineName).Replace("localhost", machineName);
+                srv = (srv == "." || srv.StartsWith(@".\") ? machineName + srv.Substring(1) : srv).Replace("(local)", machineName).Replace("localhost", machineName);
             }
             else if (!srv.Contains(@"\"))
             {
@@ -235,7 +237,7 @@ namespace Datos.WTNT.Util
                     string extName = WTDataProvider.GetFieldValueAsString(dr, "InstanceName").Length > 0 ? @"\" + WTDataProvider.GetFieldValueAsString(dr, "InstanceName") : "";
 
                     string srv = serverName + extName;
-                    sqlServers[UnifySQLServerName(srv)] = null;
+                    sqlServers[extName.Length > 0 ? UnifySQLServerName(srv) : srv.Trim()] = null;
                 }
             }
 
@@ -265,9 +267,10 @@ namespace Datos.WTNT.Util
         }
 
         public WNCDataSQLADOConnectionWrapper(string datasource)
-            : base(datasource)
+            : base()
         {
             DbSpecificInfo = new WNCDataDbSpecificInfo();
+            Init(datasource);
         }
 
         public WNCDataSQLADOConnectionWrapper(ConnectionData sourceConnectionData)
@@ -288,9 +291,10 @@ namespace Datos.WTNT.Util
         }
 
         public WTDataSQLADOConnectionWrapper(string datasource)
-            : base(datasource)
+            : base()
         {
             DbSpecificInfo = new WTDataDbSpecificInfo();
+            Init(datasource);
         }
 
         public WTDataSQLADOConnectionWrapper(ConnectionData sourceConnectionData)
