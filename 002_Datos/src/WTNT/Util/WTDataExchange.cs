@@ -53,9 +53,9 @@ namespace Datos.WTNT.Util
                     // as the placeholders, with the user id last.
                     oleDbCmd.Parameters.AddWithValue("?", value);
                 }
-                // A null user is sent as an empty string, whereas GetLanriNorActiveData maps it to
-                // "Admin", so reads and writes can end up on different rows.
-                oleDbCmd.Parameters.AddWithValue("?", currentUser ?? "");
+                // A null or empty user is sent as "Admin", as GetLanriNorActiveData does, so reads
+                // and writes use the same row.
+                oleDbCmd.Parameters.AddWithValue("?", String.IsNullOrEmpty(currentUser) ? "Admin" : currentUser);
                 oleDbCmd.ExecuteNonQuery();
             }
         }
