@@ -919,7 +919,9 @@ namespace Datos.WTNT.Util {
             _cmd.CommandText = "SELECT " + FieldName + " FROM " + TableName;
             // The provider's connection must already be open. Only the first schema row is kept,
             // so FieldName should name a single column.
-            _fieldSchema = _cmd.ExecuteReader(CommandBehavior.KeyInfo).GetSchemaTable().Rows[0];
+            using (OleDbDataReader reader = _cmd.ExecuteReader(CommandBehavior.KeyInfo)) {
+                _fieldSchema = reader.GetSchemaTable().Rows[0];
+            }
         }
 
         /// <summary>
