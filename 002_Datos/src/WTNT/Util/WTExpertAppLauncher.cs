@@ -27,9 +27,9 @@ namespace Datos.WTNT.Util
         {
             get
             {
-                // "C:\d\LanriNor.mde" gives /Database:C:\d\WTData.mdb. This replace is
-                // case-sensitive, and the /Database value is not quoted.
-                return String.Format(" /Application:\"{0}\" /Instance:{1} /Database:{2}",DBPath,"WTExperts.NET",DBPath.Replace("LanriNor.mde","WTData.mdb"));
+                // "C:\d\LanriNor.mde" gives /Database:"C:\d\WTData.mdb". This replace is
+                // case-sensitive, and the /Database value is quoted.
+                return String.Format(" /Application:\"{0}\" /Instance:{1} /Database:\"{2}\"",DBPath,"WTExperts.NET",DBPath.Replace("LanriNor.mde","WTData.mdb"));
             }
         }
     }
