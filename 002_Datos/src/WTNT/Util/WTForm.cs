@@ -222,7 +222,7 @@ namespace Datos.WTNT.Util {
         public void Initialize(string appCode) {
             // If the value is missing, the empty default makes Path.Combine return the bare file
             // names, so they are resolved against the working directory.
-            string WTAppPath = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\Datos\LanriNor", "WTAppPath", "").ToString();
+            string WTAppPath = (Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\Datos\LanriNor", "WTAppPath", "") ?? "").ToString();
             WTDP = new WTDataProvider(Path.Combine(WTAppPath, "LanriNor.mde"), Path.Combine(WTAppPath, "system.mdw"));
             WTLang = new WTLanguage(WTDP, appCode);
 
