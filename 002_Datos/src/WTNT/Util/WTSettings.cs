@@ -152,6 +152,7 @@ namespace Datos.WTNT.Util
 				switch (property.PropertyType.ToString())
 				{
 				case "System.Nullable`1[System.Int16]":
+				case "System.Int16":
 					return Convert.ToInt16(registry);
 				case "System.Nullable`1[System.Int]":
 				case "System.Int":
@@ -410,7 +411,7 @@ namespace Datos.WTNT.Util
 				}
 				if (obj == null)
 				{
-					wtdp.ExecuteNonQuery(GetDeleteQuery(item));
+					wtdp.ExecuteNonQuery(GetDeleteQuery(item) + uDepFilter);
 					continue;
 				}
 				using (WTDataSet wTDataSet = wtdp.OpenDataset(GetSelectQuery(item, settingType) + uDepFilter))
