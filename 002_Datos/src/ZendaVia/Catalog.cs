@@ -111,7 +111,7 @@ namespace Datos.ZendaVia{
 
             OpenConnection();
 
-            return true;
+            return WTDPCat.IsConnectionActive();
 		}
 
         public void ImportPrices() {
@@ -435,6 +435,8 @@ namespace Datos.ZendaVia{
 		/// <param name="fromGroupsTbl"></param>
 		/// <param name="toGroupsTbl"></param>
 		private void InsertGroups(string fromGroupsTbl, string toGroupsTbl){
+			UpdateQ = null;
+			InsertQ = null;
 			using(ADOConnectionAction cnAction = ADOConnectionAction.GetInstance(WTDP.ADOConnWrapper, false, false)){
 				// Only top-level groups of the selected owner are picked here. Deeper levels are
 				// found by parent ID alone.
@@ -678,7 +680,7 @@ namespace Datos.ZendaVia{
 
         private bool CatPartsHasUIDData(){
             if (this.WTDPCat.GetColumns("Parts").Contains("UID")){
-                WTDataSet UIDdataSet = WTDPCat.OpenDataset("SELECT Parts.UID FROM Parts WHERE (((Parts.UID) Is Not Null)) OR (((Parts.UID)<>''))");
+                WTDataSet UIDdataSet = WTDPCat.OpenDataset("SELECT Parts.UID FROM Parts WHERE (((Parts.UID) Is Not Null)) AND (((Parts.UID)<>''))");
                 return !UIDdataSet.IsEmpty();
             }
 
@@ -1031,7 +1033,7 @@ namespace Datos.ZendaVia{
 		}
 		
 		private void GenPartPics(){
-			LanriNorEntity ent= new PartPic(WTDPCat, 0);
+			LanriNorEntity ent= new PartPic(WTDP, 0);
 			// Non-short-circuit & makes all three size checks run. Because & binds tighter than
 			// ||, the prompt appears only when at least one of them fails.
 			if(	(ent.IsBLOBSizeAcceptable("PicDetail", "OwnerNr = " + selectedOwnerNr)) & 
@@ -1062,7 +1064,7 @@ namespace Datos.ZendaVia{
 
 		private bool OwnerPartsHaveUIDData(){
 			if (this.WTDP.GetColumns("Parts").Contains("UID")){
-				WTDataSet UIDdataSet = WTDP.OpenDataset("SELECT Parts.UID FROM Parts WHERE ((Parts.UID Is Not Null) OR (Parts.UID <> '')) AND Parts.OwnerNr = " + selectedOwnerNr);
+				WTDataSet UIDdataSet = WTDP.OpenDataset("SELECT Parts.UID FROM Parts WHERE ((Parts.UID Is Not Null) AND (Parts.UID <> '')) AND Parts.OwnerNr = " + selectedOwnerNr);
 				return !UIDdataSet.IsEmpty();
 			}
 
