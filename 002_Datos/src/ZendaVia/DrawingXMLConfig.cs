@@ -152,7 +152,7 @@ namespace Datos.ZendaVia
                 // ConfigFileName, whatever file Load used.
                 if (viewsNode != null)
                     viewsNode.InnerXml = drawingOptionsList.ToXmlString();
-                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(WTPath, ConfigFileName), Encoding.ASCII))
+                using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(WTPath, ConfigFileName), Encoding.UTF8))
                 {
                     writer.Formatting = Formatting.Indented;
                     writer.Indentation = 4;
