@@ -715,6 +715,7 @@ namespace Datos.ZendaVia
 
 		private void dgvMaterials_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
+			if (e.RowIndex < 0) return;
 			this.dgvMaterials.CurrentCell = this.dgvMaterials.Rows[e.RowIndex].Cells[e.ColumnIndex];
 			btnSelectMaterial_Click(sender, null);
 		}
@@ -763,6 +764,7 @@ namespace Datos.ZendaVia
 
 		private void dgvMCMaterials_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
+			if (e.RowIndex < 0) return;
 			this.dgvMCMaterials.CurrentCell = this.dgvMCMaterials.Rows[e.RowIndex].Cells[e.ColumnIndex];
 
 			// A double-click previews when the Preview button is shown and selects otherwise.
@@ -783,7 +785,7 @@ namespace Datos.ZendaVia
 
 		private void btnPrintMaterials_Click(object sender, EventArgs e)
 		{
-			WTPrint.Print(WTDP, this.dgvMaterials.MatNr, @"8-Admin\Materials");
+			WTPrint.Print(WTDP, this.ActiveMaterialNr, @"8-Admin\Materials");
 		}
 
 		private void dgvMaterials_CurrentCellChanged(object sender, EventArgs e)
