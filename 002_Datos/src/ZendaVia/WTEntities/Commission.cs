@@ -14,6 +14,7 @@ namespace Datos.ZendaVia.WTEntities
     {
         private WTLanguage wtl;
         public AddressType _Address;
+        private int? _AddressNr;
         public bool Loaded = false;
 
         public Commission() { }
@@ -121,13 +122,15 @@ namespace Datos.ZendaVia.WTEntities
         public short StateNr { get; set; }
 
         /// <summary>
-        /// Stays null while AddressNr is null. Otherwise it is created once and refilled on every
-        /// read.
+        /// Stays null while AddressNr is null. Otherwise it is created for the current AddressNr and
+        /// refilled on every read.
         /// </summary>
         public AddressType Address { get {
-                if (_Address == null)
-                    if (AddressNr != null)
-                        _Address = new AddressType(WTDP, (long)AddressNr);
+                if (_Address == null || _AddressNr != AddressNr)
+                {
+                    _Address = AddressNr != null ? new AddressType(WTDP, (long)AddressNr) : null;
+                    _AddressNr = AddressNr;
+                }
                 if (_Address != null)
                     _Address.FillData(false);
                 return _Address;
