@@ -345,6 +345,7 @@ namespace Datos.ZendaVia.WTEntities
 			GroupID = WTDataProvider.GetFieldValueAsNullableInt(dr, "GroupID");
 			Active = WTDataProvider.GetFieldValueAsBool(dr, "Active");
 			UpperGroup = WTDataProvider.GetFieldValueAsBool(dr, "UpperGroup");
+			URL = WTDataProvider.GetFieldValueAsString(dr, "URL");
 		}
 
 		public override void PrepareThisForCopy()
@@ -496,7 +497,7 @@ namespace Datos.ZendaVia.WTEntities
 		/// <returns></returns>
 		public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
 		{
-			return new Group(this.WTDP, keyvalue);
+			return new Group(wtdp, keyvalue);
 		}
 
 		/// <summary>
@@ -524,11 +525,12 @@ namespace Datos.ZendaVia.WTEntities
 			Pic = WTDataProvider.GetFieldValueAsByteArray(dr, "Pic");
 			UpperGroup = WTDataProvider.GetFieldValueAsBool(dr, "UpperGroup");
 			// GroupID is assigned above before this, so the maximum is taken within the new
-			// parent's subtree. When the row has no Pos, a current Pos of 0 is kept as is.
+			// parent's subtree. When the row has no Pos, a current Pos of 0 is set past that
+			// maximum and any other current Pos is kept as is.
 			if (dr["Pos"] == System.DBNull.Value)
 			{
-				if (this.Pos != 0)
-				Pos = GetMaxPosForSubtree(WTDP, GroupID);
+				if (this.Pos == 0)
+				Pos = GetMaxPosForSubtree(WTDP, GroupID) + 1;
 			}
 			else
 			{
