@@ -334,23 +334,23 @@ namespace Datos.ZendaVia.WTEntities
         }
 
         /// <summary>
-        /// These getters need ncFolder to exist. Only the (provider, id) constructor and a changed
-        /// NCFolderNr create it, so a job made by the other constructors has none until NCFolderNr
-        /// is set to a number.
+        /// Only the (provider, id) constructor and a changed NCFolderNr create ncFolder, so a job
+        /// made by the other constructors has none until NCFolderNr is set to a number. Until
+        /// then these getters return empty strings and 0.
         /// </summary>
         public string NCFolderName
         {
-            get { return ncFolder.Name; }
+            get { return ncFolder == null ? string.Empty : ncFolder.Name; }
         }
 
         public string NCFolderDescript1
         {
-            get { return ncFolder.Descript1; }
+            get { return ncFolder == null ? string.Empty : ncFolder.Descript1; }
         }
 
         public int NCFolderNCMachineNr
         {
-            get { return ncFolder.NCMachineNr; }
+            get { return ncFolder == null ? 0 : ncFolder.NCMachineNr; }
         }
 
         /// <summary>
