@@ -177,13 +177,13 @@ namespace Datos.ZendaVia.WTEntities
         [DBFieldNullableLong]
         public int? JobMasterId {
             get { return _JobMasterId; }
-            // Null clears jobMaster. Any other value builds a JobMaster and loads it at once, so
-            // each assignment costs one lookup.
+            // Null clears jobMaster. Any other value, given a provider, builds a JobMaster and loads
+            // it at once, so each assignment costs one lookup.
             set {
                 _JobMasterId = value;
                 if (!_JobMasterId.HasValue) {
                     jobMaster = null;
-                } else {
+                } else if (WTDP != null) {
                     jobMaster = new JobMaster(WTDP, _JobMasterId.Value);
                     jobMaster.FillData(true);
                 }
