@@ -122,7 +122,7 @@ namespace Datos.ZendaVia.WTEntities
         /// </summary>
         public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
         {
-            return new Mask(WTDP, keyvalue);
+            return new Mask(wtdp, keyvalue);
         }
 
         /// <summary>
