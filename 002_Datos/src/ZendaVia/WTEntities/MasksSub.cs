@@ -42,7 +42,7 @@ namespace Datos.ZendaVia.WTEntities
 
         public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
         {
-            return new MasksSub(WTDP, keyvalue);
+            return new MasksSub(wtdp, keyvalue);
         }
 
         public void FillDataFromCatalog(DataRow dr)
