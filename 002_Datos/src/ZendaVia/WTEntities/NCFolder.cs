@@ -400,8 +400,10 @@ namespace Datos.ZendaVia.WTEntities
             while (!ds.IsEmpty())
             {
                 i = i + 1;
+                ds.Dispose();
                 ds = WTDP.OpenDataset(String.Format("SELECT Name FROM {0} WHERE Name = \"{1}\"", TableName, (FolderNr.ToString() + "-" + i.ToString())));
             }
+            ds.Dispose();
 
             // i is still 0 only when the bare number was free on the first query.
             if (i != 0)
