@@ -273,8 +273,9 @@ namespace Datos.ZendaVia.WTEntities
                     WTDataProvider.GetFieldValueAsByteArray(row, "FileIcon"));
                 // Every stored icon is rendered at 16 by 16 pixels, whatever size it was saved at.
                 using (var ms = new MemoryStream(bp.get_png(16, 16, 100)))
+                using (var src = Image.FromStream(ms))
                 {
-                    var ico = Image.FromStream(ms);
+                    var ico = new Bitmap(src);
                     NCOTIcons.Images.Add(
                         "NCOT" + WTDataProvider.GetFieldValueAsInt(row, "Nr").ToString(),
                         ico);
