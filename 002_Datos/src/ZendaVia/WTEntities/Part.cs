@@ -544,7 +544,7 @@ namespace Datos.ZendaVia.WTEntities
 		public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
 		{
 			// keyvalue becomes the new part's ID.
-			return new Part(WTDP, Convert.ToInt64(keyvalue));
+			return new Part(wtdp, Convert.ToInt64(keyvalue));
 		}
 
 		public override void FillDataFromWTDataSet(DataRow dr)
@@ -610,7 +610,7 @@ namespace Datos.ZendaVia.WTEntities
 			// the order they appear: UMDate first, then OwnerNr.
 			const string stmt = "UPDATE Parts SET UMDate=@UMDate WHERE OwnerNr=@OwnerNr;";
 			OleDbCommand cmd = new OleDbCommand(stmt, WTDataBound.GetWTDataProvider().WTConnection);
-			cmd.Parameters.AddWithValue("@UMDate", umDate);
+			cmd.Parameters.AddWithValue("@UMDate", umDate.HasValue ? (object)umDate.Value : DBNull.Value);
 			cmd.Parameters.AddWithValue("@OwnerNr", ownerNr);
 			// Returns the number of rows changed, which is 0 when the owner has no parts. The
 			// shared connection must already be open.
