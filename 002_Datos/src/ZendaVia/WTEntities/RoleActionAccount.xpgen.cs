@@ -63,6 +63,8 @@ namespace Datos.ZendaVia.WTEntities
                 {
                     // Each role becomes "(UserRoleId=n)" and the terms are joined with OR.
                     var roles = from au in appUser.AppUserRoles select (String.Format("(UserRoleId={0})", au.UserRoleId));
+                    if (!roles.Any())
+                        return true;
                     using (DataTable dtRAA = WTDP.OpenDataTable(String.Format("SELECT RoleActionAccounts.Nr FROM RoleActionAccounts WHERE (ActionTypeNr={0}) AND (AccountNrTo={1}) AND (AccountNrFrom={2}) AND ({3})", ActionTypeNr, AccountNrTo, AccountNrFrom, String.Join(" OR ", roles.ToArray()))))
                     {
                         return (dtRAA.Rows.Count != 1);
