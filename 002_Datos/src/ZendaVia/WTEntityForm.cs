@@ -332,7 +332,11 @@ namespace Datos.ZendaVia
                         retVal = true;
                     }
                 }
-                catch (Exception e) { log.Debug("An error has occured while saving the entity", e); }
+                catch (Exception e)
+                {
+                    log.Error("An error has occured while saving the entity", e);
+                    WTNT.Util.WTForms.ShowErrorMessageBox(WTLang.GetMsgSafe(314, "An error while saveing a record has occured"), DefaultHeaderCaption);
+                }
             }
             return retVal;
         }
