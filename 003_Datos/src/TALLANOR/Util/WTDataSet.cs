@@ -42,9 +42,15 @@ namespace Datos.WTNT.Util
                 if (conn == null) // открыть свой набор данных
                 {
                     conn = WTDataProvider.GetDefaultInstance().GetConnection();
-                    DataAdapter.SelectCommand.Connection = conn;
-                    DataAdapter.Fill(DataSet, "WTTable");
-                    WTDataProvider.GetDefaultInstance().ReleaseConnection(conn);
+                    try
+                    {
+                        DataAdapter.SelectCommand.Connection = conn;
+                        DataAdapter.Fill(DataSet, "WTTable");
+                    }
+                    finally
+                    {
+                        WTDataProvider.GetDefaultInstance().ReleaseConnection(conn);
+                    }
                 }
                 else// или открыть с заданным контекстом
                 {                    
