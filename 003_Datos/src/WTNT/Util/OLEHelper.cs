@@ -31,7 +31,7 @@ namespace Datos.WTNT.Util
 
 			// Looks for the "BM" bitmap signature only within the first 512 bytes after the
 			// header; a position of 0 is refused too.
-			string bitmapText = ae.GetString(OLEObj, OLE_header_offset, 512);
+			string bitmapText = ae.GetString(OLEObj, OLE_header_offset, Math.Min(512, OLEObj.Length - OLE_header_offset));
 			int BmStart = bitmapText.IndexOf("BM");
 			if (BmStart < 1) throw new OLEHelperException("The provided byte array is not a valid bitmap");
 			// Everything from "BM" to the end of the blob is returned as the bitmap.
