@@ -93,6 +93,8 @@ namespace ADODB
 				for (int f = 0; f < Names.Length; f++) res[f, r] = this.Rows[r][f];
 			return res;
 		}
+
+		public void Close() => Rows.Clear();
 	}
 
 	public class Fields

@@ -133,6 +133,9 @@ namespace ADOX
 	{
 		readonly List<Column> items;
 		internal Columns(IEnumerable<Column> items) { this.items = items.ToList(); }
+
+		public Column this[object Item] => (Item is string s ? items.FirstOrDefault(c => string.Equals(c.Name, s, StringComparison.OrdinalIgnoreCase)) : items[Convert.ToInt32(Item)])
+			?? throw new COMException("Item cannot be found in the collection corresponding to the requested name or ordinal.", -2146825023);
 		public IEnumerator GetEnumerator() => items.GetEnumerator();
 	}
 

@@ -287,6 +287,9 @@ namespace Datos.WTNT.Util
         {
             if (!from[tbl].processed)
             {
+                // Set before the related tables are visited, so tables that refer to each other
+                // are not revisited. The flag lives in the dictionary, so one dictionary sorts once.
+                from[tbl].processed = true;
                 foreach (string relatedTable in from[tbl].TableNames)
                 {
                     // A key that refers back to its own table would recurse forever, so it is
@@ -297,9 +300,6 @@ namespace Datos.WTNT.Util
                     }
                 }
                 to.Add(tbl);
-                // Set only after the related tables are done. The flag lives in the dictionary, so
-                // one dictionary sorts once.
-                from[tbl].processed = true;
             }
         }
 
@@ -531,7 +531,7 @@ namespace Datos.WTNT.Util
                                     ? 1 
                                     : (int)rows[0, 0];
 
-                                connw.Close(); 
+                                rs.Close(); 
 
                                 // Seeds are only raised, never lowered.
                                 if (currSeed >= newSeed)
@@ -546,7 +546,17 @@ namespace Datos.WTNT.Util
                                     // servers set it through the wrapper's own call.
                                     if (connwCurrent is MSJetADOConnectionWrapper)
                                     {
-                                        column.Properties["Seed"].Value = newSeed;
+                                        if (connwCurrent != connw)
+                                        {
+                                            Catalog srcCat = new CatalogClass();
+                                            srcCat.let_ActiveConnection(connwCurrent.Connection);
+                                            srcCat.Tables[(string)tbl.Properties[JetOleDb_RemoteTableName_PropKey].Value]
+                                                .Columns[column.Name].Properties["Seed"].Value = newSeed;
+                                        }
+                                        else
+                                        {
+                                            column.Properties["Seed"].Value = newSeed;
+                                        }
                                     }
                                     else
                                     {
