@@ -68,6 +68,7 @@ namespace Datos.WTNT.Util
             // RunWorkerAsync. With none installed, they run on a thread-pool thread.
             ApplicationId = appId;
             WTLang_AppId = langAppId;
+            WTApplication.culture = culture;
             // A null or empty user becomes "Admin".
             UserId = string.IsNullOrEmpty(user) ? "Admin" : user;
 
@@ -92,6 +93,7 @@ namespace Datos.WTNT.Util
         {
             ApplicationId = appId;
             WTLang_AppId = langAppId;
+            culture = appArgs.culture;
             UserId = string.IsNullOrEmpty(appArgs.user) ? "Admin" : appArgs.user;
 
             string _dbpath = GetDBPath(appArgs.dbpath);
