@@ -170,7 +170,7 @@ namespace Datos.WTNT.Util
 					if (theOnlyFieldToBeProcessed==pi.Name){
 						return fieldNameProc(fieldName);
 					}
-					if (attr.Selectable && !((attr.Autonumber && skipAutonumbered) | (pi.Name==KeyName && skipKeyField))) {
+					if (attr.Selectable && !((attr.Autonumber && skipAutonumbered) | (skipKeyField && (pi.Name==KeyName || fieldName.UnwrapSquareBrackets()==KeyName.UnwrapSquareBrackets())))) {
 						if (retval.Length>0) {
 							retval+=", ";
 						}
@@ -202,11 +202,11 @@ namespace Datos.WTNT.Util
 		public virtual string GetSelectQuery() 
 		{	
 			// For key Id this gives "WHERE ((Id=@Id))".
-			return string.Format(@"SELECT {0} FROM {1} WHERE (({2}={3}{2}));",
+			return string.Format(@"SELECT {0} FROM {1} WHERE (({2}={3}));",
 				GetFieldsAsString(),
 				TableName, 
 				KeyName,
-				ParamPrefix);
+				FieldNameToParamName(KeyName));
 		}
 
 		public virtual string GetSelectAllQuery() 
