@@ -824,8 +824,9 @@ namespace Datos.WTNT.Util {
 		/// <param name="columnCriteria"></param>
 		/// <returns></returns>
 		public List<string> GetColumns(string tableName, Func<DataColumn, bool> columnCriteria = null) {
-			// The column list is cached per table on first call. columnCriteria applies only then;
-			// later calls with another filter get the first cached list.
+			// The column list is cached per table when no columnCriteria is given; filtered calls
+			// are read afresh each time.
+			if (columnCriteria != null) return GetColumnsByType(tableName, columnCriteria);
 			if (!ColumnsOfTables.ContainsKey(tableName))
 				ColumnsOfTables.Add(tableName, GetColumnsByType(tableName, columnCriteria));
 			return ColumnsOfTables[tableName];
@@ -1066,8 +1067,10 @@ namespace Datos.WTNT.Util {
 		}
 		private DataRow GetFieldProperties(DbCommand cmd, DbConnection conn) {
 			cmd.Connection = conn;
-			// Returns the schema row of the first column. The reader stays open.
-			return cmd.ExecuteReader(CommandBehavior.KeyInfo).GetSchemaTable().Rows[0];
+			// Returns the schema row of the first column. The reader is closed before returning.
+			using (DbDataReader reader = cmd.ExecuteReader(CommandBehavior.KeyInfo)) {
+				return reader.GetSchemaTable().Rows[0];
+			}
 		}
 
 		public void CreateView(string viewName, string selectQuery) {
