@@ -164,7 +164,10 @@ namespace Datos.WTNT.Util
         /// </summary>
         public override DbConnection GetConnection(bool openConnection = true, bool enforceNewConnection=false)
         {
-            DbConnection conn = new SqlConnection(this.WTConnection.ConnectionString);
+            var builder = new SqlConnectionStringBuilder(this.WTConnection.ConnectionString);
+            if (!IntegratedSecurity)
+                builder.Password = Password;
+            DbConnection conn = new SqlConnection(builder.ConnectionString);
 
             if (openConnection)
                 conn.Open();
@@ -204,7 +207,8 @@ namespace Datos.WTNT.Util
         /// <summary>
         /// Wraps commands that start with INSERT so explicit values can go into identity columns.
         /// If GetTokenAfter yields Tools, the text becomes "SET IDENTITY_INSERT Tools ON; INSERT
-        /// INTO Tools ...; SET IDENTITY_INSERT Tools OFF;". The same command object is changed in
+        /// INTO Tools ...; SET IDENTITY_INSERT Tools OFF;", each SET run only when Tools has an
+        /// identity column. The same command object is changed in
         /// place, and other commands return untouched.
         /// </summary>
         public override DbCommand WrapInsertCommand(DbCommand insertCommand)
@@ -213,8 +217,8 @@ namespace Datos.WTNT.Util
             if(insertCommand.CommandText.StartsWith("INSERT", StringComparison.OrdinalIgnoreCase))
             {
                 var tableName = insertCommand.CommandText.GetTokenAfter("INSERT INTO");
-                var prefix = $"SET IDENTITY_INSERT {tableName} ON; ";
-                var suffix = $"; SET IDENTITY_INSERT {tableName} OFF;";
+                var prefix = $"IF OBJECTPROPERTY(OBJECT_ID('{tableName}'), 'TableHasIdentity') = 1 SET IDENTITY_INSERT {tableName} ON; ";
+                var suffix = $"; IF OBJECTPROPERTY(OBJECT_ID('{tableName}'), 'TableHasIdentity') = 1 SET IDENTITY_INSERT {tableName} OFF;";
 
                 insertCommand.CommandText = $"{prefix}{insertCommand.CommandText}{suffix}";
             }
