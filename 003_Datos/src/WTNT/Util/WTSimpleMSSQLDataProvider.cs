@@ -109,11 +109,13 @@ namespace Datos.WTNT.Util
             {
                 using(var cmd = new SqlCommand(SQL, SQLConnection))
                 {
-                    SqlDataReader sqlDataReader = cmd.ExecuteReader();
-                    DataTable dataTable = new DataTable();
-                    dataTable.Load(sqlDataReader);
-                    sqlDataReader.Close();
-                    return dataTable;
+                    using (SqlDataReader sqlDataReader = cmd.ExecuteReader())
+                    {
+                        DataTable dataTable = new DataTable();
+                        dataTable.Load(sqlDataReader);
+                        sqlDataReader.Close();
+                        return dataTable;
+                    }
                 }                 
             }
             catch (Exception e)
