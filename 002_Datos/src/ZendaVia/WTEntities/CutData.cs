@@ -188,7 +188,7 @@ namespace Datos.ZendaVia.WTEntities
             {
                 if (Material != null)
                 {
-                    WTDataBound.GetFieldOrPropertyValueByName(value, GetMatNorm1Name());
+                    Material.SetFieldOrPropertyValueByName(GetMatNorm1Name(), value);
                 }
             }
         }
@@ -636,9 +636,9 @@ namespace Datos.ZendaVia.WTEntities
         }
 
         /// <summary>
-        /// Runs after the mode has switched. Going to metric multiplies ap, ae, DM, F and fz by
-        /// 25.4 (2 becomes 50.8), divides Vc by 3.28084 (328.084 becomes 100) and multiplies L by
-        /// 3.28084; going to inch does the reverse. S and tc are left unchanged.
+        /// Runs after the mode has switched. Going to metric multiplies ap, ae, DM, F, fz and L by
+        /// 25.4 (2 becomes 50.8) and divides Vc by 3.28084 (328.084 becomes 100); going to inch does
+        /// the reverse. S and tc are left unchanged.
         /// </summary>
         private void CalcInchMetricValues()
         {
@@ -652,7 +652,7 @@ namespace Datos.ZendaVia.WTEntities
                     F *= 25.4f;
                     fz *= 25.4f;
                     Vc /= 3.28084f;
-                    L *= 3.28084f;
+                    L *= 25.4f;
                 }
                 else
                 {
@@ -662,7 +662,7 @@ namespace Datos.ZendaVia.WTEntities
                     F /= 25.4f;
                     fz /= 25.4f;
                     Vc *= 3.28084f;
-                    L /= 3.28084f;                    
+                    L /= 25.4f;                    
                 }
             }
             catch (Exception ex)
