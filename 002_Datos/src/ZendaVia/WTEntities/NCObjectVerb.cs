@@ -87,21 +87,24 @@ namespace Datos.ZendaVia.WTEntities
     {
         public int ParentId { get; set; }
 
+        private bool parentLoaded = false;
+
         public ForeignEntitiesList(WTDataProvider wtdp, int parentId) : base(wtdp) { ParentId = parentId; }
 
         public virtual void Load(int pId)
         {
             ParentId = pId;
             Load();
+            parentLoaded = true;
         }
 
         /// <summary>
-        /// Reloads only when the parent id differs, so calling again with the same id keeps the
-        /// current items.
+        /// Reloads only when the parent id differs, or when no load by parent id has happened yet,
+        /// so calling again with the same id keeps the current items.
         /// </summary>
         public virtual void LoadIfParentChanged(int pId)
         {
-            if (ParentId != pId)
+            if (ParentId != pId || !parentLoaded)
                 Load(pId);
         }
     }
