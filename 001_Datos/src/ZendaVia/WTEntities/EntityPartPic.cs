@@ -404,9 +404,7 @@ namespace Datos.ZendaVia.WTEntities
 
         public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
         {
-            // The wtdp argument is ignored; the new instance is built with this entity's own
-            // provider.
-            return new PartPic(this.WTDP, keyvalue);
+            return new PartPic(wtdp, keyvalue);
         }
 
         /// <summary> 

@@ -670,7 +670,7 @@ namespace Datos.ZendaVia.WTEntities
 
         public WTDataBound GetWTDataBoundInstance(WTDataProvider wtdp, int keyvalue)
         {
-            return new Part(WTDP, Convert.ToInt64(keyvalue));
+            return new Part(wtdp, Convert.ToInt64(keyvalue));
         }
 
         /// <summary>
@@ -730,7 +730,7 @@ namespace Datos.ZendaVia.WTEntities
             return WTDataProvider.GetDefaultInstance().ExecuteNonQuery(
                         WTDataBound.GetWTDataProvider().GetCommand(cmdString,
                             new string[] { "@UMDate", "@OwnerNr" },
-                            new object[] { umDate, ownerNr }));
+                            new object[] { (object)umDate ?? DBNull.Value, ownerNr }));
         }
     }
 }
