@@ -269,8 +269,11 @@ namespace Datos.ZendaVia.WTEntities
                 "SELECT Nr, FileIcon FROM NCObjectTypes ORDER BY Nr", new object[0]);
             foreach (DataRow row in dr.Rows)
             {
-                bp.set_bin_data(
-                    WTDataProvider.GetFieldValueAsByteArray(row, "FileIcon"));
+                var iconData = WTDataProvider.GetFieldValueAsByteArray(row, "FileIcon");
+                // A row without an icon gets none.
+                if (iconData.Length == 0)
+                    continue;
+                bp.set_bin_data(iconData);
                 // Every stored icon is rendered at 16 by 16 pixels, whatever size it was saved at.
                 using (var ms = new MemoryStream(bp.get_png(16, 16, 100)))
                 using (var src = Image.FromStream(ms))
