@@ -47,9 +47,9 @@ namespace Datos.ZendaVia.WTEntities
         }
         public virtual void ReplaceDataFromCatalog(DataRow dr)
         {
-            // OPrice is a double but is read through the float getter, so the value keeps only
-            // float precision.
-            OPrice      = WTDataProvider.GetFieldValueAsFloat(dr, "OPrice");
+            // OPrice is a double and is read at double precision; a null value gives 0.
+            object oPrice = WTDataProvider.GetFieldValue(dr, "OPrice");
+            OPrice      = oPrice is DBNull ? 0 : Convert.ToDouble(oPrice);
             OStock      = WTDataProvider.GetFieldValueAsString(dr, "OStock");
         }
         /// <summary>
