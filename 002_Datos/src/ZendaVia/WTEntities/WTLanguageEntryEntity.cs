@@ -124,7 +124,7 @@ namespace Datos.ZendaVia.WTEntities
         {
             // Single quotes in the key are doubled so it stays inside the SQL string literal; a
             // null key is searched as empty.
-            using (WTDataSet ds = WTDP.OpenDataset(String.Format("SELECT COUNT({0}) AS records FROM {1} WHERE Key='{2}';", KeyName, TableName, (Key ?? "").Replace("'", "''"))))
+            using (WTDataSet ds = WTDP.OpenDataset(String.Format("SELECT COUNT([{0}]) AS records FROM {1} WHERE [Key]='{2}';", KeyName, TableName, (Key ?? "").Replace("'", "''"))))
             {
                 return (ds.GetFieldValueAsInt("records") > 0);
             }
@@ -220,7 +220,7 @@ namespace Datos.ZendaVia.WTEntities
                 // parts[0].
                 if (parts.Length == 6) // see if the new caption corresponds to an existing key
                 {
-                    wtle.Key = parts[5];
+                    wtle.Key = parts[5].Trim();
                     wtle.FillData(false);
                     wtle.Initialize(parts[0].Trim(), parts[1].Trim(), parts[2].Trim(), parts[3].Trim(), wtle.Caption, wtle.ToolTip, wtle.HelpContextId);
                 }
@@ -247,7 +247,7 @@ namespace Datos.ZendaVia.WTEntities
         public static string GetFirstKeyByCaption(WTDataProvider wtdp, string caption)
         {
             string translationKey = "";
-            using (WTDataSet dsTranslations = wtdp.OpenDataset(@"SELECT DISTINCT [Key], Application, [Object], Name, Caption, ToolTip, HelpContextId FROM Translations WHERE Caption LIKE '" + (caption ?? "").Replace("'", "''") + @"' ORDER BY Key;"))
+            using (WTDataSet dsTranslations = wtdp.OpenDataset(@"SELECT DISTINCT [Key], Application, [Object], Name, Caption, ToolTip, HelpContextId FROM Translations WHERE Caption LIKE '" + (caption ?? "").Replace("'", "''") + @"' ORDER BY [Key];"))
             {
                 translationKey = dsTranslations.GetFieldValueAsString("Key");
             }
