@@ -97,8 +97,8 @@ namespace Datos.ZendaVia
         public virtual void SearchDataChanged(object sender, SearchValueEventArgs<object> e)
         {
             // The current record is saved before the next one is loaded, so edits are not lost
-            // when stepping.
-            SaveCurrentEntity();
+            // when stepping; a failed save keeps the current record.
+            if (CurrentEntity != null && EntityIsSaveable && CurrentEntity.Changed && !SaveData(false)) return;
             LoadData(e.ValueAsInt);
             this.BringToFront();
         }
@@ -522,7 +522,7 @@ namespace Datos.ZendaVia
                 // The list is cleared either way.
                 if (!InEntityPreviewMode)
                 {
-                    for (int i = 0; i < searchForms.Count; i++)
+                    for (int i = searchForms.Count - 1; i >= 0; i--)
                     {
                         Form f = searchForms[i];
                         if (null != f && !f.Disposing && !f.IsDisposed)
