@@ -103,13 +103,13 @@ namespace Datos.ZendaVia.WTEntities
             set
             {
                 _JobMasterId = value;
-                if (!_JobMasterId.HasValue)
+                if (!_JobMasterId.HasValue || WTDP == null)
                 {
                     jobMaster = null;
                     return;
                 }
                 // Setting a value loads the JobMaster row from the database straight away through
-                // WTDP, so each assignment costs a query; null clears the cached object.
+                // WTDP, so each assignment costs a query; null, or no provider, clears the cached object.
                 jobMaster = new JobMaster(WTDP, (long)_JobMasterId);
                 jobMaster.FillData(true);
             }
