@@ -361,10 +361,12 @@ namespace Datos.ZendaVia.WTEntities
 			while(!wt.IsEmpty())
 			{
 				i++;
+				wt.Dispose();
 				wt = WTDP.OpenDataset (string.Format(
 					"SELECT Name FROM {0} WHERE Name = '{1}'",
 					TableName,FolderNr.ToString() +  "-" + i.ToString()));
 			}
+			wt.Dispose();
 			if (i != 0)
 				return FolderNr.ToString() +  "-" + i.ToString();
 			else
