@@ -142,9 +142,18 @@ namespace Datos.ZendaVia.WTEntities
             // The insert and the read of the last key run on the same connection and transaction,
             // so the key read back belongs to this insert.
             DbTransaction trans = conn.BeginTransaction();
-            affected = WTDP.ExecuteNonQuery(InsertCommand, conn, trans);
-            // 2. Get last inserted ID
-            _lastID = GetLastKey(null, true, conn, trans, true);
+            try
+            {
+                affected = WTDP.ExecuteNonQuery(InsertCommand, conn, trans);
+                // 2. Get last inserted ID
+                _lastID = GetLastKey(null, true, conn, trans, true);
+            }
+            catch
+            {
+                trans.Dispose();
+                WTDP.ReleaseConnection(conn);
+                throw;
+            }
             WTDP.ReleaseConnection(conn);
             // Keeps the key the database assigned, so later updates and deletes address the new
             // row.

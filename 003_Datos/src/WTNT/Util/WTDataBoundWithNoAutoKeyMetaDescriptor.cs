@@ -74,10 +74,17 @@ namespace Datos.WTNT.Util
 			int newKey = 0;
 			DbConnection cnn = WTDP.GetConnection(true);
 			DbTransaction trn = cnn.BeginTransaction(); 
-			newKey = GetLastKey(selectQuery: null, forceRefresh: false, useProvidedConnection: cnn, useProvidedTransaction: trn) + 1; // Use provided cnn in order to keep a unique lock
-			SetKeyValue(newKey);
-			AssignValuesToInsertParameters();
-			affected = WTDP.ExecuteNonQuery(InsertCommand, cnn, trn, true);
+			try {
+				newKey = GetLastKey(selectQuery: null, forceRefresh: false, useProvidedConnection: cnn, useProvidedTransaction: trn) + 1; // Use provided cnn in order to keep a unique lock
+				SetKeyValue(newKey);
+				AssignValuesToInsertParameters();
+				affected = WTDP.ExecuteNonQuery(InsertCommand, cnn, trn, true);
+			}
+			catch {
+				trn.Dispose();
+				WTDP.ReleaseConnection(cnn);
+				throw;
+			}
 			WTDP.ReleaseConnection(cnn);
 			return newKey;
 		}
