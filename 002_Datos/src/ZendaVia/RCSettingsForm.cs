@@ -152,7 +152,7 @@ namespace Datos.ZendaVia
 
 		public RCSettingsForm(Caller caller, WTDataProvider wtdp, WTLanguage wtlang, RevisionControlSettings rcs) : this(wtdp, wtlang, rcs)
 		{
-			this.CallerObject = new DummyCaller();
+			this.CallerObject = caller;
 		}
 
 		/// <summary>

@@ -130,7 +130,7 @@ namespace Datos.ZendaVia
 
 		public RCWinNCSettingsForm(Caller caller, WTDataProvider wtdp, WTLanguage wtlang, RevisionControlSettingsBase rcs) : this(wtdp, wtlang, rcs)
 		{
-			this.CallerObject = new DummyCaller();
+			this.CallerObject = caller;
 		}
 
 		private static RCWinNCSettingsForm instance;
