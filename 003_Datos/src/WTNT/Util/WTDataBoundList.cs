@@ -93,11 +93,15 @@ namespace Datos.WTNT.Util
 		}
 
 		/// <summary>
-		/// Clears the list in memory only; no rows are deleted.
+		/// Each record is deleted before its item leaves the list, so if DBDelete throws, the
+		/// remaining items stay in the list.
 		/// </summary>
 		public virtual void DBRemoveAll()
 		{
-			base.Clear();
+			for (int i = Count - 1; i >= 0; i--) {
+				this[i].DBDelete();
+				base.RemoveAt(i);
+			}
 		}
 
 		#region IWTDataBoundList implementation
