@@ -612,8 +612,12 @@ namespace Datos.WTNT.Util {
 			try {
         if (conn == null) {
           conn = GetConnection();
-          wtDataSet.FillDataset(conn);
-          ReleaseConnection(conn);
+          try {
+            wtDataSet.FillDataset(conn);
+          }
+          finally {
+            ReleaseConnection(conn);
+          }
         } else {
           wtDataSet.FillDataset(conn);
         }
