@@ -44,7 +44,7 @@ namespace Datos.WTNT.Util
 
             //GetOLEBitmap
 
-            string tb0_23 = new ASCIIEncoding().GetString(OLEObj, i, 512);
+            string tb0_23 = new ASCIIEncoding().GetString(OLEObj, i, Math.Min(512, OLEObj.Length - i));
 
             // The bitmap is located by searching for its "BM" signature in the first 512 bytes
             // after the header.
