@@ -286,11 +286,11 @@ namespace Datos.WTNT.Util
         {
             if (!from[tbl].processed)
             {
+                from[tbl].processed = true;
                 foreach (string tableName in from[tbl].TableNames)
                     if (tableName != tbl)
                         ProcessTableRelations(from, to, tableName);
                 to.Add(tbl);
-                from[tbl].processed = true;
             }
         }
 
@@ -530,7 +530,7 @@ namespace Datos.WTNT.Util
                                 else
                                     max = 1;
 
-                                connw.Close();
+                                rs.Close();
 
                                 if (seed < max)
                                 {
