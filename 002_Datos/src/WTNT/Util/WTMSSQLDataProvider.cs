@@ -112,11 +112,13 @@ namespace Datos.WTNT.Util
 				// Needs an open connection from OpenConnection.
 				using (SqlCommand cmd = new SqlCommand(SQL, this.SQLConnection))
 				{
-					SqlDataReader Reader = cmd.ExecuteReader();
-					DataTable DT = new DataTable();
-					DT.Load(Reader);
-					Reader.Close();
-					return DT;
+					using (SqlDataReader Reader = cmd.ExecuteReader())
+					{
+						DataTable DT = new DataTable();
+						DT.Load(Reader);
+						Reader.Close();
+						return DT;
+					}
 				}			
 			}
 			catch (Exception e)
