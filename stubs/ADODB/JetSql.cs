@@ -61,6 +61,7 @@ namespace ADODB
 					markers.Add(int.Parse(sql.Substring(i + 2, j - i - 2)));
 					o.Append('?'); i = j + 1; continue;
 				}
+				if (string.Compare(sql, i, "@@IDENTITY", 0, 10, StringComparison.OrdinalIgnoreCase) == 0) { o.Append("last_insert_rowid()"); i += 10; continue; }
 				if (c == '?' || (c == '@' && i + 1 < n && IsWord(sql[i + 1]))) {
 					for (i++; c == '@' && i < n && IsWord(sql[i]); i++) { }
 					markers.Add(next++); o.Append('?'); continue;

@@ -139,14 +139,14 @@ namespace Datos.ZendaVia.WTEntities
             AssignValuesToInsertParameters();
             // 1. Insert
             DbConnection conn = WTDP.GetConnection(true);
-            // The insert and the read of the last key run on the same connection and transaction,
-            // so the key read back belongs to this insert.
+            // The insert and the read of the identity it generated run on the same connection and
+            // transaction, so the key read back belongs to this insert.
             DbTransaction trans = conn.BeginTransaction();
             try
             {
                 affected = WTDP.ExecuteNonQuery(InsertCommand, conn, trans);
                 // 2. Get last inserted ID
-                _lastID = GetLastKey(null, true, conn, trans, true);
+                _lastID = GetLastKey("SELECT @@IDENTITY;", true, conn, trans, true);
             }
             catch
             {
