@@ -70,20 +70,20 @@ namespace Datos.WTNT.Util
                     // The max-key read and the insert share one transaction so that no other
                     // insert on this connection can slip in between them.
                     OleDbTransaction tr = WTDP.WTConnection.BeginTransaction();
-                    OleDbCommand cmd = GetLastKeyCommand();
-                    cmd.Transaction = tr;
-                    // Next key is one past the current maximum, e.g. last key 41 gives 42.
-                    nuKey = GetLastKey(cmd) + 1;
-                    // A clone is used so the transaction is attached to a separate command instead
-                    // of the shared InsertCommand.
-                    cmd = InsertCommand.Clone();
-                    cmd.Transaction = tr;
-                    // The key must be set before the parameters are assigned, or the clone would
-                    // carry the key that already failed.
-                    SetKeyValue(nuKey);
-                    AssignValuesToInsertParameters();
                     try
                     {
+                        OleDbCommand cmd = GetLastKeyCommand();
+                        cmd.Transaction = tr;
+                        // Next key is one past the current maximum, e.g. last key 41 gives 42.
+                        nuKey = GetLastKey(cmd) + 1;
+                        // A clone is used so the transaction is attached to a separate command instead
+                        // of the shared InsertCommand.
+                        cmd = InsertCommand.Clone();
+                        cmd.Transaction = tr;
+                        // The key must be set before the parameters are assigned, or the clone would
+                        // carry the key that already failed.
+                        SetKeyValue(nuKey);
+                        AssignValuesToInsertParameters();
                         WTDP.ExecuteNonQuery(cmd);
                         tr.Commit();
                     }

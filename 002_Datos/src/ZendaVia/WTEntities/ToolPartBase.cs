@@ -155,21 +155,20 @@ namespace Datos.ZendaVia.WTEntities
                 if (insertNewIfExists)
                 {
                     OleDbTransaction transaction = WTDP.WTConnection.BeginTransaction();
-
-                    OleDbCommand myCommand = GetLastKeyCommand();
-                    myCommand.Transaction = transaction;
-                    // The last key is read inside the same transaction as the insert; a last key
-                    // of 120 gives 121.
-                    key = GetLastKey(myCommand) + 1;
-
-                    myCommand = InsertCommand.Clone();
-                    myCommand.Transaction = transaction;
-
-                    SetKeyValue(key);
-                    AssignValuesToInsertParameters();
-
                     try
                     {
+                        OleDbCommand myCommand = GetLastKeyCommand();
+                        myCommand.Transaction = transaction;
+                        // The last key is read inside the same transaction as the insert; a last key
+                        // of 120 gives 121.
+                        key = GetLastKey(myCommand) + 1;
+
+                        myCommand = InsertCommand.Clone();
+                        myCommand.Transaction = transaction;
+
+                        SetKeyValue(key);
+                        AssignValuesToInsertParameters();
+
                         myCommand.ExecuteNonQuery();
                         transaction.Commit();
                     }
