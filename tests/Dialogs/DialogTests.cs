@@ -135,7 +135,7 @@ namespace Datos.Tests.Dialogs
 			for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
 		}
 
-		// ---- job 3: revision settings ----
+		// ---- revision settings ----
 
 		[Fact]
 		public void RevisionSettingsAreSavedAndReadBack()
@@ -195,7 +195,7 @@ namespace Datos.Tests.Dialogs
 			Assert.NotEqual(admin.CreatePasswordHash(""), nemo.CreatePasswordHash(""));
 		}
 
-		// ---- job 1: materials ----
+		// ---- materials ----
 
 		[Fact]
 		public void MaterialFormShowsTheChosenNormsFiltersMineAndReturnsMaterialAndClass()
@@ -277,7 +277,7 @@ namespace Datos.Tests.Dialogs
 			Assert.Contains(boxes, b => b.Contains("ToolLists"));
 		}
 
-		// ---- job 4: class search, owner selection ----
+		// ---- class search, owner selection ----
 
 		[Fact]
 		public void ClassSearchWalksTheGroupsAndOwnerSelectionReturnsTheNr()
@@ -305,7 +305,7 @@ namespace Datos.Tests.Dialogs
 			Assert.Equal(3, ownerNr);
 		}
 
-		// ---- job 6: print ----
+		// ---- print ----
 
 		[Fact]
 		public void PrintWritesTheIdListAndCallsTheReportingProgram()
@@ -325,7 +325,7 @@ namespace Datos.Tests.Dialogs
 			Assert.Contains("/user:Admin", call);
 		}
 
-		// ---- job 5: experts and licence server ----
+		// ---- experts and licence server ----
 
 		[Fact]
 		public void LicenceServerIsSetThroughItsHelperAndReadBack()
@@ -419,7 +419,7 @@ namespace Datos.Tests.Dialogs
 			Assert.Equal(new[] { "Walter" }, missing);
 		}
 
-		// ---- job 2: users and roles ----
+		// ---- users and roles ----
 
 		[Fact]
 		public void UsersAndRolesAreAddedEditedAndLinked()

@@ -13,7 +13,7 @@ using Xunit;
 namespace Datos.Tests.ZendaViaEntities
 {
 	/// <summary>
-	/// The public entity operations of the ZendaVia library that have no dialog (issue 12), run as a host calls them
+	/// The public entity operations of the ZendaVia library that have no dialog, run as a host calls them
 	/// (WTApplication.WTDP and ZendaViaApplication.appUser set) on a LanriNor.mde of its own made from db/LanriNor.sql.
 	/// </summary>
 	[Collection("WTAppPath")]
