@@ -8,7 +8,7 @@ namespace Datos.WTToolExport {
     class WTToolExportApp: WTApplication {
         public const string WTTOOLEXPORT_APP_ID = "WTExp";
         public const string WTTOOLEXPORT_LANG_ID = "WTExp";
-        public const string INI_TILE_NAME = "WT-ToolExport.cfg";
+        public const string INI_FILE_NAME = "WT-ToolExport.cfg";
         
         private static readonly Logger log = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 
@@ -46,7 +46,7 @@ namespace Datos.WTToolExport {
                         Cfg.AvailableStartModes = appArguments.StartMode;
                         Cfg.PortAppPath = appArguments.PortName;
                     } else {                      
-                        Cfg.Load(Path.Combine(WTIO.CurrentDir, INI_TILE_NAME));
+                        Cfg.Load(Path.Combine(WTIO.CurrentDir, INI_FILE_NAME));
                         if(appArguments.StartMode.Length > 0) {
                             Cfg.AvailableStartModes = appArguments.StartMode;
                         } if(appArguments.PortName.Length > 0) {

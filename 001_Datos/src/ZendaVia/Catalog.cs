@@ -1025,7 +1025,7 @@ namespace Datos.ZendaVia
       // the provider matches names or positions.
       return numLevelsDeleted + WTDP.ExecuteNonQuery("DELETE FROM Groups WHERE GroupID = @groupId", new string[] { "GroupID" }, new object[] { groupId });
     }
-    private bool CatRefsFound(int ownerNr, string tabelName, string refFieldName, string descriptionFieldName)
+    private bool CatRefsFound(int ownerNr, string tableName, string refFieldName, string descriptionFieldName)
     {
       // Owner numbers map to a 65536-wide reference band centred on ownerNr*65536, covering
       // offsets Int16.MinValue to Int16.MaxValue. For owner 2 that is 131072-32768 = 98304 up to
@@ -1034,18 +1034,18 @@ namespace Datos.ZendaVia
       int minRef = ownerNr * 65536 + Int16.MinValue;
       int maxRef = ownerNr * 65536 + Int16.MaxValue;
       string selectRefsQuery = string.Format("SELECT {0}, {1} FROM {2} WHERE {0}>={3} AND {0}<={4}",
-        refFieldName, descriptionFieldName, tabelName, minRef, maxRef);
+        refFieldName, descriptionFieldName, tableName, minRef, maxRef);
       using (Datos.WTNT.Util.WTDataSet ds = WTDP.OpenDataset(selectRefsQuery))
       {
         if (ds.IsEmpty())
           return false;
 
         string msg_template = WTL.GetMsgSafe(25, "Catalog can not be deleted, there are {0} records \nin the folder \"- {1} -\" referring to it.\n\nDo you want to view these records?");
-        string msg_tableName = tabelName;
-        if (tabelName.ToUpper() == "PARTS")
-          msg_tableName = WTL.GetMsgSafe(20, tabelName);
-        else if (tabelName.ToUpper() == "TOOLPARTS" || tabelName.ToUpper() == "TOOLS")
-          msg_tableName = WTL.GetMsgSafe(21, tabelName);
+        string msg_tableName = tableName;
+        if (tableName.ToUpper() == "PARTS")
+          msg_tableName = WTL.GetMsgSafe(20, tableName);
+        else if (tableName.ToUpper() == "TOOLPARTS" || tableName.ToUpper() == "TOOLS")
+          msg_tableName = WTL.GetMsgSafe(21, tableName);
 
         if (DialogResult.OK == Datos.WTNT.Util.WTForms.ShowResultMessageBox(
           string.Format(msg_template, ds.GetRows().Count, msg_tableName), WTL))

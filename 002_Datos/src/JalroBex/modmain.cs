@@ -391,7 +391,7 @@ namespace JalroBex
 			short hlpmode;
 			System.Version TLSver = null;
 			Recordset aktlist;
-			Recordset craes;
+			Recordset toolListRows;
 			short zaehler;
 
 			try
@@ -559,7 +559,7 @@ namespace JalroBex
 									string sqlvar = "SELECT Nr, Ident, Descript, MDate, MSign, MachineNr, MatClassNr, Who, NCP, FileName FROM ToolLists WHERE (ToolLists.Ident='" + ( L_ID ?? "" ).Replace ( "'", "''" ) + "');";
 									aktlist = dbWtdata.OpenRecordset ( sqlvar, RecordsetTypeEnum.dbOpenSnapshot, RecordsetOptionEnum.dbSeeChanges );
 									sqlvar = "SELECT ToolList.* FROM ToolList ;";
-									craes = dbWtdata.OpenRecordset ( sqlvar, RecordsetTypeEnum.dbOpenDynaset, RecordsetOptionEnum.dbSeeChanges );
+									toolListRows = dbWtdata.OpenRecordset ( sqlvar, RecordsetTypeEnum.dbOpenDynaset, RecordsetOptionEnum.dbSeeChanges );
 
 									// New rows are numbered on from the highest Pos already in the
 									// list.
@@ -631,8 +631,8 @@ namespace JalroBex
 											// revolver. That ends the whole import in the catch,
 											// and the file is not deleted.
 											sqlvar = Conversions.ToString ( Operators.ConcatenateObject ( Operators.ConcatenateObject ( Operators.ConcatenateObject ( Operators.ConcatenateObject ( Operators.ConcatenateObject ( Operators.ConcatenateObject ( Operators.ConcatenateObject ( Operators.ConcatenateObject ( "SELECT ToolList.* FROM ToolList where ToolList.TooLListNr = ", aktlist.Fields[ "nr" ].Value ), " and ToolList!ToolNr = " ), SqlNumber ( T_ID ) ), " and ToolList!T = " ), SqlNumber ( Conversions.ToString ( TNrORidentNr ( ref MachineNR, ref TNr, T_ID ) ) ) ), " and ToolList!Revolver = " ), SqlNumber ( Rev ) ), ";" ) );
-											Recordset chklish = dbWtdata.OpenRecordset ( sqlvar, RecordsetTypeEnum.dbOpenSnapshot, RecordsetOptionEnum.dbSeeChanges );
-											bool chklisthasitems = ! chklish.EOF;
+											Recordset chklist = dbWtdata.OpenRecordset ( sqlvar, RecordsetTypeEnum.dbOpenSnapshot, RecordsetOptionEnum.dbSeeChanges );
+											bool chklisthasitems = ! chklist.EOF;
 
 											sqlvar = "SELECT Tools.* FROM Tools where Tools.Nr = " + SqlNumber ( T_ID ) + ";";
 											Recordset chkall = dbWtdata.OpenRecordset ( sqlvar, RecordsetTypeEnum.dbOpenSnapshot, RecordsetOptionEnum.dbSeeChanges );
@@ -640,35 +640,35 @@ namespace JalroBex
 											{
 												if ( chklisthasitems )
 												{
-													craes.FindFirst ( Conversions.ToString ( Operators.ConcatenateObject ( "Nr = ", chklish.Fields[ "Nr" ].Value ) ) );
-													craes.Edit ();
+													toolListRows.FindFirst ( Conversions.ToString ( Operators.ConcatenateObject ( "Nr = ", chklist.Fields[ "Nr" ].Value ) ) );
+													toolListRows.Edit ();
 												}
 												else
 												{
-													craes.AddNew ();
+													toolListRows.AddNew ();
 												}
 
 												// Key columns and Pos are written only for new rows.
 												// An edited row keeps its position.
 												if ( ! chklisthasitems )
 												{
-													craes.Fields[ "ToolNr" ].Value = T_ID;
-													craes.Fields[ "t" ].Value = TNrORidentNr ( ref MachineNR, ref TNr, T_ID );
+													toolListRows.Fields[ "ToolNr" ].Value = T_ID;
+													toolListRows.Fields[ "t" ].Value = TNrORidentNr ( ref MachineNR, ref TNr, T_ID );
 													if ( Strings.Len ( Rev ) > 0 )
-														craes.Fields[ "Revolver" ].Value = Rev;
-													craes.Fields[ "pos" ].Value = zaehler;
+														toolListRows.Fields[ "Revolver" ].Value = Rev;
+													toolListRows.Fields[ "pos" ].Value = zaehler;
 													zaehler = checked ( ( short ) ( zaehler + 1 ) );
-													craes.Fields[ "ToolListNr" ].Value = RuntimeHelpers.GetObjectValue ( aktlist.Fields[ "nr" ].Value );
+													toolListRows.Fields[ "ToolListNr" ].Value = RuntimeHelpers.GetObjectValue ( aktlist.Fields[ "nr" ].Value );
 												}
 
 												// Empty fields leave the stored values unchanged
 												// instead of blanking them.
 												if ( Strings.Len ( DNr ) > 0 )
-													craes.Fields[ "D" ].Value = DNr;
+													toolListRows.Fields[ "D" ].Value = DNr;
 												if ( Strings.Len ( HNr ) > 0 )
-													craes.Fields[ "h" ].Value = HNr;
+													toolListRows.Fields[ "h" ].Value = HNr;
 												if ( Strings.Len ( OpTime ) > 0 )
-													craes.Fields[ "OperatingTime" ].Value = OpTime;
+													toolListRows.Fields[ "OperatingTime" ].Value = OpTime;
 
 												sqlvar = "SELECT MainVersion, Version FROM LanriNor;";
 												Recordset lanriNorVersion = dbWtdata.OpenRecordset ( sqlvar, RecordsetTypeEnum.dbOpenSnapshot, RecordsetOptionEnum.dbSeeChanges );
@@ -678,16 +678,16 @@ namespace JalroBex
 												if ( Operators.ConditionalCompareObjectGreaterEqual ( Operators.AddObject ( lanriNorVersion.Fields[ "MainVersion" ].Value, Operators.DivideObject ( lanriNorVersion.Fields[ "Version" ].Value, 10 ) ), 5.8 , false ) )
 												{
 													if ( Strings.Len ( ToRelPos ) > 0 )
-														craes.Fields[ "Station" ].Value = ToRelPos;
+														toolListRows.Fields[ "Station" ].Value = ToRelPos;
 													if ( Strings.Len ( ToRelOri ) > 0 )
-														craes.Fields[ "Orientation" ].Value = ToRelOri;
+														toolListRows.Fields[ "Orientation" ].Value = ToRelOri;
 												}
 
 												if ( Strings.Len ( Rem ) > 0 )
-													craes.Fields[ "Rem" ].Value = Rem;
+													toolListRows.Fields[ "Rem" ].Value = Rem;
 
-												craes.Update ( ( int ) UpdateTypeEnum.dbUpdateRegular, false );
-												craes.Requery ();
+												toolListRows.Update ( ( int ) UpdateTypeEnum.dbUpdateRegular, false );
+												toolListRows.Requery ();
 											}
 											else
 											{

@@ -903,7 +903,7 @@ namespace Datos.ZendaVia{
 				"DELETE * FROM Groups WHERE GroupID = @groupId", new string[] { "GroupID" }, new object[] { groupId });
 		}
 		
-		private bool CatRefsFound(int ownerNr, string tabelName, string refFieldName, string descriptionFieldName){
+		private bool CatRefsFound(int ownerNr, string tableName, string refFieldName, string descriptionFieldName){
 			// A reference belongs to the catalog when its value lies within 32768 of ownerNr *
 			// 65536. Example: owner 3 gives 196608, so the band is 163840 to 229375. Owner numbers
 			// above 32767 overflow the int product.
@@ -911,7 +911,7 @@ namespace Datos.ZendaVia{
 			int highValue = ownerNr * 65536 + 32767;
 
 			using(WTDataSet ds = WTDP.OpenDataset(string.Format("SELECT {0}, {1} FROM {2} WHERE {0}>={3} AND {0}<={4}", 
-					refFieldName, descriptionFieldName, tabelName, lowValue, highValue))){
+					refFieldName, descriptionFieldName, tableName, lowValue, highValue))){
 				
 				if(ds.IsEmpty()){
 					return false;
@@ -920,11 +920,11 @@ namespace Datos.ZendaVia{
 				string msg = WTL.GetMsgSafe(Messages.X25_CatRefFound
 						, "Catalog can not be deleted, there are {0} records \nin the folder \"- {1} -\" referring to it."
 						 + "\n\nDo you want to view these records?");
-				string tblName = tabelName;
-				if(tabelName.ToUpper() == "PARTS"){
-					tblName = WTL.GetMsgSafe(Messages.X20_Parts, tabelName);
-				}else if(tabelName.ToUpper() == "TOOLPARTS" || tabelName.ToUpper() == "TOOLS"){
-					tblName = WTL.GetMsgSafe(Messages.X21_ToolParts, tabelName);
+				string tblName = tableName;
+				if(tableName.ToUpper() == "PARTS"){
+					tblName = WTL.GetMsgSafe(Messages.X20_Parts, tableName);
+				}else if(tableName.ToUpper() == "TOOLPARTS" || tableName.ToUpper() == "TOOLS"){
+					tblName = WTL.GetMsgSafe(Messages.X21_ToolParts, tableName);
 				}
 				if(DialogResult.OK == WTForms.ShowResultMessageBox(string.Format(msg, ds.GetRows().Count, tblName), WTL)){
 					foreach(DataRow row in ds.GetRows()){

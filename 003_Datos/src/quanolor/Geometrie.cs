@@ -2292,12 +2292,12 @@ namespace quanolor
         /// </summary>
         private static void MoveKontur(float XVal)
         {
-            int tMatternVal = 1;
+            int prevEntType = 1;
             for (int i = 1, loopTo = pos; i <= loopTo; i++)
             {
                 if (Contour[i].EntType > 0)
                 {
-                    if (tMatternVal != 0)
+                    if (prevEntType != 0)
                         Contour[i].pa.y = Contour[i].pa.y + XVal;
                     Contour[i].pe.y = Contour[i].pe.y + XVal;
                     if (Contour[i].EntType == 2)
@@ -2306,7 +2306,7 @@ namespace quanolor
                         Contour[i].mid.y = Contour[i].mid.y + XVal;
                     }
                 }
-                tMatternVal = Contour[i].EntType;
+                prevEntType = Contour[i].EntType;
             }
         }
 

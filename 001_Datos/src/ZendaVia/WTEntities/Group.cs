@@ -355,15 +355,15 @@ namespace Datos.ZendaVia.WTEntities
 
             // Only the positions occupied inside the requested subtree count; groupID null selects
             // the top-level groups.
-            var AvailableOrderedPositions = from kv in OccupiedPositionsList where kv.Key == groupID select kv.Value into value select value;
+            var occupiedPositions = from kv in OccupiedPositionsList where kv.Key == groupID select kv.Value into value select value;
             // The caller's own position is taken out of the occupied set so it stays offered as
             // free. With pos null the range is empty and nothing is removed; with pos 4 the range
             // is just {4}.
-            var Pari = (AvailableOrderedPositions.Except(Enumerable.Range(pos ?? 1, (int)(pos==null ? 0 : 1)))).OrderBy(e => e);
+            var occupiedByOthers = (occupiedPositions.Except(Enumerable.Range(pos ?? 1, (int)(pos==null ? 0 : 1)))).OrderBy(e => e);
 
             // Top level offers slots 1..100, a subtree only 1..10. Example: subtree with positions
             // 2 and 5 taken and pos 5 passed gives 1,3,4,5,6,7,8,9,10.
-            return TypeWrapper<int>.WrapList((from e in Enumerable.Range(1, groupID == null ? 100 : 10) where !Pari.Contains(e) select e).ToList());
+            return TypeWrapper<int>.WrapList((from e in Enumerable.Range(1, groupID == null ? 100 : 10) where !occupiedByOthers.Contains(e) select e).ToList());
         }
 
         /// <summary>

@@ -382,11 +382,11 @@ namespace Datos.ZendaVia.WTEntities
         {
             // Loads all object files of this folder only, so a file present in another folder is
             // not found here.
-            NCObjectFiles rvf =  new NCObjectFiles(WTDP, this.Nr);
-            rvf.Load();
+            NCObjectFiles folderFiles =  new NCObjectFiles(WTDP, this.Nr);
+            folderFiles.Load();
 
             // Paths are compared case-insensitively with invariant culture.
-            return rvf.Any(ncof => ncof.FullFilePath.Equals(FullFilePath, StringComparison.InvariantCultureIgnoreCase));
+            return folderFiles.Any(ncof => ncof.FullFilePath.Equals(FullFilePath, StringComparison.InvariantCultureIgnoreCase));
         }
 	}
 }

@@ -50,9 +50,9 @@ namespace Datos.WTNT.Controls
                 {
                     bool _val = this.Checked;
 
-                    object pulp = AppUserSelections.GetInstance();
+                    object selections = AppUserSelections.GetInstance();
                     this.Checked =
-                        Convert.ToBoolean(pulp.GetType().GetProperty(SelPropertyName).GetValue(pulp, null));
+                        Convert.ToBoolean(selections.GetType().GetProperty(SelPropertyName).GetValue(selections, null));
 
                     log.Debug("AppUserSelection value restored: {0}={1}", SelPropertyName, Checked);
 

@@ -68,10 +68,10 @@ namespace Datos.WTNT.Util
         {
             // If linking throws here, the instance is never returned, so no Dispose runs and no
             // unlink is attempted for this call.
-            var nnla = new LinkedTablesAction(connW, linkNames, linkedDBDatasourceString, linkedTableNames);
+            var linkAction = new LinkedTablesAction(connW, linkNames, linkedDBDatasourceString, linkedTableNames);
             // Blocks the caller for about six seconds on every call, including on a UI thread.
-            nnla.LinkTables();
-            return nnla;
+            linkAction.LinkTables();
+            return linkAction;
         }
 
         #endregion

@@ -213,7 +213,7 @@ namespace Datos.WTNT.Util {
         /// <param name="username"></param>
         public void OpenConnection(string username) {
             WTLogin logonForm = null;
-            string savePasssword = "";
+            string connStringToSave = "";
             WTUser = username;
             // The remembered string replaces the current one before the first attempt, but only if
             // it names the same data source.
@@ -244,7 +244,7 @@ namespace Datos.WTNT.Util {
                         }
                         // Otherwise retry without credentials, and keep that string so it is
                         // written to the registry if the retry opens.
-                        WTConnection.ConnectionString = savePasssword = this.GetPasswordlessConnString();
+                        WTConnection.ConnectionString = connStringToSave = this.GetPasswordlessConnString();
                     } else if (oleEx.ErrorCode == -2147217843) { //Wrong username/password.
                         if (retryCounter + 1 == 4) {
                             break;
@@ -259,13 +259,13 @@ namespace Datos.WTNT.Util {
                             // Both empty means a login without credentials. This yields exactly
                             // the string that the unrecognized-database branch compares against.
                             if (UserId == "" & Password == "") {
-                                WTConnection.ConnectionString = savePasssword = this.GetPasswordlessConnString();
+                                WTConnection.ConnectionString = connStringToSave = this.GetPasswordlessConnString();
                             } else {
                                 WTConnection.ConnectionString = GetConnectionString(this.ServerPath, this.SysDBPath, UserId, Password);
                                 // The registry copy gets the ciphered password while the live
                                 // connection uses the plain one. getRegistryConnectionString
                                 // deciphers it again at the next logon.
-                                savePasssword = GetConnectionString(this.ServerPath, this.SysDBPath, UserId, SymmetricCipher.Cipher(Password));
+                                connStringToSave = GetConnectionString(this.ServerPath, this.SysDBPath, UserId, SymmetricCipher.Cipher(Password));
                             }
                         } else {
                             throw new WTUserAbortException("User cancelled DB logon procedure");
@@ -281,9 +281,9 @@ namespace Datos.WTNT.Util {
                     // Empty means the first attempt succeeded with the string already in place, so
                     // the registry is left as it is. Failures while writing the registry are
                     // ignored, and the connection stays open.
-                    if (savePasssword != "") {
+                    if (connStringToSave != "") {
                         try {
-                            Registry.SetValue("HKEY_CURRENT_USER\\Software\\Datos\\WT-Technology", CONN_STRING_REGISTRY_KEYNAME, savePasssword);
+                            Registry.SetValue("HKEY_CURRENT_USER\\Software\\Datos\\WT-Technology", CONN_STRING_REGISTRY_KEYNAME, connStringToSave);
                         } catch {}
                     }
                     IsOracle = this.DBMetaCfg.IsOracle;

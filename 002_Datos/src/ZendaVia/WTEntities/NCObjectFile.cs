@@ -597,10 +597,10 @@ namespace Datos.ZendaVia.WTEntities
 			DateTime fileDate = DateTime.Now;
 			if (File.Exists(withFileName))
 				fileDate = File.GetLastWriteTime(withFileName);
-			NCOFMultiUse arovOFs = new NCOFMultiUse(wtdp, withFileName);
+			NCOFMultiUse filesWithPath = new NCOFMultiUse(wtdp, withFileName);
 
-			arovOFs.Load();
-			foreach (NCObjectFile of in arovOFs)
+			filesWithPath.Load();
+			foreach (NCObjectFile of in filesWithPath)
 			{
 				of.DateModified = fileDate;
 				of.UserIDModified = modifiedUser;

@@ -46,13 +46,13 @@ namespace Datos.ZendaVia.WTEntities
         protected override string GetQuery()
         {
             // This instance is only used to get the field list and the table name for the query.
-            WTEntity usnp = GetItemInstance();
+            WTEntity prototype = GetItemInstance();
             // The three parent IDs are formatted into the SQL as integers, so all three filters
             // must match. For example, 4, 7 and 2 give "WorkstationId = 4 AND NCMachineNr = 7 AND
             // NCObjectTypeNr = 2". Nr is selected separately, ahead of the fields from DBMeta.
             return String.Format(
                 "SELECT Nr, {0} FROM {1} WHERE WorkstationId = {2} AND NCMachineNr = {3} AND NCObjectTypeNr = {4}",
-                usnp.DBMeta.GetFieldsAsString(), usnp.TableName, ParentId, ParentId2, ParentId3);
+                prototype.DBMeta.GetFieldsAsString(), prototype.TableName, ParentId, ParentId2, ParentId3);
         }
     }
 }

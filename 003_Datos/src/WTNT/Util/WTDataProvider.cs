@@ -816,8 +816,8 @@ namespace Datos.WTNT.Util {
 		/// <param name="returnedValueFieldName"></param>
 		/// <returns></returns>
 		public List<string> ListOfReferences(string tableName, string lookupValueFieldName, long lookupValue, string returnedValueFieldName) {
-			using (DataTable mtrglist = OpenDataTable(string.Format("SELECT {0}.{3} FROM {0} WHERE {1}={2};", tableName, lookupValueFieldName, lookupValue, returnedValueFieldName))) {
-				return mtrglist.AsEnumerable().Select(dr => Convert.ToString(WTDataProvider.GetFieldValue(dr, returnedValueFieldName))).ToList();
+			using (DataTable referencingRows = OpenDataTable(string.Format("SELECT {0}.{3} FROM {0} WHERE {1}={2};", tableName, lookupValueFieldName, lookupValue, returnedValueFieldName))) {
+				return referencingRows.AsEnumerable().Select(dr => Convert.ToString(WTDataProvider.GetFieldValue(dr, returnedValueFieldName))).ToList();
 			}
 		}
 
