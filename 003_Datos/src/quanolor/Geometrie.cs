@@ -185,7 +185,7 @@ namespace quanolor
                             Contour[pos].EntType = 0;
                             Contour[pos].pa.x = 0.0f;
                             Contour[pos].pa.y = 0.0f;
-                            Contour[pos].isCut = 1;
+                            Contour[pos].isCut = CUTTER;
                             PosUpdate();
                         }
 
@@ -225,7 +225,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = Contour[pos].pa.x;
                             Contour[pos].pe.y = (float)(LAMBDA);
-                            Contour[pos].isCut = 1;
+                            Contour[pos].isCut = CUTTER;
                             PosUpdate();
 
                             Contour[pos].EntType = 2;
@@ -237,7 +237,7 @@ namespace quanolor
                             Contour[pos].ea = (float)(Math.PI / 2.0 - GW);
                             Contour[pos].pe.x = (float)(Contour[pos].mid.x + Math.Sin(GW) * Contour[pos].r);
                             Contour[pos].pe.y = (float)(Contour[pos].mid.y + Math.Cos(GW) * Contour[pos].r);
-                            Contour[pos].isCut = 1;
+                            Contour[pos].isCut = CUTTER;
                             PosUpdate();
 
                             Contour[pos].EntType = 2;
@@ -251,7 +251,7 @@ namespace quanolor
                             Contour[pos].ea = (float)(Math.PI / 2.0 + SW);
                             Contour[pos].pe.x = (float)(-(zval - XwithSH + Math.Sin(GW) * XwithSH) + SumZinfluence);
                             Contour[pos].pe.y = (float)(BETA + Math.Cos(SW) * XwithSH);
-                            Contour[pos].isCut = 1;
+                            Contour[pos].isCut = CUTTER;
                             PosUpdate();
 
                             Contour[pos].EntType = 2;
@@ -263,7 +263,7 @@ namespace quanolor
                             Contour[pos].ea = (float)Math.PI;
                             Contour[pos].pe.x = (float)(-zval + SumZinfluence);
                             Contour[pos].pe.y = Contour[pos].mid.y;
-                            Contour[pos].isCut = 1;
+                            Contour[pos].isCut = CUTTER;
                             PosUpdate();
 
                             // Append shank for solid end-mill
@@ -273,7 +273,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = Contour[pos].pa.x;
                                 Contour[pos].pe.y = (float)(NECKDIA / 2.0);
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
                             }
 
@@ -288,7 +288,7 @@ namespace quanolor
                                 // part's rear end (zinfl + SumZinfluence).
                                 if (Contour[pos].pe.x < zinfl + SumZinfluence)
                                     Contour[pos].pe.x = zinfl + SumZinfluence;
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                                 PosUpdate();
                             }
 
@@ -301,7 +301,7 @@ namespace quanolor
                                 if (Contour[pos].pe.x < zinfl + SumZinfluence)
                                     Contour[pos].pe.x = zinfl + SumZinfluence;
                                 Contour[pos].pe.y = (float)(DMZK / 2.0);
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                                 PosUpdate();
                             }
 
@@ -310,7 +310,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = zinfl + SumZinfluence;
                             Contour[pos].pe.y = Contour[pos].pa.y;
-                            Contour[pos].isCut = 2;
+                            Contour[pos].isCut = SHANK;
                             PosUpdate();
                         }
                         else
@@ -347,7 +347,7 @@ namespace quanolor
                                 // drawing it.
                                 Contour[pos].PMID.x = (float)(Contour[pos].mid.x + Math.Abs(STUBRAD) * Math.Cos((ALPHA + Math.PI / 2.0) / 2.0));
                                 Contour[pos].PMID.y = (float)(Contour[pos].mid.y + Math.Abs(STUBRAD) * Math.Sin((ALPHA + Math.PI / 2.0) / 2.0));
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
                             }
                             else
@@ -358,7 +358,7 @@ namespace quanolor
                                 Contour[pos].pe.y = TLPart.P_NECKDIA / 2f;
                                 if (Contour[pos].pe.x < zinfl + SumZinfluence)
                                     Contour[pos].pe.x = zinfl + SumZinfluence;
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
 
                                 Contour[pos].EntType = 1;
@@ -367,7 +367,7 @@ namespace quanolor
                                 Contour[pos].pe.y = TLPart.P_NECKDIA / 2f;
                                 if (Contour[pos].pe.x < zinfl + SumZinfluence)
                                     Contour[pos].pe.x = zinfl + SumZinfluence;
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
                             }
 
@@ -380,7 +380,7 @@ namespace quanolor
                                 Contour[pos].pe.y = Contour[pos].pa.y;
                                 if (Contour[pos].pe.x < zinfl + SumZinfluence)
                                     Contour[pos].pe.x = zinfl + SumZinfluence;
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                                 PosUpdate();
                             }
 
@@ -391,7 +391,7 @@ namespace quanolor
                                 Contour[pos].pe.x = (float)(DIAGNULL * -1 + SumZinfluence);
                                 if (Contour[pos].pe.x < zinfl + SumZinfluence) Contour[pos].pe.x = zinfl + SumZinfluence;
                                 Contour[pos].pe.y = (float)(DMZK / 2.0);
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                                 PosUpdate();
                             }
 
@@ -399,7 +399,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = zinfl + SumZinfluence;
                             Contour[pos].pe.y = Contour[pos].pa.y;
-                            Contour[pos].isCut = 2;
+                            Contour[pos].isCut = SHANK;
                             PosUpdate();
                         }
                         else
@@ -431,7 +431,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = Contour[pos].pa.x;
                                 Contour[pos].pe.y = FLATY;
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
 
                                 // Corner radius
@@ -458,7 +458,7 @@ namespace quanolor
                                     Contour[pos].ea = Deg2Rad(90f - zcos);
                                     Contour[pos].mid.x = (float)(CRAD > 0 ? Contour[pos].pa.x - Math.Cos(Contour[pos].sa) * Contour[pos].r : Contour[pos].pa.x);
                                     Contour[pos].mid.y = (float)(CRAD > 0 ? Contour[pos].pa.y - Math.Sin(Contour[pos].sa) * Contour[pos].r : Contour[pos].pe.y);
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
 
@@ -479,19 +479,19 @@ namespace quanolor
                                         {
                                             Contour[pos].pe.x = (float)(zval * -1 + SumZinfluence);
                                             Contour[pos].pe.y = (float)(Contour[pos].pa.y + (zval + Contour[pos].pa.x) * Math.Tan(Deg2Rad(zcos)));
-                                            Contour[pos].isCut = 1;
+                                            Contour[pos].isCut = CUTTER;
                                             PosUpdate();
 
                                             Contour[pos].EntType = 1;
                                             Contour[pos].pa = Contour[pos - 1].pe;
                                             Contour[pos].pe.y = (float)(DMCLEN / 2.0);
                                             Contour[pos].pe.x = (float)(Contour[pos].pa.x - (Contour[pos].pe.y - Contour[pos].pa.y) / Math.Tan(Deg2Rad(zcos)));
-                                            Contour[pos].isCut = 2;
+                                            Contour[pos].isCut = SHANK;
                                             PosUpdate();
                                         }
                                         else
                                         {
-                                            Contour[pos].isCut = 1;
+                                            Contour[pos].isCut = CUTTER;
                                             PosUpdate();
                                         }
                                     }
@@ -504,7 +504,7 @@ namespace quanolor
                                         Contour[pos].pa = Contour[pos - 1].pe;
                                         Contour[pos].pe.x = Contour[pos].pa.x;
                                         Contour[pos].pe.y = (float)(DMCLEN / 2.0);
-                                        Contour[pos].isCut = 1;
+                                        Contour[pos].isCut = CUTTER;
                                         PosUpdate();
                                     }
 
@@ -514,7 +514,7 @@ namespace quanolor
                                         Contour[pos].pa = Contour[pos - 1].pe;
                                         Contour[pos].pe.x = (float)(zval * -1 + SumZinfluence);
                                         Contour[pos].pe.y = Contour[pos].pa.y;
-                                        Contour[pos].isCut = 1;
+                                        Contour[pos].isCut = CUTTER;
                                         PosUpdate();
                                     }
                                 }
@@ -524,7 +524,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)(zval * -1 + SumZinfluence);
                                     Contour[pos].pe.y = (float)(Contour[pos].pa.y + Math.Abs(Contour[pos].pe.x - Contour[pos].pa.x) * Math.Tan(Deg2Rad(zcos)));
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
                                 else
@@ -533,7 +533,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)(zval * -1 + SumZinfluence);
                                     Contour[pos].pe.y = Contour[pos].pa.y;
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
                             }
@@ -551,7 +551,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = Contour[pos].pa.x;
                                 Contour[pos].pe.y = HALFX;
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
 
                                 Contour[pos].EntType = 1; // Also Cylindric cutter
@@ -569,7 +569,7 @@ namespace quanolor
                                     Contour[pos].pe.x = (float)Math.Max(-zval + SumZinfluence, Contour[pos].pe.x);
                                 }
                                 Contour[pos].pe.y = (float)(Math.Max(DMCLEN, Xval) / 2.0);
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
 
                                 // The neck diameter falls back to the bore diameter, and then to
@@ -577,7 +577,7 @@ namespace quanolor
                                 NECKDIA = TLPart.P_NECKDIA > 0 ? TLPart.P_NECKDIA : (TLPart.P_DMCONFLICT > 0 ? TLPart.P_DMCONFLICT : DMZK);
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].EntType = 1;
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 if (zcos > 180) zcos = 180;
                                 // A back taper (angle ≥ 90) runs toward the neck. It ends either
                                 // where it meets the rear of the cutting length or partway at a
@@ -613,13 +613,13 @@ namespace quanolor
                                 Contour[pos].pe.x = (float)Math.Min((double)Contour[pos].pa.x, zval * -1 + SumZinfluence);
                                 Contour[pos].pe.y = TLPart.P_NECKDIA / 2f;
                                 if (Contour[pos].pa.x < zval * -1 + SumZinfluence)
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                 else
                                 {
                                     if (Contour[pos].pa.x >= Contour[pos].pe.x && Contour[pos].pa.y > Contour[pos].pe.y)
-                                        Contour[pos].isCut = 1;
+                                        Contour[pos].isCut = CUTTER;
                                     else
-                                        Contour[pos].isCut = 2;
+                                        Contour[pos].isCut = SHANK;
                                 }
                                 PosUpdate();
                             }
@@ -631,7 +631,7 @@ namespace quanolor
                                 Contour[pos].pe.y = Contour[pos].pa.y;
                                 if (Contour[pos].pe.x < zinfl + SumZinfluence)
                                     Contour[pos].pe.x = zinfl + SumZinfluence;
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                                 PosUpdate();
                             }
 
@@ -647,7 +647,7 @@ namespace quanolor
                                     if (Contour[pos].pe.x < zinfl + SumZinfluence)
                                         Contour[pos].pe.x = zinfl + SumZinfluence;
                                     Contour[pos].pe.y = (float)(DMZK / 2.0);
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                     PosUpdate();
                                 }
                             }
@@ -663,7 +663,7 @@ namespace quanolor
                             }
                             else
                             {
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                             }
                             PosUpdate();
                         }
@@ -675,7 +675,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = -(SumZinfluence > 0 ? SumZinfluence : TLPart.P_ZINFLUENCE);
                             Contour[pos].pe.y = Contour[pos].pa.y;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             PosUpdate();
                         }
 
@@ -753,7 +753,7 @@ namespace quanolor
                             Contour[pos].pa.y = 0;
                             Contour[pos].pe.x = 0;
                             Contour[pos].pe.y = 0;
-                            Contour[pos].isCut = 1;
+                            Contour[pos].isCut = CUTTER;
                             PosUpdate();
                         }
 
@@ -783,7 +783,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = Contour[pos].pa.x;
                                     Contour[pos].pe.y = (float)SES;
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                     PosUpdate();
                                 }
 
@@ -794,7 +794,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = Contour[pos - 1].pe.x;
                                     Contour[pos].pe.y = (float)(Xval / 2.0 - CRAD);
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                     Contour[pos].EntType = 2;
                                     Contour[pos].pa = Contour[pos - 1].pe;
@@ -807,7 +807,7 @@ namespace quanolor
                                     Contour[pos].ea = Deg2Rad(90);
                                     Contour[pos].mid.x = (float)(Contour[pos].pa.x - Math.Cos(Contour[pos].sa) * Contour[pos].r);
                                     Contour[pos].mid.y = (float)(Contour[pos].pa.y - Math.Sin(Contour[pos].sa) * Contour[pos].r);
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
                                 else
@@ -823,7 +823,7 @@ namespace quanolor
                                     Contour[pos].pe.x = (float)(((Xval - Contour[pos].pa.x) / 2.0) / Math.Tan(Deg2Rad((float)(ZWINKEL / 2.0))) * -1);
                                     if (Math.Abs(Contour[pos].pe.x) < 0.0001) Contour[pos].pe.x = 0.0f;
                                     Contour[pos].pe.y = (float)(Xval / 2.0);
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
                             }
@@ -841,7 +841,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = Contour[pos].pa.x;
                                     Contour[pos].pe.y = (float)(Xval / 2.0 - DEEPLEN * Math.Tan(Deg2Rad((float)(ZWINKEL / 2.0))));
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                     PosUpdate();
                                 }
                                 else
@@ -850,7 +850,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = Contour[pos].pa.x;
                                     Contour[pos].pe.y = MULT / 2f;
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                     PosUpdate();
 
                                     Contour[pos].EntType = 1;
@@ -858,7 +858,7 @@ namespace quanolor
                                     Contour[pos].pe.x = (float)(Contour[pos].pa.x + (Xval - MULT) / 2.0 / Math.Tan(Deg2Rad((float)(ZWINKEL / 2.0))) * -1);
                                     if (Math.Abs(Contour[pos].pe.x) < 0.0001) Contour[pos].pe.x = 0.0f;
                                     Contour[pos].pe.y = (float)(Xval / 2.0);
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
 
@@ -867,7 +867,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = (float)(DEEPLEN * -1 + SumZinfluence);
                                 Contour[pos].pe.y = (float)(Xval / 2.0);
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
                             }
                         }
@@ -897,7 +897,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = Contour[pos - 1].pe.x;
                                     Contour[pos].pe.y = (float)FLAT;
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                     PosUpdate();
                                 }
 
@@ -906,7 +906,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = Contour[pos - 1].pe.x;
                                 Contour[pos].pe.y = (float)(Xval / 2.0 - CRAD);
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
 
                                 if (CRAD > 0)
@@ -922,7 +922,7 @@ namespace quanolor
                                     Contour[pos].ea = Deg2Rad(90);
                                     Contour[pos].mid.x = (float)(Contour[pos].pa.x - Math.Cos(Contour[pos].sa) * Contour[pos].r);
                                     Contour[pos].mid.y = (float)(Contour[pos].pa.y - Math.Sin(Contour[pos].sa) * Contour[pos].r);
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
                             }
@@ -936,7 +936,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = Contour[pos - 1].pa.x;
                                     Contour[pos].pe.y = 0.0f;
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
                                 Contour[pos].EntType = 1;
@@ -953,7 +953,7 @@ namespace quanolor
                                 }
 
                                 Contour[pos].pe.y = (float)(Xval / 2.0);
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
                             }
                         }
@@ -971,7 +971,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)(BASE * -1 + Contour[pos].pa.x);
                                     Contour[pos].pe.y = Contour[pos].pa.y;
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
                             }
@@ -981,7 +981,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = (float)(BASE * -1 + SumZinfluence);
                                 Contour[pos].pe.y = Contour[pos].pa.y;
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
                             }
 
@@ -993,7 +993,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = (float)((DMCLEN / 2.0 - Contour[pos].pa.y) / Math.Tan(Deg2Rad((float)(DEV_WICH / 2.0))) * -1 + Contour[pos].pa.x);
                                 Contour[pos].pe.y = (float)(DMCLEN / 2.0);
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                                 PosUpdate();
 
                                 // The use length lies within the cutting length: the full diameter
@@ -1005,7 +1005,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)(DMLONG * -1 + SumZinfluence);
                                     Contour[pos].pe.y = Contour[pos].pa.y;
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
 
                                     if (DMLONG != CUTLEN)
@@ -1014,7 +1014,7 @@ namespace quanolor
                                         Contour[pos].pa = Contour[pos - 1].pe;
                                         Contour[pos].pe.x = (float)((SHANKDIA / 2.0 - Contour[pos].pa.y) / Math.Tan(Deg2Rad(RMILL1 / 2f)) * -1 + Contour[pos].pa.x);
                                         Contour[pos].pe.y = (float)(SHANKDIA / 2.0);
-                                        Contour[pos].isCut = 1;
+                                        Contour[pos].isCut = CUTTER;
                                         PosUpdate();
                                     }
                                     else
@@ -1023,7 +1023,7 @@ namespace quanolor
                                         Contour[pos].pa = Contour[pos - 1].pe;
                                         Contour[pos].pe.x = Contour[pos].pa.x;
                                         Contour[pos].pe.y = (float)(SHANKDIA / 2.0);
-                                        Contour[pos].isCut = 1;
+                                        Contour[pos].isCut = CUTTER;
                                         PosUpdate();
                                     }
 
@@ -1031,7 +1031,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)(CUTLEN * -1 + SumZinfluence);
                                     Contour[pos].pe.y = Contour[pos].pa.y;
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
 
                                     if (TLPart.P_ZCONFLICT > 0)
@@ -1040,7 +1040,7 @@ namespace quanolor
                                         Contour[pos].pa = Contour[pos - 1].pe;
                                         Contour[pos].pe.x = TLPart.P_ZCONFLICT * -1f + SumZinfluence;
                                         Contour[pos].pe.y = Contour[pos].pa.y;
-                                        Contour[pos].isCut = 2;
+                                        Contour[pos].isCut = SHANK;
                                         PosUpdate();
                                     }
                                 }
@@ -1050,21 +1050,21 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)(CUTLEN * -1 + SumZinfluence);
                                     Contour[pos].pe.y = Contour[pos].pa.y;
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
 
                                     Contour[pos].EntType = 1;
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)((SHANKDIA / 2.0 - Contour[pos].pa.y) / Math.Tan(Deg2Rad(RMILL1 / 2f)) * -1 + Contour[pos].pa.x);
                                     Contour[pos].pe.y = (float)(SHANKDIA / 2.0);
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                     PosUpdate();
 
                                     Contour[pos].EntType = 1;
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)(DMLONG * -1);
                                     Contour[pos].pe.y = Contour[pos].pa.y;
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                     PosUpdate();
                                 }
                                 else
@@ -1073,7 +1073,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)(DMSHC * -1 + SumZinfluence);
                                     Contour[pos].pe.y = Contour[pos].pa.y;
-                                    Contour[pos].isCut = 1;
+                                    Contour[pos].isCut = CUTTER;
                                     PosUpdate();
                                 }
                             }
@@ -1084,7 +1084,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = (float)(DMSHC * -1 + SumZinfluence);
                             Contour[pos].pe.y = Contour[pos].pa.y;
-                            Contour[pos].isCut = 1;
+                            Contour[pos].isCut = CUTTER;
                             PosUpdate();
                         }
 
@@ -1098,7 +1098,7 @@ namespace quanolor
                             // the previous zone.
                             if (Contour[pos].pa.x == Contour[pos].pe.x && Contour[pos].pa.y < Contour[pos].pe.y)
                             {
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                             }
                             else
                             {
@@ -1113,7 +1113,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = USELEN * -1 + SumZinfluence;
                             Contour[pos].pe.y = Contour[pos].pa.y;
-                            Contour[pos].isCut = 2;
+                            Contour[pos].isCut = SHANK;
                             PosUpdate();
                         }
                         if (DMZK > 0 && DIAGNULL > 0 && DIAGNULL * -1 + SumZinfluence > zinfl)
@@ -1159,7 +1159,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = (float)((Math.Min((double)TLPart.P_ZINFLUENCE, ZTOTAL) - (Math.Abs(MULT2 - DMZK) / 2.0)) * -1 + SumZinfluence);
                                     Contour[pos].pe.y = Contour[pos].pa.y;
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                     PosUpdate();
                                 }
 
@@ -1167,7 +1167,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = (float)(Math.Min((double)TLPart.P_ZINFLUENCE, ZTOTAL) * -1 + SumZinfluence);
                                 Contour[pos].pe.y = (float)(DMZK / 2.0);
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                                 PosUpdate();
                             }
 
@@ -1180,14 +1180,14 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = TLPart.P_ZINFLUENCE * -1f + SumZinfluence;
                                     Contour[pos].pe.y = MULT2 / 2f;
-                                    Contour[pos].isCut = 2;
+                                    Contour[pos].isCut = SHANK;
                                     PosUpdate();
                                 }
                                 Contour[pos].EntType = 1;
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = (float)(ZTOTAL * -1 + SumZinfluence);
                                 Contour[pos].pe.y = MULT2 / 2f;
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                                 PosUpdate();
                             }
                         }
@@ -1210,7 +1210,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = (float)(-(SumZinfluence > 0 ? SumZinfluence : TLPart.P_ZINFLUENCE) + SumZinfluence);
                             Contour[pos].pe.y = Contour[pos].pa.y;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             PosUpdate();
                         }
                     }
@@ -1237,25 +1237,25 @@ namespace quanolor
                         // tan((180 − angle)/2).
                         Contour[pos].pa.x = (float)(TLPart.P_DMNOSE / 2f * Math.Tan(Deg2Rad((180f - TEMP) / 2f)));
                         Contour[pos].pa.y = 0.0f;
-                        Contour[pos].isCut = 2;
+                        Contour[pos].isCut = SHANK;
                         PosUpdate();
                         Contour[pos].EntType = 1;
                         Contour[pos].pa = Contour[pos - 1].pa;
                         Contour[pos].pe.x = 0;
                         Contour[pos].pe.y = TLPart.P_DMNOSE / 2f;
-                        Contour[pos].isCut = 2;
+                        Contour[pos].isCut = SHANK;
                         PosUpdate();
                         Contour[pos].EntType = 1;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(Math.Min(-zinfl, TLPart.P_ZNOSE) * -1f);
                         Contour[pos].pe.y = (float)(Xval / 2.0);
-                        Contour[pos].isCut = 1;
+                        Contour[pos].isCut = CUTTER;
                         PosUpdate();
                         Contour[pos].EntType = 1;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(Math.Min(-zinfl, TLPart.P_CLENGTH) * -1f);
                         Contour[pos].pe.y = (float)(Xval / 2.0);
-                        Contour[pos].isCut = 1;
+                        Contour[pos].isCut = CUTTER;
                         PosUpdate();
 
                         if (TLPart.P_NECKDIA > 0)
@@ -1264,7 +1264,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = Contour[pos].pa.x;
                             Contour[pos].pe.y = TLPart.P_NECKDIA / 2f;
-                            Contour[pos].isCut = 1;
+                            Contour[pos].isCut = CUTTER;
                             PosUpdate();
 
                             if (TLPart.P_ZCONFLICT > 0 || TLPart.P_USELENGTH > 0)
@@ -1273,7 +1273,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.x = (float)(Math.Min(-zinfl, TLPart.P_ZCONFLICT > 0 ? TLPart.P_ZCONFLICT : TLPart.P_USELENGTH) * -1f);
                                 Contour[pos].pe.y = Contour[pos].pa.y;
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                                 PosUpdate();
                             }
 
@@ -1285,7 +1285,7 @@ namespace quanolor
                             STEP = (float)(Math.Abs(((MatchSize.GetMatchSizeDM(TLPart.P_MATCHM) == 0) ? TLPart.P_MATCHSIZE1 : MatchSize.GetMatchSizeDM(TLPart.P_MATCHM)) - TLPart.P_NECKDIA) / 2f);
                             Contour[pos].pe.x = (float)(Contour[pos - 1].pe.x - Math.Min(-zinfl + Contour[pos - 1].pe.x, STEP));
                             Contour[pos].pe.y = (float)(Contour[pos - 1].pe.y + Math.Min(-zinfl + Contour[pos - 1].pe.x, STEP));
-                            Contour[pos].isCut = 2;
+                            Contour[pos].isCut = SHANK;
                             PosUpdate();
                         }
                         else
@@ -1294,7 +1294,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = Contour[pos - 1].pe.x;
                             Contour[pos].pe.y = MatchSize.GetMatchSizeDM(TLPart.P_MATCHM) == 0 ? TLPart.P_MATCHSIZE1 / 2.0f : MatchSize.GetMatchSizeDM(TLPart.P_MATCHM) / 2.0f;
-                            Contour[pos].isCut = 2;
+                            Contour[pos].isCut = SHANK;
                             PosUpdate();
                         }
 
@@ -1310,7 +1310,7 @@ namespace quanolor
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = zinfl;
                         Contour[pos].pe.y = MULT2 / 2;
-                        Contour[pos].isCut = 2;
+                        Contour[pos].isCut = SHANK;
                         PosUpdate();
 
                         // Matchsize for shank bore
@@ -1320,7 +1320,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = -(SumZinfluence > 0 ? SumZinfluence : TLPart.P_ZINFLUENCE);
                             Contour[pos].pe.y = Contour[pos].pa.y;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             PosUpdate();
                         }
                     }
@@ -1358,17 +1358,17 @@ namespace quanolor
                             Contour[pos].pe.x = Contour[pos].pa.x;
                             // The jump to the holder diameter keeps the tool's zone only when it
                             // steps down. Otherwise it is adapter.
-                            if (Contour[pos - 1].isCut == 2 && Contour[pos].pa.y > Contour[pos].pe.y)
+                            if (Contour[pos - 1].isCut == SHANK && Contour[pos].pa.y > Contour[pos].pe.y)
                             {
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                             }
-                            else if (Contour[pos - 1].isCut == 1 && Contour[pos].pa.y > Contour[pos].pe.y)
+                            else if (Contour[pos - 1].isCut == CUTTER && Contour[pos].pa.y > Contour[pos].pe.y)
                             {
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                             }
                             else
                             {
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                             }
                             PosUpdate();
 
@@ -1379,14 +1379,14 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = (float)(Xval / 2.0);
                                 Contour[pos].pe.x = TLPart.P_ZMIN * -1 + SumZinfluence;
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
 
                                 Contour[pos].EntType = 1;
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = (float)(SHANKDIA / 2.0);
                                 Contour[pos].pe.x = TLPart.P_ZMIN * -1 + SumZinfluence;
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
 
@@ -1431,7 +1431,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.y = Contour[pos].pa.y;
                                     Contour[pos].pe.x = -(TLPart.P_ZMAX) + SumZinfluence;
-                                    Contour[pos].isCut = 3;
+                                    Contour[pos].isCut = ADAPTER;
                                     PosUpdate();
                                 }
                                 else
@@ -1440,7 +1440,7 @@ namespace quanolor
                                     Contour[pos].pa = Contour[pos - 1].pe;
                                     Contour[pos].pe.x = -TLPart.P_ZMAX + SumZinfluence;
                                     Contour[pos].pe.y = BEVRAD;
-                                    Contour[pos].isCut = 3;
+                                    Contour[pos].isCut = ADAPTER;
                                     PosUpdate();
                                 }
 
@@ -1448,7 +1448,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = (float)(SHANKDIA / 2.0);
                                 Contour[pos].pe.x = -TLPart.P_ZMAX + SumZinfluence - ZSHIFT;
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
                             else
@@ -1461,7 +1461,7 @@ namespace quanolor
                                 else
                                     Contour[pos].pe.x = -TLPart.P_ZMAX + SumZinfluence;
 
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
 
@@ -1471,7 +1471,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = Contour[pos].pa.y;
                                 Contour[pos].pe.x = -TLPart.P_USELENGTH + SumZinfluence;
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
                             else if (ZWINKEL > 0 && DEV_WICH > 0)
@@ -1480,7 +1480,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = Contour[pos].pa.y;
                                 Contour[pos].pe.x = -TLPart.P_ZCONFLICT + SumZinfluence;
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
 
@@ -1490,7 +1490,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = (float)(DMCLEN / 2.0);
                                 Contour[pos].pe.x = (float)(-zval + SumZinfluence);
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
 
@@ -1500,7 +1500,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.x = -ZADJ + SumZinfluence;
                             Contour[pos].pe.y = Contour[pos].pa.y;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             PosUpdate();
                         }
                     }
@@ -1540,17 +1540,17 @@ namespace quanolor
                             Contour[pos].pa.y = Contour[pos - 1].pe.y;
                             Contour[pos].pe.y = (float)(Xval / 2.0);
                             Contour[pos].pe.x = Contour[pos].pa.x;
-                            if (Contour[pos - 1].isCut == 2 && Contour[pos].pa.y > Contour[pos].pe.y)
+                            if (Contour[pos - 1].isCut == SHANK && Contour[pos].pa.y > Contour[pos].pe.y)
                             {
-                                Contour[pos].isCut = 2;
+                                Contour[pos].isCut = SHANK;
                             }
-                            else if (Contour[pos - 1].isCut == 1 && Contour[pos].pa.y > Contour[pos].pe.y)
+                            else if (Contour[pos - 1].isCut == CUTTER && Contour[pos].pa.y > Contour[pos].pe.y)
                             {
-                                Contour[pos].isCut = 1;
+                                Contour[pos].isCut = CUTTER;
                             }
                             else
                             {
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                             }
                             PosUpdate();
 
@@ -1563,7 +1563,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = (float)(SHANKDIA / 2.0);
                                 Contour[pos].pe.x = (float)(SumZinfluence + zval * -1);
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
                             else if (SHANKDIA > 0 && DIAGNULL > 0)
@@ -1573,7 +1573,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = (float)(SHANKDIA / 2.0);
                                 Contour[pos].pe.x = (float)(SumZinfluence + DIAGNULL * -1);
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
 
@@ -1585,7 +1585,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = (float)(DMCLEN / 2.0);
                                 Contour[pos].pe.x = (float)(SumZinfluence + DIAGNULL * -1);
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
 
@@ -1598,7 +1598,7 @@ namespace quanolor
                                 Contour[pos].pa = Contour[pos - 1].pe;
                                 Contour[pos].pe.y = (float)(DMCLEN / 2.0);
                                 Contour[pos].pe.x = SumZinfluence + ZADJ * -1;
-                                Contour[pos].isCut = 3;
+                                Contour[pos].isCut = ADAPTER;
                                 PosUpdate();
                             }
 
@@ -1623,7 +1623,7 @@ namespace quanolor
                         Contour[pos].pa.y = Contour[pos - 1].pe.y;
                         Contour[pos].pe.y = (float)(Xval / 2.0);
                         Contour[pos].pe.x = Contour[pos].pa.x;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         PosUpdate();
 
                         if (TLPart.P_DMCONFLICT > 0 && TLPart.P_ZCONFLICT > 0)
@@ -1632,14 +1632,14 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.y = Contour[pos - 1].pe.y;
                             Contour[pos].pe.x = SumZinfluence + TLPart.P_ZCONFLICT * -1;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             PosUpdate();
 
                             Contour[pos].EntType = 1;
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.y = TLPart.P_DMCONFLICT / 2f;
                             Contour[pos].pe.x = Contour[pos - 1].pe.x;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             PosUpdate();
                         }
 
@@ -1649,7 +1649,7 @@ namespace quanolor
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].pe.y = Contour[pos - 1].pe.y;
                             Contour[pos].pe.x = SumZinfluence + zinfl;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             PosUpdate();
                         }
                         break;
@@ -1703,7 +1703,7 @@ namespace quanolor
                     Contour[pos].pa = Contour[pos - 1].pe;
                     Contour[pos].pe.x = Contour[pos - 1].pe.x - NonCutDepth;
                     Contour[pos].pe.y = Contour[pos - 1].pe.y;
-                    Contour[pos].isCut = 2;
+                    Contour[pos].isCut = SHANK;
 
                     PosUpdate();
                 }
@@ -1723,7 +1723,7 @@ namespace quanolor
                 Contour[pos].pe.x = Contour[pos - 1].pe.x - NonCutDepth;
                 Contour[pos].pe.y = halfDiam;
             }
-            Contour[pos].isCut = 2;
+            Contour[pos].isCut = SHANK;
 
             PosUpdate();
 
@@ -1760,7 +1760,7 @@ namespace quanolor
                     Contour[pos].pa = Contour[pos - 1].pe;
                     Contour[pos].pe.x = Contour[pos - 1].pe.x - NonCutDepth;
                     Contour[pos].pe.y = Contour[pos - 1].pe.y;
-                    Contour[pos].isCut = 2;
+                    Contour[pos].isCut = SHANK;
 
                     PosUpdate();
                 }
@@ -1781,7 +1781,7 @@ namespace quanolor
                 Contour[pos].pe.y = halfDiam;
             }
 
-            Contour[pos].isCut = 2;
+            Contour[pos].isCut = SHANK;
 
             PosUpdate();
 
@@ -1828,7 +1828,7 @@ namespace quanolor
                 case 66247:
                     {
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(-zinfluence + MatchSize.GetMatchSizeBundlength(Match) + bundRad);
                         Contour[pos].pe.y = Contour[pos].pa.y;
@@ -1836,7 +1836,7 @@ namespace quanolor
 
                         // Walks back over the adapter segments already drawn and pulls back any
                         // that reach past the collar start, keeping the chain connected.
-                        for (; pos2 > 0 && Contour[pos2].isCut == 3; pos2 -= 1)
+                        for (; pos2 > 0 && Contour[pos2].isCut == ADAPTER; pos2 -= 1)
                         {
                             if (Contour[pos2].pa.x < Contour[pos2].pe.x)
                             {
@@ -1849,7 +1849,7 @@ namespace quanolor
                         if (bundRad > 0)
                         {
                             Contour[pos].EntType = 2;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].mid.x = Contour[pos].pa.x;
                             Contour[pos].mid.y = (float)(Contour[pos].pa.y + bundRad);
@@ -1864,13 +1864,13 @@ namespace quanolor
                         }
 
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(-zinfluence + MatchSize.GetMatchSizeBundlength(Match));
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
@@ -1928,13 +1928,13 @@ namespace quanolor
                         BORG = MatchSize.GetMatchSizeBundlength(Match) * 2f / 3f;
 
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(-zinfluence + MatchSize.GetMatchSizeBundlength(Match) + bundRad);
                         Contour[pos].pe.y = Contour[pos].pa.y;
                         pos2 = pos;
 
-                        for (; pos2 > 0 && Contour[pos2].isCut == 3; pos2 -= 1)
+                        for (; pos2 > 0 && Contour[pos2].isCut == ADAPTER; pos2 -= 1)
                         {
                             if (Contour[pos2].pa.x < Contour[pos2].pe.x)
                             {
@@ -1948,7 +1948,7 @@ namespace quanolor
                         if (bundRad > 0)
                         {
                             Contour[pos].EntType = 2;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].mid.x = Contour[pos].pa.x;
                             Contour[pos].mid.y = (float)(Contour[pos].pa.y + bundRad);
@@ -1963,31 +1963,31 @@ namespace quanolor
                         }
 
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(-zinfluence + MatchSize.GetMatchSizeBundlength(Match));
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORG + MATCHNEXT;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORG + RADGRV;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f - MATCHNEXT;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORG - RADGRV;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f - MATCHNEXT;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORG - MATCHNEXT;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
@@ -2026,13 +2026,13 @@ namespace quanolor
                         // width.
                         RADGRV = MatchSize.GetMSGrooveWidth(Match) / 4.0f;
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(-zinfluence + MatchSize.GetMatchSizeBundlength(Match) + bundRad);
                         Contour[pos].pe.y = Contour[pos].pa.y;
                         pos2 = pos;
 
-                        for (; pos2 > 0 && Contour[pos2].isCut == 3; pos2 -= 1)
+                        for (; pos2 > 0 && Contour[pos2].isCut == ADAPTER; pos2 -= 1)
                         {
                             if (Contour[pos2].pa.x < Contour[pos2].pe.x)
                             {
@@ -2046,7 +2046,7 @@ namespace quanolor
                         if (bundRad > 0)
                         {
                             Contour[pos].EntType = 2;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].mid.x = Contour[pos].pa.x;
                             Contour[pos].mid.y = (float)(Contour[pos].pa.y + bundRad);
@@ -2061,31 +2061,31 @@ namespace quanolor
                         }
 
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(-zinfluence + MatchSize.GetMatchSizeBundlength(Match));
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORB2 + MATCHNEXT;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORB2 + RADGRV;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f - MATCHNEXT;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORB2 - RADGRV;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f - MATCHNEXT;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORB2 - MATCHNEXT;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
@@ -2104,13 +2104,13 @@ namespace quanolor
                     {
                         RADGRV = MatchSize.GetMSGrooveWidth(Match) / 4.0f;
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(-zinfluence + MatchSize.GetMatchSizeBundlength(Match) + bundRad);
                         Contour[pos].pe.y = Contour[pos].pa.y;
                         pos2 = pos;
 
-                        for (; pos2 > 0 && Contour[pos2].isCut == 3; pos2 -= 1)
+                        for (; pos2 > 0 && Contour[pos2].isCut == ADAPTER; pos2 -= 1)
                         {
                             if (Contour[pos2].pa.x < Contour[pos2].pe.x)
                             {
@@ -2123,7 +2123,7 @@ namespace quanolor
                         if (bundRad > 0)
                         {
                             Contour[pos].EntType = 2;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].mid.x = Contour[pos].pa.x;
                             Contour[pos].mid.y = (float)(Contour[pos].pa.y + bundRad);
@@ -2138,31 +2138,31 @@ namespace quanolor
                         }
 
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = (float)(-zinfluence + MatchSize.GetMatchSizeBundlength(Match));
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORG + MATCHNEXT;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORG + RADGRV;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f - MATCHNEXT;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORG - RADGRV;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f - MATCHNEXT;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = -zinfluence + BORG - MATCHNEXT;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
@@ -2201,13 +2201,13 @@ namespace quanolor
                         }
 
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - BORB].pe;
                         Contour[pos].pe.x = (float)(BORB3 + MatchSize.GetMatchSizeBundlength(Match) + bundRad);
                         Contour[pos].pe.y = Contour[pos].pa.y;
                         pos2 = pos;
 
-                        for (; pos2 > 0 && Contour[pos2].isCut == 3; pos2 -= 1)
+                        for (; pos2 > 0 && Contour[pos2].isCut == ADAPTER; pos2 -= 1)
                         {
                             if (Contour[pos2].pa.x < Contour[pos2].pe.x)
                             {
@@ -2221,7 +2221,7 @@ namespace quanolor
                         if (bundRad > 0)
                         {
                             Contour[pos].EntType = 2;
-                            Contour[pos].isCut = 3;
+                            Contour[pos].isCut = ADAPTER;
                             Contour[pos].pa = Contour[pos - 1].pe;
                             Contour[pos].mid.x = Contour[pos].pa.x;
                             Contour[pos].mid.y = (float)(Contour[pos].pa.y + bundRad);
@@ -2234,13 +2234,13 @@ namespace quanolor
                         }
 
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = Contour[pos - 1].pe.x;
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
                         PosUpdate();
                         Contour[pos].EntType = 1;
-                        Contour[pos].isCut = 3;
+                        Contour[pos].isCut = ADAPTER;
                         Contour[pos].pa = Contour[pos - 1].pe;
                         Contour[pos].pe.x = Contour[pos - 1].pe.x - MatchSize.GetMatchSizeBundlength(Match);
                         Contour[pos].pe.y = MatchSize.GetMatchSizeDM(Match) / 2.0f;
@@ -2389,7 +2389,7 @@ namespace quanolor
             Contour[pos].pa = Contour[pos - 1].pe;
             Contour[pos].pe.x = Contour[pos].pa.x;
             Contour[pos].pe.y = 0.0f;
-            Contour[pos].isCut = 3;
+            Contour[pos].isCut = ADAPTER;
             PosUpdate();
 
             CleanKontur();
