@@ -300,46 +300,46 @@ namespace quanolor
             GEOM.P_MASKNR = Convert.IsDBNull(RS.Fields["Masknr"].Value) ? (short)0 : (short)RS.Fields["Masknr"].Value;
             GEOM.P_MASKSUBNR = Convert.IsDBNull(RS.Fields["Maskssubnr"].Value) ? (short)0 : (short)RS.Fields["Maskssubnr"].Value;
             GEOM.P_MATCHM = Convert.IsDBNull(RS.Fields["MatchM1"].Value) ? (int)0 : (int)Convert.ToInt32(RS.Fields["MatchM1"].Value);
-            GEOM.P_MATCHSIZE1 = (float)toInch(Convert.IsDBNull(RS.Fields["MATCHSIZE1"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["MATCHSIZE1"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_SPINARC = Convert.IsDBNull(RS.Fields["Spinarc"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["Spinarc"].Value);
+            GEOM.P_MATCHSIZE1 = toInch(Convert.IsDBNull(RS.Fields["MATCHSIZE1"].Value) ? 0f : Convert.ToSingle(RS.Fields["MATCHSIZE1"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_SPINARC = Convert.IsDBNull(RS.Fields["Spinarc"].Value) ? 0f : Convert.ToSingle(RS.Fields["Spinarc"].Value);
             GEOM.P_SPINDIR = Convert.IsDBNull(RS.Fields["Spindir"].Value) ? (short)0 : (short)RS.Fields["Spindir"].Value;
 
-            GEOM.P_ZINFLUENCE = (float)toInch(Convert.IsDBNull(RS.Fields["zinfluence"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["zinfluence"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_ZINFLUENCE = toInch(Convert.IsDBNull(RS.Fields["zinfluence"].Value) ? 0f : Convert.ToSingle(RS.Fields["zinfluence"].Value), partInchFlag, toolInchFlag);
 
             // Maße einzelner Parts
-            GEOM.P_LENGTH = (float)toInch(Convert.IsDBNull(RS.Fields["Length"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["Length"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_CLENGTH = (float)toInch(Convert.IsDBNull(RS.Fields["Clength"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["Clength"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_USELENGTH = (float)toInch(Convert.IsDBNull(RS.Fields["uselength"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["uselength"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_ZNOSE = (float)toInch(Convert.IsDBNull(RS.Fields["znose"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["znose"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_ZCONFLICT = (float)toInch(Convert.IsDBNull(RS.Fields["ZCONFLICT"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["ZCONFLICT"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_LH1 = (float)toInch(Convert.IsDBNull(RS.Fields["uselength"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["uselength"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_LENGTH = toInch(Convert.IsDBNull(RS.Fields["Length"].Value) ? 0f : Convert.ToSingle(RS.Fields["Length"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_CLENGTH = toInch(Convert.IsDBNull(RS.Fields["Clength"].Value) ? 0f : Convert.ToSingle(RS.Fields["Clength"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_USELENGTH = toInch(Convert.IsDBNull(RS.Fields["uselength"].Value) ? 0f : Convert.ToSingle(RS.Fields["uselength"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_ZNOSE = toInch(Convert.IsDBNull(RS.Fields["znose"].Value) ? 0f : Convert.ToSingle(RS.Fields["znose"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_ZCONFLICT = toInch(Convert.IsDBNull(RS.Fields["ZCONFLICT"].Value) ? 0f : Convert.ToSingle(RS.Fields["ZCONFLICT"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_LH1 = toInch(Convert.IsDBNull(RS.Fields["uselength"].Value) ? 0f : Convert.ToSingle(RS.Fields["uselength"].Value), partInchFlag, toolInchFlag);
 
-            GEOM.P_ZMAX = (float)toInch(Convert.IsDBNull(RS.Fields["ZMAX"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["ZMAX"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_ZMIN = (float)toInch(Convert.IsDBNull(RS.Fields["Zmin"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["Zmin"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_Z1MAX = (float)toInch(Convert.IsDBNull(RS.Fields["Z1MAX"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["Z1MAX"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_Z1MIN = (float)toInch(Convert.IsDBNull(RS.Fields["Z1min"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["Z1min"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_Z1 = (float)toInch(Convert.IsDBNull(RS.Fields["Z1"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["Z1"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_X1MAX = (float)toInch(Convert.IsDBNull(RS.Fields["X1max"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["X1max"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_X1MIN = (float)toInch(Convert.IsDBNull(RS.Fields["X1min"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["X1min"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_X1 = (float)toInch(Convert.IsDBNull(RS.Fields["x1"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["x1"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_ZMAX = toInch(Convert.IsDBNull(RS.Fields["ZMAX"].Value) ? 0f : Convert.ToSingle(RS.Fields["ZMAX"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_ZMIN = toInch(Convert.IsDBNull(RS.Fields["Zmin"].Value) ? 0f : Convert.ToSingle(RS.Fields["Zmin"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_Z1MAX = toInch(Convert.IsDBNull(RS.Fields["Z1MAX"].Value) ? 0f : Convert.ToSingle(RS.Fields["Z1MAX"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_Z1MIN = toInch(Convert.IsDBNull(RS.Fields["Z1min"].Value) ? 0f : Convert.ToSingle(RS.Fields["Z1min"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_Z1 = toInch(Convert.IsDBNull(RS.Fields["Z1"].Value) ? 0f : Convert.ToSingle(RS.Fields["Z1"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_X1MAX = toInch(Convert.IsDBNull(RS.Fields["X1max"].Value) ? 0f : Convert.ToSingle(RS.Fields["X1max"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_X1MIN = toInch(Convert.IsDBNull(RS.Fields["X1min"].Value) ? 0f : Convert.ToSingle(RS.Fields["X1min"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_X1 = toInch(Convert.IsDBNull(RS.Fields["x1"].Value) ? 0f : Convert.ToSingle(RS.Fields["x1"].Value), partInchFlag, toolInchFlag);
 
-            GEOM.P_ADJZVAL = (float)toInch(Convert.IsDBNull(RS.Fields["ADJZVAL"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["ADJZVAL"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_ADJZVAL = toInch(Convert.IsDBNull(RS.Fields["ADJZVAL"].Value) ? 0f : Convert.ToSingle(RS.Fields["ADJZVAL"].Value), partInchFlag, toolInchFlag);
 
             // Formatfunktionen
-            GEOM.P_DMC = (float)toInch(Convert.IsDBNull(RS.Fields["DMC"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["DMC"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_DMNOSE = (float)toInch(Convert.IsDBNull(RS.Fields["DMNOSE"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["DMNOSE"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_DMCONFLICT = (float)toInch(Convert.IsDBNull(RS.Fields["DMCONFLICT"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["DMCONFLICT"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_NECKDIA = (float)toInch(Convert.IsDBNull(RS.Fields["NECKDIA"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["NECKDIA"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_ADJDMVAL = (float)toInch(Convert.IsDBNull(RS.Fields["ADJdmval"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["ADJdmval"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_DMC = toInch(Convert.IsDBNull(RS.Fields["DMC"].Value) ? 0f : Convert.ToSingle(RS.Fields["DMC"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_DMNOSE = toInch(Convert.IsDBNull(RS.Fields["DMNOSE"].Value) ? 0f : Convert.ToSingle(RS.Fields["DMNOSE"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_DMCONFLICT = toInch(Convert.IsDBNull(RS.Fields["DMCONFLICT"].Value) ? 0f : Convert.ToSingle(RS.Fields["DMCONFLICT"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_NECKDIA = toInch(Convert.IsDBNull(RS.Fields["NECKDIA"].Value) ? 0f : Convert.ToSingle(RS.Fields["NECKDIA"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_ADJDMVAL = toInch(Convert.IsDBNull(RS.Fields["ADJdmval"].Value) ? 0f : Convert.ToSingle(RS.Fields["ADJdmval"].Value), partInchFlag, toolInchFlag);
             // Only tested against zero, so the unit conversion cannot change the outcome.
             GEOM.P_DMCHANGE = toInch(!System.Convert.IsDBNull(RS.Fields["DMCHANGE"].Value) ? System.Convert.ToSingle(RS.Fields["DMCHANGE"].Value) : 0f, partInchFlag, toolInchFlag) != 0d ? true : false;
 
             // für Kontur-Parameter
-            GEOM.P_CARC = Convert.IsDBNull(RS.Fields["CArC"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["CArC"].Value);
-            GEOM.P_CFREEARC = Convert.IsDBNull(RS.Fields["CFREEARC"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["CFREEARC"].Value);
-            GEOM.P_CMAINARC = Convert.IsDBNull(RS.Fields["CMAINARC"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["CMAINARC"].Value);
-            GEOM.P_CRADIUS = (float)toInch(Convert.IsDBNull(RS.Fields["CRADIUS"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["CRADIUS"].Value), partInchFlag, toolInchFlag);
-            GEOM.P_CWIDTH = (float)toInch(Convert.IsDBNull(RS.Fields["CWIDTH"].Value) ? (float)0f : Convert.ToSingle(RS.Fields["CWIDTH"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_CARC = Convert.IsDBNull(RS.Fields["CArC"].Value) ? 0f : Convert.ToSingle(RS.Fields["CArC"].Value);
+            GEOM.P_CFREEARC = Convert.IsDBNull(RS.Fields["CFREEARC"].Value) ? 0f : Convert.ToSingle(RS.Fields["CFREEARC"].Value);
+            GEOM.P_CMAINARC = Convert.IsDBNull(RS.Fields["CMAINARC"].Value) ? 0f : Convert.ToSingle(RS.Fields["CMAINARC"].Value);
+            GEOM.P_CRADIUS = toInch(Convert.IsDBNull(RS.Fields["CRADIUS"].Value) ? 0f : Convert.ToSingle(RS.Fields["CRADIUS"].Value), partInchFlag, toolInchFlag);
+            GEOM.P_CWIDTH = toInch(Convert.IsDBNull(RS.Fields["CWIDTH"].Value) ? 0f : Convert.ToSingle(RS.Fields["CWIDTH"].Value), partInchFlag, toolInchFlag);
 
             GEOM.P_TEETH = Convert.IsDBNull(RS.Fields["Teeth"].Value) ? (short)0 : (short)RS.Fields["Teeth"].Value;
 

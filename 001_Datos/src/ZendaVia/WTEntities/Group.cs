@@ -359,7 +359,7 @@ namespace Datos.ZendaVia.WTEntities
             // The caller's own position is taken out of the occupied set so it stays offered as
             // free. With pos null the range is empty and nothing is removed; with pos 4 the range
             // is just {4}.
-            var occupiedByOthers = (occupiedPositions.Except(Enumerable.Range(pos ?? 1, (int)(pos==null ? 0 : 1)))).OrderBy(e => e);
+            var occupiedByOthers = (occupiedPositions.Except(Enumerable.Range(pos ?? 1, pos==null ? 0 : 1))).OrderBy(e => e);
 
             // Top level offers slots 1..100, a subtree only 1..10. Example: subtree with positions
             // 2 and 5 taken and pos 5 passed gives 1,3,4,5,6,7,8,9,10.

@@ -181,7 +181,7 @@ namespace Datos.WTNT.Controls {
             var bLC = ((BindingsCollection)DataBindings)[0].DataSource;
 			var bC  = (BindingSource)bLC;
 			var cR  = (DataRowView)bC.Current;
-			var r   = (DataRow)cR.Row;
+			var r   = cR.Row;
 			return r;
 		}
 

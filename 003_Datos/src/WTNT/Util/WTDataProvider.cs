@@ -748,7 +748,7 @@ namespace Datos.WTNT.Util {
 			}
 			public static float GetFieldValueAsFloat(DataRow dr, string fieldName) {
 				object fieldValue = GetFieldValue(dr, fieldName);
-				return fieldValue is DBNull ? 0f : (float)Convert.ToSingle(fieldValue);
+				return fieldValue is DBNull ? 0f : Convert.ToSingle(fieldValue);
 			}
 
 			public static int GetFieldValueAsInt(DataSet ds, string fieldName) {
