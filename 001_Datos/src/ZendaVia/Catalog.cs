@@ -393,7 +393,7 @@ namespace Datos.ZendaVia
 
               // Masks are only imported from a catalog whose selected owner is 1. Other catalogs
               // still advance the progress step.
-              if (selectedOwnerNr == 1)
+              if (selectedOwnerNr == WTEntities.Owner.DATOS_OWNERNR)
                 InsertMasks(tbls.Contains("MasksSub"));
               this.progressPrimary.PerformStep();
               log.Debug("=================== Masks/MasksSub imported for {0}ms", Datos.WTNT.Util.WTDebug.MarkLap(false));
@@ -1031,8 +1031,8 @@ namespace Datos.ZendaVia
       // offsets Int16.MinValue to Int16.MaxValue. For owner 2 that is 131072-32768 = 98304 up to
       // 131072+32767 = 163839. Any value in that band in the given column counts as a reference to
       // this catalog.
-      int minRef = ownerNr * 65536 + Int16.MinValue;
-      int maxRef = ownerNr * 65536 + Int16.MaxValue;
+      int minRef = ownerNr * WTEntities.FKOwner.OwnerNrFactor + Int16.MinValue;
+      int maxRef = ownerNr * WTEntities.FKOwner.OwnerNrFactor + Int16.MaxValue;
       string selectRefsQuery = string.Format("SELECT {0}, {1} FROM {2} WHERE {0}>={3} AND {0}<={4}",
         refFieldName, descriptionFieldName, tableName, minRef, maxRef);
       using (Datos.WTNT.Util.WTDataSet ds = WTDP.OpenDataset(selectRefsQuery))

@@ -114,7 +114,7 @@ namespace Datos.ZendaVia
                     progressPrimary.SetText(string.Format(WTL.GetMsgSafe(421, "Importing {0}"), WTL.GetMsgSafe(435, "Masks")));
                     // Masks are imported only when owner 1 is selected. For any other owner, the
                     // Masks step just advances the progress bar.
-                    if (selectedOwnerNr == 1)
+                    if (selectedOwnerNr == WTEntities.Owner.DATOS_OWNERNR)
                     {
                         InsertMasks(tbls.Contains("MasksSub"));
                     }

@@ -568,23 +568,23 @@ namespace Datos.ZendaVia.WTEntities
                 // 3.28084).
                 if (IsMetric())
                 {
-                    ap = ap * 25.4f;
-                    ae = ae * 25.4f;
-                    DM = DM * 25.4f;
-                    F = F * 25.4f;
-                    fz = fz * 25.4f;
-                    Vc = Vc / 3.28084f;
-                    L = L * 25.4f;
+                    ap = ap * WTConst.WTmmPerInch;
+                    ae = ae * WTConst.WTmmPerInch;
+                    DM = DM * WTConst.WTmmPerInch;
+                    F = F * WTConst.WTmmPerInch;
+                    fz = fz * WTConst.WTmmPerInch;
+                    Vc = Vc / WTConst.WTfeetPerMeter;
+                    L = L * WTConst.WTmmPerInch;
                 }
                 else
                 {
-                    ap = ap / 25.4f;
-                    ae = ae / 25.4f;
-                    DM = DM / 25.4f;
-                    F = F / 25.4f;
-                    fz = fz / 25.4f;
-                    Vc = Vc * 3.28084f;
-                    L = L / 25.4f;
+                    ap = ap / WTConst.WTmmPerInch;
+                    ae = ae / WTConst.WTmmPerInch;
+                    DM = DM / WTConst.WTmmPerInch;
+                    F = F / WTConst.WTmmPerInch;
+                    fz = fz / WTConst.WTmmPerInch;
+                    Vc = Vc * WTConst.WTfeetPerMeter;
+                    L = L / WTConst.WTmmPerInch;
                 }
             }
             catch (Exception exc)

@@ -646,23 +646,23 @@ namespace Datos.ZendaVia.WTEntities
             {
                 if (IsMetric())
                 {
-                    ap *= 25.4f;
-                    ae *= 25.4f;
-                    DM *= 25.4f;
-                    F *= 25.4f;
-                    fz *= 25.4f;
-                    Vc /= 3.28084f;
-                    L *= 25.4f;
+                    ap *= WTConst.WTmmPerInch;
+                    ae *= WTConst.WTmmPerInch;
+                    DM *= WTConst.WTmmPerInch;
+                    F *= WTConst.WTmmPerInch;
+                    fz *= WTConst.WTmmPerInch;
+                    Vc /= WTConst.WTfeetPerMeter;
+                    L *= WTConst.WTmmPerInch;
                 }
                 else
                 {
-                    ap /= 25.4f;
-                    ae /= 25.4f;
-                    DM /= 25.4f;
-                    F /= 25.4f;
-                    fz /= 25.4f;
-                    Vc *= 3.28084f;
-                    L /= 25.4f;                    
+                    ap /= WTConst.WTmmPerInch;
+                    ae /= WTConst.WTmmPerInch;
+                    DM /= WTConst.WTmmPerInch;
+                    F /= WTConst.WTmmPerInch;
+                    fz /= WTConst.WTmmPerInch;
+                    Vc *= WTConst.WTfeetPerMeter;
+                    L /= WTConst.WTmmPerInch;                    
                 }
             }
             catch (Exception ex)
