@@ -45,7 +45,7 @@ namespace Datos.Tests.ZendaViaEntities
 			}
 		}
 
-		// 1. cutting data
+		// cutting data
 		[Fact]
 		public void CutDataCalcComputesTheDependentValuesAndAToolsListMatchesTheDatabaseVersion()
 		{
@@ -107,7 +107,7 @@ namespace Datos.Tests.ZendaViaEntities
 			Assert.Single(others);
 		}
 
-		// 5. revisions: what a host does after saving a tracked entity
+		// revisions: what a host does after saving a tracked entity
 		private static void WriteRevision(RevisionedEntity e, int revision, RevisionStates to, string reason)
 		{
 			RevisionBase r = e.GetRevisionInstance(e.WTDP, 0);
@@ -150,7 +150,7 @@ namespace Datos.Tests.ZendaViaEntities
 			}
 		}
 
-		// 3. tool copies and moves
+		// tool copies and moves
 		private LocationsByLocationType Cribs()
 		{
 			var cribs = new LocationsByLocationType(wtdp, LocationType.ToolCrib);
@@ -190,7 +190,7 @@ namespace Datos.Tests.ZendaViaEntities
 			Assert.Equal("Drill, ", moved.ToolText);
 		}
 
-		// 4. jobs
+		// jobs
 		[Fact]
 		public void JobAdvancesByTheStepsOfItsMastersJobTypeStampingDateAndUser()
 		{
@@ -235,7 +235,7 @@ namespace Datos.Tests.ZendaViaEntities
 			Assert.Empty(steps);
 		}
 
-		// 6. translations
+		// translations
 		[Fact]
 		public void TranslationEntriesImportAndExportAndTheComClassAnswersFromWTLang()
 		{
@@ -290,7 +290,7 @@ namespace Datos.Tests.ZendaViaEntities
 			}
 		}
 
-		// 7. WTID session lists
+		// WTID session lists
 		[Fact]
 		public void SessionIdListsFeedTheIDListAndNCTextFileViewsAndAreClearedBySessionAndAge()
 		{
@@ -344,7 +344,7 @@ namespace Datos.Tests.ZendaViaEntities
 			Assert.Equal("part-012.nc", f.GetRevisionedFileName(12));
 		}
 
-		// 2. NC archive
+		// NC archive
 		[Fact]
 		public void NCObjectFileIsNamedByItsTypeKeptInRevisionsAndTheLookupsAnswerByMachineTypeWorkstationAndRole()
 		{

@@ -89,7 +89,7 @@ namespace Datos.ZendaVia.WTEntities
             Description = WTDataProvider.GetFieldValueAsString(dr, "Description");
             ODate = WTDataProvider.GetFieldValueAsDateTime(dr, "ODate");
 
-            // GroupsCount hidden field bug24234
+            // GroupsCount hidden field
             try { GroupsCount = WTDataProvider.GetFieldValueAsInt(dr, "GroupsCount"); }
             catch (ArgumentException) { }
 
