@@ -15,7 +15,8 @@ namespace ADODB
 		/// <summary>
 		/// Jet -> SQLite: TOP n -> LIMIT n, DELETE * / DELETE t.* -> DELETE, DISTINCTROW -> DISTINCT, &amp; -> ||, [a]![b] -> [a].[b],
 		/// #date# -> 'yyyy-MM-dd HH:mm:ss', "text" -> 'text', [SELECT ...]. AS x -> (SELECT ...) AS x, IsNull( and Left( (SQLite
-		/// keywords) -> Jet_IsNull( / Jet_Left(, a + b of names -> Jet_Plus(a, b), UPDATE of a join -> UPDATE with subqueries.
+		/// keywords) -> Jet_IsNull( / Jet_Left(, a + b of names -> Jet_Plus(a, b), UPDATE of a join -> UPDATE with subqueries,
+		/// @@IDENTITY -> last_insert_rowid().
 		/// Every parameter marker (? or @name) binds by position, as Jet binds them: each becomes ?, and markers says which
 		/// parameter each ? takes. table maps a link name to the table it stands for (null: not a link).
 		/// </summary>
