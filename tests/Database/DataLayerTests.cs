@@ -110,11 +110,14 @@ namespace Datos.Tests.Database
 				var cmd = new SqliteCommand("INSERT INTO MSysObjects VALUES ('WTData', 6, @db, 'WTData', '');", c);
 				cmd.Parameters.AddWithValue("@db", data);
 				cmd.ExecuteNonQuery();
+				new SqliteCommand("INSERT INTO MSysObjects VALUES ('Ora', 6, '', 'WTData', 'Provider=OraOLEDB.Oracle;Data Source=orcl');", c).ExecuteNonQuery();
 			}
 
-			WTDataProvider linked = WTApplication.InitializeLanriNorDataProvider(front + WTApplication.arg_separator + "Admin").GetInstanceForLink("WTData");
+			WTDataProvider lanriNor = WTApplication.InitializeLanriNorDataProvider(front + WTApplication.arg_separator + "Admin");
+			WTDataProvider linked = lanriNor.GetInstanceForLink("WTData");
 			Assert.Equal(data, linked.Datasource);
 			Assert.Equal(3, linked.ExecuteScalar("SELECT Version FROM WTData;"));
+			Assert.Contains("Oracle", Assert.Throws<WTDataException>(() => lanriNor.GetInstanceForLink("Ora")).Message);   // no provider for it: said so
 		}
 
 		[Fact]

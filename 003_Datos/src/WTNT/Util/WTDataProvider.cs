@@ -489,8 +489,8 @@ namespace Datos.WTNT.Util {
         if (!linkSources.ContainsKey(key)) {
           linkSources[key] = WTADOExtensions.GetTableLink(Datasource, tableName);
         }
+        return linkSources[key];
       }
-      return linkSources[key];
     }
     public int ExecuteNonQuery(string query, DbConnection conn = null, DbTransaction transaction = null, bool commitTransaction = false) {
       return ExecuteNonQuery(query, new string[0], new object[0], conn, transaction, commitTransaction);
@@ -1153,22 +1153,24 @@ namespace Datos.WTNT.Util {
 		#endregion
 
     /// <summary>
-    /// One pooled instance per provider type, path and user. Creation is locked, but the test,
-    /// version and return steps below read the pool outside the lock.
+    /// One pooled instance per provider type, path and user. The pool is read and written under
+    /// the lock; the test and version steps below run on the instance taken from it.
     /// </summary>
     protected static WTDataProvider GetInstance<T>(string serverPath, string user, Func<T> getInstance, bool openConnectionImmediately = false) where T : WTDataProvider {   // Used for singleton pool initialization
       string key = "";
+      WTDataProvider pooled;
       lock (WTDataProviderPool) {
         key = string.Join(":::", new[] { typeof(T).Name, serverPath, user });
         if (!WTDataProviderPool.ContainsKey(key)) {
           WTDataProviderPool[key] = getInstance();
         }
+        pooled = WTDataProviderPool[key];
       }
       // The login test runs only when an immediate open is asked for and the pooled connection is
       // not already open; the connection is then left open.
-      if (openConnectionImmediately && !WTDataProviderPool[key].IsConnectionActive)  WTDataProviderPool[key].TestConnection(user, openConnectionImmediately);
-      if (WTDataProviderPool[key].IsLanriNor) WTDataProviderPool[key].SetWTVersion();
-      return WTDataProviderPool[key];
+      if (openConnectionImmediately && !pooled.IsConnectionActive)  pooled.TestConnection(user, openConnectionImmediately);
+      if (pooled.IsLanriNor) pooled.SetWTVersion();
+      return pooled;
 		}
     private static Dictionary<string, WTDataProvider> WTDataProviderPool = new Dictionary<string, WTDataProvider>();   // Different users can load different DP types instances
 
@@ -1189,13 +1191,12 @@ namespace Datos.WTNT.Util {
       } else if (src.IsSQL) {
         linkedDP = WTMSSQLDataProvider.GetInstanceFromLink(linkSrc, openConnectionImmediately ?? false);
 			} else if (src.IsOracle) {
-        linkedDP = null;
+        throw new WTDataException("Error! Oracle data source is not supported: " + src.Provider);
 			} else if (src.DataSourceNotFound) {
         throw new FileNotFoundException("Error! Database file not found", linkSrc);
       } else {
-        linkedDP = null;
+        throw new WTDataException("Error! Unknown data source: " + src.Provider);
       }
-      // For Oracle or any unrecognized source, linkedDP is still null at this point.
       linkedDP.ConnectionStringFromLinkSource = linkSrc;
       return linkedDP;
     }
