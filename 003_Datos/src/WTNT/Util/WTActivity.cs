@@ -45,8 +45,8 @@ namespace Datos.WTNT.Util
         public static WTActivity GetInstance(int id, bool strictCheckForDependencies = true, bool trackExecutionTimes = false) {
             lock(UsedWTActivities) {
                 if(!UsedWTActivities.ContainsKey(id)) { UsedWTActivities[id] = new WTActivity(id, strictCheckForDependencies, trackExecutionTimes); }
+                return UsedWTActivities[id];
             }
-            return UsedWTActivities[id];
         }
 
         /// <summary>
