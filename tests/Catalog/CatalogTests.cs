@@ -209,6 +209,15 @@ namespace Datos.Tests.Catalog
 		}
 
 		[Fact]
+		public void ChunkBuilderWithoutAChunkSizeSelectsEveryFilteredRow()
+		{
+			Exec(Data, "INSERT INTO Parts (ID, OwnerNr) VALUES (131073, 2), (131074, 2), (196609, 3)");
+			var builder = new WTCatalogChunksDbCommandBuilder(WTApplication.WTDP, "Parts", "ID", "ID") { WhereClause = "OwnerNr = 2" };
+			using (WTDataSet ds = WTApplication.WTDP.OpenDataset(builder.GetSelectCommand()))
+				Assert.Equal(2, ds.DefaultTable.Rows.Count);
+		}
+
+		[Fact]
 		public void ExportPricesThenImportPricesOfAChangedPriceFile()
 		{
 			Job(c => c.ImportCat(), 0, CatA(), Alpha);

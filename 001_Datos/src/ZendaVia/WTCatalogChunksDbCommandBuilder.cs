@@ -29,6 +29,8 @@ namespace Datos.ZendaVia
 
 		public DbCommand GetSelectCommand(string where = null, string orderBy = null, int chunk_size = 0, int offset = 0)
 		{
+			// Without a chunk size the whole filtered table is selected, as the base builder does.
+			if (chunk_size == 0) return base.GetSelectCommand(where, orderBy);
 			where = where ?? WhereClause;
 			orderBy = orderBy ?? OrderByClause;
 			string filterWhere = where.Length > 0 ? "WHERE " + where + " " : "";
