@@ -76,14 +76,14 @@ namespace Datos.WTNT.Util
                         cmd.Transaction = tr;
                         // Next key is one past the current maximum, e.g. last key 41 gives 42.
                         nuKey = GetLastKey(cmd) + 1;
+                        // The key and the parameters must be set before the clone is taken, or the
+                        // clone would carry the key that already failed.
+                        SetKeyValue(nuKey);
+                        AssignValuesToInsertParameters();
                         // A clone is used so the transaction is attached to a separate command instead
                         // of the shared InsertCommand.
                         cmd = InsertCommand.Clone();
                         cmd.Transaction = tr;
-                        // The key must be set before the parameters are assigned, or the clone would
-                        // carry the key that already failed.
-                        SetKeyValue(nuKey);
-                        AssignValuesToInsertParameters();
                         WTDP.ExecuteNonQuery(cmd);
                         tr.Commit();
                     }

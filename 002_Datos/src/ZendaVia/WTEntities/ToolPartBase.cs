@@ -163,11 +163,11 @@ namespace Datos.ZendaVia.WTEntities
                         // of 120 gives 121.
                         key = GetLastKey(myCommand) + 1;
 
-                        myCommand = InsertCommand.Clone();
-                        myCommand.Transaction = transaction;
-
                         SetKeyValue(key);
                         AssignValuesToInsertParameters();
+
+                        myCommand = InsertCommand.Clone();
+                        myCommand.Transaction = transaction;
 
                         myCommand.ExecuteNonQuery();
                         transaction.Commit();
