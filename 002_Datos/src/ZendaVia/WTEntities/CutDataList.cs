@@ -30,14 +30,19 @@ namespace Datos.ZendaVia.WTEntities
         }
 
         /// <summary>
-        /// Clears memory, then deletes every CutData row whose key column equals the parent id,
+        /// Clears memory, then deletes every CutData row whose parent column equals the parent id,
         /// including rows never loaded.
         /// </summary>
         public override void DBRemoveAll()
         {
             Clear();
-            WTDP.ExecuteNonQuery("DELETE * FROM CutData WHERE " + GetItemKeyName() + "=?;", new string[] { GetItemKeyName() }, new Object[] { ParentId });
+            WTDP.ExecuteNonQuery("DELETE * FROM CutData WHERE " + GetParentKeyName() + "=?;", new string[] { GetParentKeyName() }, new Object[] { ParentId });
         }
+
+        /// <summary>
+        /// The CutData column that holds ParentId: the tool and part lists name theirs.
+        /// </summary>
+        protected virtual string GetParentKeyName() { return GetItemKeyName(); }
     }
 
     #region CutDataList10
@@ -68,13 +73,18 @@ namespace Datos.ZendaVia.WTEntities
         }
 
         /// <summary>
-        /// Clears memory, then deletes all rows keyed to the parent id.
+        /// Clears memory, then deletes all rows whose parent column holds the parent id.
         /// </summary>
         public override void DBRemoveAll()
         {
             Clear();
-            WTDP.ExecuteNonQuery("DELETE * FROM CutData WHERE " + GetItemKeyName() + "=?;", new string[] { GetItemKeyName() }, new Object[] { ParentId });
+            WTDP.ExecuteNonQuery("DELETE * FROM CutData WHERE " + GetParentKeyName() + "=?;", new string[] { GetParentKeyName() }, new Object[] { ParentId });
         }
+
+        /// <summary>
+        /// The CutData column that holds ParentId: the tool and part lists name theirs.
+        /// </summary>
+        protected virtual string GetParentKeyName() { return GetItemKeyName(); }
     }
     #endregion
 }

@@ -14,6 +14,11 @@ namespace Datos.ZendaVia.WTEntities
 			// Loads only rows whose PartId matches the list's parent id.
 			return string.Format("SELECT CutData.* FROM CutData WHERE (PartId={0});", ParentId);
 		}
+
+		protected override string GetParentKeyName()
+		{
+			return "PartId";
+		}
 	
 		/// <summary>
 		/// New items get PartId set to the list's parent so they insert under that part.
@@ -37,6 +42,11 @@ namespace Datos.ZendaVia.WTEntities
         protected override string GetQuery()
         {
             return string.Format("SELECT CutData.* FROM CutData WHERE (PartId={0});", ParentId);
+        }
+
+        protected override string GetParentKeyName()
+        {
+            return "PartId";
         }
 
         /// <summary>

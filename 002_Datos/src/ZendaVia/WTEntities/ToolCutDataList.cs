@@ -16,6 +16,11 @@ namespace Datos.ZendaVia.WTEntities
             return "SELECT CutData.* FROM CutData WHERE (ToolNr=" + ParentId + ");";      
 		}
 
+		protected override string GetParentKeyName()
+		{
+			return "ToolNr";
+		}
+
 		/// <summary>
 		/// New items get ToolNr set to the list's parent so they insert under that tool.
 		/// </summary>
@@ -39,6 +44,11 @@ namespace Datos.ZendaVia.WTEntities
         protected override string GetQuery()
         {
             return "SELECT CutData.* FROM CutData WHERE (ToolNr=" + ParentId + ");";
+        }
+
+        protected override string GetParentKeyName()
+        {
+            return "ToolNr";
         }
 
         /// <summary>
