@@ -96,7 +96,7 @@ namespace Datos.ZendaVia
         /// <summary>
         /// Launch WT-Reporting app with specified report. The parameter is set with SetParameter() method
         /// </summary>
-        /// <param name="reportTreeLocation">Path to the report in the WT-Reporting tree. The path must start with the root part and remaining parts are delimited with backslashes. Example: "root\WT-Process\Laundry\Outgoing\Laundry_wash_List".</param>
+        /// <param name="reportTreeLocation">Path to the report in the WT-Reporting tree below its root part, the parts delimited with backslashes. Example: "WT-Process\Laundry\Outgoing\Laundry_wash_List".</param>
         public void LaunchWTReporting(string reportTreeLocation)
         {
             // get actual WT language
@@ -109,7 +109,7 @@ namespace Datos.ZendaVia
         /// <summary>
         /// Launch WT-Reporting app with specified report. The parameter is set with SetParameter() method
         /// </summary>
-        /// <param name="reportTreeLocation">Path to the report in the WT-Reporting tree. The path must start with the root part and remaining parts are delimited with backslashes. Example: "root\WT-Process\Laundry\Outgoing\Laundry_wash_List".</param>
+        /// <param name="reportTreeLocation">Path to the report in the WT-Reporting tree below its root part, the parts delimited with backslashes. Example: "WT-Process\Laundry\Outgoing\Laundry_wash_List".</param>
         /// <param name="culture">Language with which the WTP-App will be launched, e.g. 'en-US' or 'cs-CZ'</param>
         public void LaunchWTReporting(string reportTreeLocation, string culture)
         {
@@ -137,7 +137,7 @@ namespace Datos.ZendaVia
         /// </summary>
         /// <param name="wtdp">WTDataProvider to be used</param>
         /// <param name="keyValueOrList">Simple value or list of simple values to be used for printing, specifically for data import</param>
-        /// <param name="reportTreeLocation">Path to the report in the WT-Reporting tree. The path must start with the root part and remaining parts are delimited with backslashes. Example: "root\WT-Process\Laundry\Outgoing\Laundry_wash_List".</param>
+        /// <param name="reportTreeLocation">Path to the report in the WT-Reporting tree below its root part, the parts delimited with backslashes. Example: "WT-Process\Laundry\Outgoing\Laundry_wash_List".</param>
         public static void Print(WTDataProvider wtdp, object keyValueOrList, string reportTreeLocation)
         {
             // Print fills the IDList table first and launches afterwards, because the reporting
